@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
+using GALVENO.Interfaces;
+
+namespace GALVENO.Organism
+{
+    [DataContract]
+    public class StepNeuron : Neuron
+    {
+        public StepNeuron(long ThresholdValue, INeuralSystem NeuralSystem, Guid guid)
+            :base(ThresholdValue,NeuralSystem,guid)
+        {
+        }
+
+        public StepNeuron(IOrganism organism, Guid guid)
+            :this(0, organism.NeuralSystem, guid)
+        {
+        }
+
+        public override bool ActivationFunction(uint neuralSystemHB)
+        {
+            #region Summation
+            long sum = 0;
+            bool Activated = false;
+            foreach (ISynapse input in InputSynapse)
+            {
+                input.Evaluate(neuralSystemHB);
+                try
+                {
+                    long temp = checked(sum + input.OutputValue);
+                    sum = temp;
+                }
+                catch (ArithmeticException e)
+                {
+
+                    // Test for overflow and underflow conditions. Note that overflow is 
+                    // having a large positive number + a large positive number = a negative number
+                    // and underflow is the opposite. 
+                    if (sum > 0 && input.OutputValue > 0) sum = Int64.MaxValue;
+                    if (sum < 0 && input.OutputValue < 0) sum = Int64.MinValue;
+
+                    System.Console.WriteLine("Exception calculating input sum of neuron", e);
+                }
+            }
+            #endregion
+            #region Firing
+            if (sum >= ThresholdValue)
+            {
+                ActivationEventNotifier();
+                Activated = true;
+                foreach (ISynapse output in OutputSynapse)
+                {
+                    output.FireInput(sum);
+                    //  If they've been bound - Record output synapses that have a non-empty bindingName property
+                    if ((!string.IsNullOrEmpty(output.BindingName)))
+                        NeuralSystem.BoundOutputSynapseList.Add(output);
+                }
+            }
+            #endregion
+
+            #region Learning
+            foreach (ISynapse input in InputSynapse)
+            {
+                if (input.LearningRule != null)
+                    input.LearningRule.TargetNeuronFired( Activated);
+            }
+            #endregion
+
+            return Activated;
+        }
+
+        #region ToString
+        public override string ToString(string value)
+        {
+            StringBuilder b = new StringBuilder();
+            b.Append("StepNeuron" + Environment.NewLine);
+            b.Append(base.ToString());
+            return b.ToString();
+        }
+
+        public override string ToString()
+        {
+            return "Step Neuron";
+        }
+        #endregion
+
+        public override bool EqualsValueTypes(ICell cell)
+        {
+            return base.EqualsValueTypes(cell);
+        }
+    }
+}

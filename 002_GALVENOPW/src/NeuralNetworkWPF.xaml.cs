@@ -1,0 +1,194 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using QuickGraph;
+using GALVENO.Organism;
+using GALVENO.Interfaces;
+
+using System.Windows.Threading;
+using System.Threading;
+
+namespace GALVENO.PW
+{
+	public partial class NeuralNetworkWPF : UserControl
+	{
+        NeuralNetworkDraw _nnd;
+		Dispatcher _uiDispatcher;
+		IOrganism _currentOrganism;
+		delegate void HighLightVertexDelegate(object vertex);
+		HighLightVertexDelegate UnHighLighVertexHandler;
+		HighLightVertexDelegate HighLightVertexHandler;
+		static List<INeuron> neurons = new List<INeuron>();
+		static Dictionary<ISynapse, SynapseIO> synapses = new Dictionary<ISynapse, SynapseIO>();
+
+		public IBidirectionalGraph<object, IEdge<object>> GraphToVisualize { get; set; }
+
+		int _animationDuration = 100;
+
+		public NeuralNetworkWPF()
+		{
+			InitializeComponent();
+			_uiDispatcher = Dispatcher.CurrentDispatcher;
+			UnHighLighVertexHandler = new HighLightVertexDelegate(UnHightLightVertex);
+			HighLightVertexHandler = new HighLightVertexDelegate(HightLightVertex);
+			SimEnv.Instance.OnSetSelectedOrganismEvent += DisplaySelectedItem;
+		}
+
+		#region Display Code
+
+		public void DisplaySelectedItem(IOrganism organism)
+		{
+			if (organism != null && organism != _currentOrganism)
+			{
+				if (organism.NeuralSystem == null)
+				{
+					_uiDispatcher.Invoke((Action)(() =>
+					{
+						this.graphLayout.Visibility = System.Windows.Visibility.Hidden;
+					}));
+
+					return;
+				}
+
+				if (_currentOrganism != null && _currentOrganism.NeuralSystem != null)
+				{
+					_currentOrganism.NeuralSystem.NeuralSystemUpdateHandler -= NeuralSystemUpdateHandler;
+				}
+
+				_currentOrganism = organism;
+				_currentOrganism.NeuralSystem.NeuralSystemUpdateHandler += NeuralSystemUpdateHandler;
+
+				DisplayGraph(_currentOrganism);  
+			}
+        }
+
+		private void NeuralSystemUpdateHandler(object sender, EventArgs e)
+		{
+			DisplayGraph(((INeuralSystem)sender).Organism);
+		}
+
+		private void DisplayGraph(IOrganism organism)
+		{
+			_uiDispatcher.Invoke((Action)(() =>
+				{
+					_nnd = new NeuralNetworkDraw();
+
+					if(this.graphLayout.Visibility != System.Windows.Visibility.Visible)
+					{
+						this.graphLayout.Visibility = System.Windows.Visibility.Visible;
+					}
+
+					this.graphLayout.Graph = _nnd.BuildGraph(organism);
+					RemoveHandlers();
+					AddHandlers();	
+				}));
+		}
+
+		private void RemoveHandlers()
+		{
+			foreach (var neuron in neurons)
+			{
+				neuron.ActivationEvent -= this.neuronActivationEvent;
+			}
+
+			foreach (var synapseKey in synapses)
+			{
+				if (synapseKey.Key.SourceNeuron == null)
+				{
+					synapseKey.Key.InboundFiringListeners -= this.synapseInboundFiringListener;
+				}
+				
+				if (synapseKey.Key.TargetNeuron == null)
+				{
+					synapseKey.Key.OutboundFiringListeners -= this.synapseOutboundFiringListener;
+				}
+			}
+
+			neurons.Clear();
+			synapses.Clear();
+		}
+
+		private void AddHandlers()
+		{
+			foreach (object o in this.graphLayout.Graph.Vertices)
+			{
+				if(o is INeuron)
+				{
+					(o as INeuron).ActivationEvent += this.neuronActivationEvent;
+					neurons.Add(o as INeuron);
+				}
+				else if(o is SynapseIO)
+				{
+					foreach (ISynapse synapse in _currentOrganism.NeuralSystem.Synapses.ConnectBindingName(((SynapseIO)o).bindingName))
+					{
+						if (synapse.SourceNeuron == null)
+						{
+							synapse.InboundFiringListeners += this.synapseInboundFiringListener;
+							synapses.Add(synapse, (SynapseIO)o);
+						}
+
+						if (synapse.TargetNeuron == null)
+						{
+							synapse.OutboundFiringListeners += this.synapseOutboundFiringListener;
+							synapses.Add(synapse, (SynapseIO)o);
+						}
+					}
+                }
+            }
+
+		}
+
+		private void synapseOutboundFiringListener(object sender, long outputValue, string bindingName, string compositeguid)
+		{
+			synpaseActivationEvent(sender);
+		}
+
+		private void synapseInboundFiringListener(object sender, long inputValue)
+		{
+			synpaseActivationEvent(sender);
+		}
+
+		private void synpaseActivationEvent(object sender)
+		{
+			SynapseIO target;
+			if (synapses.TryGetValue((ISynapse)sender, out target))
+			{
+				HighLightVertex(target);
+			}
+		}
+
+		private void neuronActivationEvent(object sender, EventArgs e)
+		{
+			HighLightVertex(sender);
+		}
+
+		private void HighLightVertex(object vertex)
+		{
+			this.Dispatcher.Invoke(DispatcherPriority.Background, HighLightVertexHandler, vertex);
+		}
+
+		private void UnhighlightCallback(object vertex)
+		{
+			this.Dispatcher.Invoke(DispatcherPriority.Background, UnHighLighVertexHandler, vertex);
+		}
+
+		private void UnHightLightVertex(object vertex)
+		{
+			this.graphLayout.RemoveHighlightFromVertex(vertex);
+		}
+
+		private void HightLightVertex(object vertex)
+		{
+			if (this.graphLayout.Graph.ContainsVertex(vertex))
+			{
+				this.graphLayout.HighlightVertex(vertex, "Source");
+				new Timer(UnhighlightCallback, vertex, _animationDuration, -1);
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Navigation;
+using Globals;
+
+namespace GALVENO.PW
+{
+	/// <summary>
+	/// Interaction logic for NewService.xaml
+	/// </summary>
+	public partial class NewService : Page
+	{
+		private NavigationService _navService;
+		public NewService()
+		{
+			InitializeComponent();
+		}
+
+		private void ConnectRobot(object sender, RoutedEventArgs e)
+		{
+			if (_navService == null)
+			{
+				_navService = NavigationService.GetNavigationService(this);
+			}
+			SimEnv.Instance.UsingHW = true;
+			Globals.BreakTime = new TimeSpan(0, 5, 0);
+			Display.Bootstrap.ContractName		= "http://schemas.tempuri.org/2009/08/irobotcontroller.html";
+			Display.Bootstrap.ManifestName		= "iRobotController.manifest.xml";
+			SimulationOption page = new SimulationOption();
+			_navService.Navigate(page);
+		}
+
+		private void SimulatedRobotLearning(object sender, RoutedEventArgs e)
+		{
+			if (_navService == null)
+			{
+				_navService = NavigationService.GetNavigationService(this);
+			}
+			SimulationOption page = new SimulationOption();
+			_navService.Navigate(page);
+		}
+	}
+}

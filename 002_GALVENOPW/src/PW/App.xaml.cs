@@ -1,0 +1,6 @@
+namespace PW
+{
+	public partial class App : System.Windows.Application
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace GALVENO.Mesopotamia
+{
+	public class CollisionPairCollection : List<CollisionPair>
+	{
+	}
+}

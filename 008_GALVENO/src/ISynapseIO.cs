@@ -1,0 +1,4 @@
+namespace GALVENO
+{
+    public delegate void SynapseIODelegate(long inputValue);
+}

@@ -1,0 +1,7 @@
+namespace GALVENO
+{
+    public interface IView
+    {
+        void Dispose();
+    }
+}

@@ -1,0 +1,37 @@
+namespace GALVENO.Interfaces.WebService {
+    using MesopotamiaDCProxy;
+    using System.ServiceModel;
+    
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    public class InboundClient : System.ServiceModel.ClientBase<IInboundLogs>, IInboundLogs {
+        
+        public InboundClient() {
+        }
+        
+        public InboundClient(string endpointConfigurationName) : 
+                base(endpointConfigurationName) {
+        }
+        
+        public InboundClient(string endpointConfigurationName, string remoteAddress) : 
+                base(endpointConfigurationName, remoteAddress) {
+        }
+        
+        public InboundClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
+                base(endpointConfigurationName, remoteAddress) {
+        }
+        
+        public InboundClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
+                base(binding, remoteAddress) {
+        }
+
+        public void UploadLogs(byte[] bytes, string logName) {
+            base.Channel.UploadLogs(bytes, logName);
+        }
+
+        public void UploadLogsForUser(byte[] bytes, string logName, int userId) {
+            base.Channel.UploadLogsForUser(bytes, logName, userId);
+        }
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using System.Runtime.InteropServices;
+using Microsoft.Win32;
+using System.Windows;
+
+namespace GALVENO
+{
+    public static class ScreenSaver
+    {
+        static readonly SimEnv SimEnv = SimEnv.Instance;
+        private const int SPI_SETSCREENSAVEACTIVE = 17;
+
+        [DllImport("user32", CharSet = CharSet.Auto)]
+        public static extern unsafe short SystemParametersInfo(int uiAction, int uiParam, int* pvParam, int fWinIni);
+
+        public static unsafe void SetScreenSaver()
+        {
+            try
+            {
+                //The registry key
+                RegistryKey regkey = Registry.CurrentUser.OpenSubKey("Control Panel", true);
+                regkey = regkey.OpenSubKey("Desktop", true);
+
+                //The path to the screensaver
+                regkey.SetValue("SCRNSAVE.EXE", Environment.SystemDirectory + "\\Meso.scr");
+
+                //Set the screensaver to active
+                regkey.SetValue("ScreenSaveActive", "1");
+
+                //Set the time out 
+                regkey.SetValue("ScreenSaveTimeOut", "60"); //60 seconds
+
+                int pvParam = 1;
+
+                //Update the UI
+                SystemParametersInfo(SPI_SETSCREENSAVEACTIVE, 0, &pvParam, 0);
+            }
+            catch (Exception x)
+            {
+                MessageBox.Show(x.ToString());
+            }
+        }
+
+        public static bool AreWeCurrentScreenSaver()
+        {
+            bool screenSaver = false;
+            try
+            {
+                //The registry key
+                RegistryKey regkey = Registry.CurrentUser.OpenSubKey("Control Panel", true);
+                regkey = regkey.OpenSubKey("Desktop", true);
+
+                //The path to the screensaver
+                string currentScreenSaver = (string) regkey.GetValue("SCRNSAVE.EXE");
+                if (string.IsNullOrEmpty(currentScreenSaver))
+                {
+                    return false;
+                }
+                string mesoScreenSaver = Environment.SystemDirectory + "\\MesScrSv.scr";
+                if (currentScreenSaver.Equals(mesoScreenSaver))
+                {
+                    screenSaver = true;
+                }
+            }
+            catch (Exception x)
+            {
+                SimEnv.TraceLogger.LogException("Exception Checking Screen Saver", x);
+                MessageBox.Show(x.ToString());
+            }
+            return screenSaver;
+        }
+    }
+}

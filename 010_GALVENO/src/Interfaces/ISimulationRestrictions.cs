@@ -1,0 +1,11 @@
+using System.ServiceModel;
+
+namespace GALVENO.Interfaces
+{
+    public interface ISimulationRestrictions
+    {
+        void RestrictionChecking(IHostingEnvironment hostingEnvironment);
+        void FitnessChecking(IOrganism organism);
+     
+    }
+}
