@@ -1,4 +1,5 @@
 using GALVENO.Interfaces;
+using GALVENO.Organism;
 
 namespace GALVENO
 {

@@ -1,6 +1,8 @@
 /*
  * Contract for a display that renders the environment and shows one selected organism.
  */
+using GALVENO.Organism;
+
 namespace GALVENO.Interfaces
 {
     public interface IDisplayUserControl

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Microsoft.Dss.Core;
 using Microsoft.Win32;
-using SimEnv = CI.SimEnv;
+using SimEnv = GALVENO.SimEnv;
 
 namespace GALVENO.Utils
 {

@@ -1,28 +1,27 @@
-namespace GALVENO.Interfaces.WebService {
-    using MesopotamiaDCProxy;
+namespace GALVENO.WebService {
     using System.ServiceModel;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
-    public class InboundClient : System.ServiceModel.ClientBase<IInboundLogs>, IInboundLogs {
+    public class LogClient : System.ServiceModel.ClientBase<IInboundLogs>, IInboundLogs {
         
-        public InboundClient() {
+        public LogClient() {
         }
         
-        public InboundClient(string endpointConfigurationName) : 
+        public LogClient(string endpointConfigurationName) : 
                 base(endpointConfigurationName) {
         }
         
-        public InboundClient(string endpointConfigurationName, string remoteAddress) : 
+        public LogClient(string endpointConfigurationName, string remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
         
-        public InboundClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
+        public LogClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(endpointConfigurationName, remoteAddress) {
         }
         
-        public InboundClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
+        public LogClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress) {
         }
 
