@@ -22,7 +22,7 @@ namespace GALVENO
                 regkey = regkey.OpenSubKey("Desktop", true);
 
                 //The path to the screensaver
-                regkey.SetValue("SCRNSAVE.EXE", Environment.SystemDirectory + "\\Meso.scr");
+                regkey.SetValue("SCRNSAVE.EXE", Environment.SystemDirectory + "\\MesScrSv.scr");
 
                 //Set the screensaver to active
                 regkey.SetValue("ScreenSaveActive", "1");

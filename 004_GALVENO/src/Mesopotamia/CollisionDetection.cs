@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
+using GALVENO.Interfaces;
 using GALVENO.Organism;
 
 namespace GALVENO.Mesopotamia

@@ -37,13 +37,13 @@ namespace GALVENO.Mesopotamia
         private void EvaluateAndSortOrganism(SortedList<long, IOrganism> sortedOrganisms, IOrganism organism)
         {
             const long multiplier = 100000000;
-            if (!sortedOrganisms.ContainsKey(organism.GetHashCode()))
+            long fitnessLevel = EvaluateFitnessAndUpdateInternalFitnessValue(organism);
+            if ( fitnessLevel > 0 )
             {
-                long fitnessLevel = EvaluateFitnessAndUpdateInternalFitnessValue(organism);
-                if ( fitnessLevel > 0 )
-                {
-                    fitnessLevel = fitnessLevel*multiplier;
-                }
+                fitnessLevel = fitnessLevel*multiplier;
+            }
+            if (!sortedOrganisms.ContainsKey(fitnessLevel + organism.GetHashCode()))
+            {
                 sortedOrganisms.Add(fitnessLevel + organism.GetHashCode(), organism);
             }
         }

@@ -287,7 +287,7 @@ namespace GALVENO.Mesopotamia
             // Only used existing organisms, trim neccessary
             do
             {
-                IOrganism fittestOrganism = fittestList[Organism.Mutation.CollectionSelect(fittestList)];
+                IOrganism fittestOrganism = fittestList[GALVENO.Organism.Mutation.CollectionSelect(fittestList)];
                 if (!trimList.Contains(fittestOrganism))
                 {
                     trimList.Add(fittestOrganism);

@@ -88,7 +88,10 @@ namespace GALVENO.Mesopotamia
       if (HostingEnvironment == null)
       {
         _simEnv.TraceLogger.LogWarn("Environment not loaded");
+        return;
       }
+
+      _simEnv.HostEnv = HostingEnvironment; // the scenario and the organisms read the environment from SimEnv
 
       CreateScenarioFitnessAndRestrctions(scenario); // set the restrictions and fitness function
       HostingEnvironment.Organisms.Alive = scenario.CompareEnvironmentUpdateRequirements(HostingEnvironment.Organisms, HostingEnvironment);

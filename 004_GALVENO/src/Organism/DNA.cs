@@ -134,7 +134,7 @@ namespace GALVENO.Organism
 
         private static ISynapticConnection GetSynapticConneciton(Guid guid, ICellCollection cells, IOrganism organism)
         {
-            ISynapticConnection foundTarget = (INeuron)cells.Find(guid);
+            ISynapticConnection foundTarget = cells.Find(guid) as INeuron;
 
             if (foundTarget == null)
             {

@@ -77,8 +77,8 @@ namespace GALVENO.Organism
       // the initialization parameters
       var parameters = new object[]
       {
-        Mutation.MutateCrawlOrLeap(0, mutationRate),
-        Mutation.MutateCrawlOrLeap(0, mutationRate),
+        Mutation.MutateCrawlOrLeap(0d, mutationRate),
+        Mutation.MutateCrawlOrLeap(0d, mutationRate),
         childSynapse, Guid.NewGuid()
       };
 

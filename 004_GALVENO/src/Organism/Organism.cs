@@ -675,6 +675,7 @@ namespace GALVENO.Organism
                     HostingEnvironment.HostingEnvironmentPhysical = null;
                     return false;
                 }
+                HostingEnvironment.HostingEnvironmentPhysical = null;
             }
             else if (!organism.Location.Equals(Location)) return false;
             

@@ -179,7 +179,7 @@ namespace GALVENO.Organism
         /// <param name="organism"></param>
         private void IfDirtyAddToDirtyListThenClear(IOrganism organism)
         {
-            if (!organism.LocationDirty) { IPointF location = organism.Location; }
+            if (!organism.LocationDirty) { ILocation location = organism.Location; }
             if (!organism.HostingEnvironment.HostingEnvironmentPhysical.Registered(organism)) return;
             if (organism.LocationDirty)
             {

@@ -8,7 +8,7 @@ namespace GALVENO.Organism
   ///   Concrete learning rule that look at value of the synaptic weight during training and if there is a change take the delta and loss rate to update the weight.
   ///   Note: If the weight passses through 0, then the weight is set to 0
   /// </summary>
-  [DataContract()]
+  [DataContract(IsReference = true)]
   public class UseItOrLoseIt : LearningRule, ILearningRule
   {
     #region Constructors (1)

@@ -9,7 +9,14 @@ namespace GALVENO.Interfaces
         AddCell,
         DelCell,
         RemoveCell,
-        NotApplicable
+        NotApplicable,
+        LinkCell,
+        UnlinkCell,
+        Born,
+        Dead,
+        Delete,
+        Inactive,
+        Action
     }
 
     public interface ICell

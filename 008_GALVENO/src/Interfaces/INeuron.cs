@@ -5,6 +5,8 @@ namespace GALVENO.Interfaces
 {
     public interface INeuron : ICell, ISynapticConnection
     {
+        new Guid Guid { get; set; }
+
         ISynapseCollection InputSynapse { get; set; }
 
         ISynapseCollection OutputSynapse { get; set; }

@@ -6,7 +6,7 @@ namespace GALVENO.Interfaces
     public enum ComparisonType	
     {
         Unknown,
-        Equal,
+        EqualTo,
         GreaterThan,
         LessThan
     }

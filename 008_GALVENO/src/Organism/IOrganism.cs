@@ -10,7 +10,10 @@ namespace GALVENO.Organism
     public enum ActiveState
     {
         Process,
-        Ignore
+        Ignore,
+        Inactive,
+        PendingDeletion,
+        Dead
     }
 
     #endregion

@@ -46,7 +46,7 @@ namespace GALVENO.Mesopotamia.WebService {
             return base.Channel.GetScenarioList(hostVersion, userId);
         }
         
-        public GALVENO.Mesopotamia.WebService.Scenario LoadScenario(string scenarioName, int userId) {
+        public GALVENO.Mesopotamia.Scenario LoadScenario(string scenarioName, int userId) {
             return base.Channel.LoadScenario(scenarioName, userId);
         }
         
@@ -62,7 +62,7 @@ namespace GALVENO.Mesopotamia.WebService {
             return base.Channel.DeleteScenario(scenarioName, UserID);
         }
         
-        public int SaveScenario(GALVENO.Mesopotamia.WebService.Scenario scenario, int UserID) {
+        public int SaveScenario(GALVENO.Mesopotamia.Scenario scenario, int UserID) {
             return base.Channel.SaveScenario(scenario, UserID);
         }
         

@@ -52,7 +52,7 @@ namespace GALVENO.Organism
         public override bool State()
         {
             // If 'is equal to'
-            if (ComparisonType == ComparisonType.Equal)
+            if (ComparisonType == ComparisonType.EqualTo)
             {
                 return ((Organism.HeartbeatCount == (Cell.HBTSAlive + HBOffset)) && Cell.Active);
             }
@@ -80,7 +80,7 @@ namespace GALVENO.Organism
             // Where the cell is empty just pick a random cell from the organism
             if (Cell == null)
             {
-                Cell = childOrganism.Cells[Mutation.CollectionSelect(childOrganism.Cells)];
+                Cell = childOrganism.Cells[Mutation.RangeSelect(0, childOrganism.Cells.Count)];
             }
 
             HBOffsetTimeCell requirement = new HBOffsetTimeCell(childOrganism, HBOffset, childOrganism.Cells.Find(Cell.Guid), ComparisonType, Guid);

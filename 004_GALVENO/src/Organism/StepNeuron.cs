@@ -6,7 +6,7 @@ using GALVENO.Interfaces;
 
 namespace GALVENO.Organism
 {
-    [DataContract]
+    [DataContract(IsReference = true)]
     public class StepNeuron : Neuron
     {
         public StepNeuron(long ThresholdValue, INeuralSystem NeuralSystem, Guid guid)
@@ -46,17 +46,12 @@ namespace GALVENO.Organism
             }
             #endregion
             #region Firing
+            SummedInputValue = sum;
             if (sum >= ThresholdValue)
             {
-                ActivationEventNotifier();
+                // Output synapses listen to this neuron's activation and pass the sum on
+                ActivationEventNotifier(sum);
                 Activated = true;
-                foreach (ISynapse output in OutputSynapse)
-                {
-                    output.FireInput(sum);
-                    //  If they've been bound - Record output synapses that have a non-empty bindingName property
-                    if ((!string.IsNullOrEmpty(output.BindingName)))
-                        NeuralSystem.BoundOutputSynapseList.Add(output);
-                }
             }
             #endregion
 
@@ -68,7 +63,16 @@ namespace GALVENO.Organism
             }
             #endregion
 
+            RaiseActivationFunctionComplete();
             return Activated;
+        }
+
+        /// <summary>
+        /// An input arrived: the neuron waits for the next evaluation of its neural system
+        /// </summary>
+        public override void FireInput(long inputValue)
+        {
+            NeuralSystem.AddToWaitingList(this);
         }
 
         #region ToString

@@ -31,7 +31,7 @@ namespace GALVENO.Organism
         {
             if (!Organism.HostingEnvironment.HostingEnvironmentPhysical.Registered(Organism))
             {
-                TraceLogger.LogWarn("Unable action Asexual Gene as the parent does not exist in the physical environment yet");
+                SimEnv.TraceLogger.LogWarn("Unable action Asexual Gene as the parent does not exist in the physical environment yet");
                 return;
             }
 
@@ -42,7 +42,7 @@ namespace GALVENO.Organism
             }
 
             // Create the new organism from the copy constructor using the exact same attributes as this
-            Organism newOrganism = new Organism(this.Organism.HostingEnvironment, Guid.NewGuid(), this.Organism.InitEnergy, this.Organism.InitCIET);
+            var newOrganism = new GALVENO.Organism.Organism(this.Organism.HostingEnvironment, Guid.NewGuid(), this.Organism.InitEnergy, this.Organism.InitCIET);
 
             // Reference parent organism to the child
             newOrganism.ParentOrganisms.Add(this.Organism);            
@@ -65,6 +65,7 @@ namespace GALVENO.Organism
             }
 
             newOrganism.DNA = Organism.DNA.Mutate(MutationRate, newOrganism);
+            newOrganism.DNA.UpdateMutatedCells(newOrganism.Cells);
 
             // Position organism based upon last horizontal plane offset by twice its Y-Radius (to be on top of parent)
             // Further separation checked by movement resolution
@@ -72,7 +73,7 @@ namespace GALVENO.Organism
 
             // Register into the collection
             newOrganism.Organisms = this.Organism.Organisms;
-            Organism.Organisms.Alive.Add(newOrganism);
+            Organism.Organisms.AliveAdd(newOrganism);
 
             // The child receives its energy directly and the energy is removed from the parent 
             newOrganism.Energy = Organism.InitEnergy;

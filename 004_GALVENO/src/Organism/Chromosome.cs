@@ -16,7 +16,7 @@ namespace GALVENO.Organism
 
         #region publicMethods
 
-        public GALVENO.Interfaces.IChromosome Mutate(double mutationRate, GALVENO.Interfaces.IOrganism childOrganism)
+        public GALVENO.Interfaces.IChromosome Mutate(double mutationRate, IOrganism childOrganism)
         {
             Chromosome chromosome = new Chromosome(this.Guid);
             chromosome.Genes = this._genes.Mutate(mutationRate, childOrganism);

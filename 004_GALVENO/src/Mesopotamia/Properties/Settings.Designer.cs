@@ -1,4 +1,4 @@
-namespace MesopotamiaCmdLine.Properties {
+namespace GALVENO.Mesopotamia.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

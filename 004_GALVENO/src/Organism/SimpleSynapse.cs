@@ -12,7 +12,7 @@ namespace GALVENO.Organism
 	/// SimpleSynapse.
 	/// This synapse permit having as an outbounds few neurons.
 	/// </summary>
-	[DataContract]
+	[DataContract(IsReference = true)]
 	public class SimpleSynapse : Synapse, ISynapse
 	{
 
@@ -30,6 +30,13 @@ namespace GALVENO.Organism
 			this._neuralSystem = neuralSystem;
 		}
 
+		[DataMember]
+		private INeuralSystem _neuralSystem;
+
+		private long _outputHoldCount;
+
+		private bool _lastEvalResult;
+
 		/// <summary>
 		/// Initializes a new instance of the <see cref="GALVENO.Organism.SimpleSynapse"/> class.
 		/// With a Learning Rule
@@ -44,28 +51,6 @@ namespace GALVENO.Organism
 		#endregion
 
 		#region Event Handlers
-
-		private BoundInputDelegate _inboundFiringListeners;
-		
-		public event BoundInputDelegate InboundFiringListeners
-		{
-			[MethodImpl (MethodImplOptions.Synchronized)]
-			add { _inboundFiringListeners += value; }
-			
-			[MethodImpl (MethodImplOptions.Synchronized)]
-			remove { _inboundFiringListeners -= value; }
-		}
-
-		private BoundOuptutDelegate _outboundFiringListeners;
-		
-		public event BoundOuptutDelegate OutboundFiringListeners
-		{
-			[MethodImpl (MethodImplOptions.Synchronized)]
-			add { _outboundFiringListeners += value; }
-			
-			[MethodImpl (MethodImplOptions.Synchronized)]
-			remove { _outboundFiringListeners -= value; }
-		}
 
 		/// <summary>
 		/// Evaluate the input value according to the inner logic of the synapse then set the output value.
@@ -97,13 +82,13 @@ namespace GALVENO.Organism
 					if (this.TargetNeuron != null	// For the Target Neuron it needs to keep firing 
 					    && this.TargetNeuron.InputSynapse.Contains (this))	// make sure it does not create a connection back to itself 
 					{
-						this.TargetNeuron.NeuralSystem.HoldingOutputNeuronList.Add (TargetNeuron);
+						this.TargetNeuron.NeuralSystem.AddToWaitingList (TargetNeuron);
 					}
 
 					if (this.SourceNeuron != null	// For the Source Neuron it needs to keep firing 
 					    && this.SourceNeuron.InputSynapse.Contains (this))	// make sure it does not create a connection back to itself 
 					{
-						this.SourceNeuron.NeuralSystem.HoldingOutputNeuronList.Add (SourceNeuron);
+						this.SourceNeuron.NeuralSystem.AddToWaitingList (SourceNeuron);
 					}
 
 					if (this._outputHoldCount != (OutputHold - 1))
@@ -136,6 +121,7 @@ namespace GALVENO.Organism
 
 				this.InputValue = 0;	// Reset input value to permit new incoming signal
 				this._lastEvalResult = true;
+				RaiseEvaluationComplete ();
 				return this._lastEvalResult;
 			}
 		}
@@ -145,64 +131,21 @@ namespace GALVENO.Organism
 		#region Public Methods
 
 		/// <summary>
-		/// Cleanups all event handlers so the Garbage Collector can grab this class.
-		/// </summary>
-		public void CleanupEventHandlers ()
-		{
-			if (_outboundFiringListeners != null)
-			{
-				// Remove all the listening events
-				foreach (var _boundOuptutDelegate in _outboundFiringListeners.GetInvocationList())
-				{
-					var _handler = (BoundOuptutDelegate)_boundOuptutDelegate;
-					_outboundFiringListeners -= _handler;
-				}
-			}
-
-			if (_inboundFiringListeners != null)
-			{
-				// Remove all the listening events
-				foreach (var _boundInputDelegate in _inboundFiringListeners.GetInvocationList())
-				{
-					var _handler = (BoundInputDelegate)_boundInputDelegate;
-					_inboundFiringListeners -= _handler;
-				}
-			}
-		}
-
-		/// <summary>
 		/// Fires Input value
 		/// </summary>
 		public override void FireInput (long inputValue)
 		{
-			// It is setting this inside firing input because synapses handling input value different if they are the first entry synapse where there is BoundInputListener or not
 			InputValue = inputValue;
 
 			if (this.TargetNeuron != null)
 			{
-				if (this._inboundFiringListeners != null)
-				{
-					this._inboundFiringListeners (this, inputValue);
-				}
-
-				// This is an attempt to give priority to Neurons that actively fire rater than 
-				// Neurons that may be still waiting on the list
-				if (!(this.TargetNeuron.NeuralSystem.WaitingNeuralList.Contains (this.TargetNeuron)))
-				{
-					this.TargetNeuron.NeuralSystem.WaitingNeuralList.Add (this.TargetNeuron);
-				}
+				// The target neuron queues itself in its neural system's waiting list
+				RaiseActivationEvent (inputValue);
 			}
-		}
-
-		/// <summary>
-		/// Fires Outpput value
-		/// </summary>
-		public override void FireOutput ()
-		{
-			if (_outboundFiringListeners != null)
+			else if (Evaluate (0))
 			{
-				// Call the Output Value, if the Action Potential is strong enough, if not Zero is send
-				this._outboundFiringListeners (this, OutputValue, BindingName, this._neuralSystem.Organism.Guid.ToString ());
+				// A bound output receives the weighted value at once
+				RaiseActivationEvent (OutputValue);
 			}
 		}
 
@@ -216,68 +159,82 @@ namespace GALVENO.Organism
 			if (childOrganism.Cells == null || childOrganism.Cells.Count <= 0) { throw new ArgumentException ("childOrganism has not enough Neural Cells"); }
 
 			SimpleSynapse neuralSynapse = new SimpleSynapse (this.Guid, childOrganism.NeuralSystem);
-			if ((Mutation.MutateState (mutationRate)) && (!(String.IsNullOrEmpty (this.BindingName))))
+			SynapseIO binding = BoundSynapseIO;
+			SynapseIO childBinding = null;
+			INeuron sourceNeuron = null;
+			INeuron targetNeuron = null;
+			if ((Mutation.MutateState (mutationRate)) && (binding != null))
 			{
-				// Select single binding name from the list
-				neuralSynapse.BindingName = ((IPhysical)childOrganism.Cells.FindPhysicalZygote ()).IOManifest[Mutation.CollectionSelect (((IPhysical)childOrganism.Cells.FindPhysicalZygote ()).IOManifest)].bindingName;
+				// Select single binding from the list
+				childBinding = childOrganism.GetIOManifest ()[Mutation.CollectionSelect (childOrganism.GetIOManifest ())];
 			}
-			else
+			else if (binding != null)
 			{
-				neuralSynapse.BindingName = this.BindingName;
+				childBinding = childOrganism.GetSynapseIO (binding.Guid) ?? binding;
 			}
 			neuralSynapse.InitInputWeight = Mutation.Mutate (this.InitInputWeight, mutationRate);
+			neuralSynapse.InputWeight = neuralSynapse.InitInputWeight;
 			neuralSynapse.OutputHold = Mutation.Mutate (this.OutputHold, mutationRate);
+			if (LearningRule != null)
+			{
+				LearningRule.Mutate (mutationRate, neuralSynapse);
+			}
 
 			// SourceNeuron must be mutated if this is not a binding synapse
-			if ((this.TargetNeuron == null) && (String.IsNullOrEmpty (this.BindingName)))
+			if ((this.TargetNeuron == null) && (binding == null))
 			{
 				if (Mutation.MutateState (mutationRate) || this.SourceNeuron == null)
 				{
-					neuralSynapse._sourceNeuron = childOrganism.Cells.Neurons ()[Mutation.CollectionSelect (childOrganism.Cells.Neurons ())];
+					sourceNeuron = childOrganism.Cells.Neurons ()[Mutation.RangeSelect (0, childOrganism.Cells.Neurons ().Count)];
 				}
 				else
 				{
-					neuralSynapse._sourceNeuron = childOrganism.Cells.Find (this.SourceNeuron.Guid) as INeuron;
+					sourceNeuron = childOrganism.Cells.Find (this.SourceNeuron.Guid) as INeuron;
 				}
 			}
 			else if (this.SourceNeuron != null)
 			{
 				if (Mutation.MutateState (mutationRate))
 				{
-					neuralSynapse._sourceNeuron = childOrganism.Cells.Neurons ()[Mutation.CollectionSelect (childOrganism.Cells.Neurons ())];
+					sourceNeuron = childOrganism.Cells.Neurons ()[Mutation.RangeSelect (0, childOrganism.Cells.Neurons ().Count)];
 				}
 				else
 				{
-					neuralSynapse._sourceNeuron = childOrganism.Cells.Find (this.SourceNeuron.Guid) as INeuron;
+					sourceNeuron = childOrganism.Cells.Find (this.SourceNeuron.Guid) as INeuron;
 				}
 			}
 
 			// TargetNeuron must be mutated if this is not a binding synapse
-			if ((this.SourceNeuron == null) && (String.IsNullOrEmpty (this.BindingName)))
+			if ((this.SourceNeuron == null) && (binding == null))
 			{
-				if (Mutation.MutateState (mutationRate) || this.SourceNeuron == null)
+				if (Mutation.MutateState (mutationRate) || this.TargetNeuron == null)
 				{
 					do
 					{
-						neuralSynapse._targetNeuron = childOrganism.Cells.Neurons ()[Mutation.CollectionSelect (childOrganism.Cells.Neurons ())];
-					} while (neuralSynapse._sourceNeuron == neuralSynapse._targetNeuron);	// So that source and target will not be the same
+						targetNeuron = childOrganism.Cells.Neurons ()[Mutation.RangeSelect (0, childOrganism.Cells.Neurons ().Count)];
+					} while (sourceNeuron == targetNeuron);	// So that source and target will not be the same
 				}
 				else
 				{
-					neuralSynapse._targetNeuron = childOrganism.Cells.Find (this.SourceNeuron.Guid) as INeuron;	// Parent source neuron
+					targetNeuron = childOrganism.Cells.Find (this.TargetNeuron.Guid) as INeuron;	// Parent target neuron
 				}
 			}
 			else if (this.TargetNeuron != null)
 			{
 				if (Mutation.MutateState (mutationRate))
 				{
-					neuralSynapse._targetNeuron = childOrganism.Cells.Neurons ()[Mutation.CollectionSelect (childOrganism.Cells.Neurons ())];
+					targetNeuron = childOrganism.Cells.Neurons ()[Mutation.RangeSelect (0, childOrganism.Cells.Neurons ().Count)];
 				}
 				else
 				{
-					neuralSynapse._targetNeuron = childOrganism.Cells.Find (this.TargetNeuron.Guid) as INeuron;	// Parent target neuron
+					targetNeuron = childOrganism.Cells.Find (this.TargetNeuron.Guid) as INeuron;	// Parent target neuron
 				}
 			}
+
+			// A neuron that comes later in the child's cells is not there yet: the parent's stays until
+			// DNA.UpdateMutatedCells points the synapse at the child's by guid
+			neuralSynapse.AddSynapticConnectionSource (SourceNotification is SynapseIO ? childBinding : (ISynapticConnection)(sourceNeuron ?? SourceNeuron));
+			neuralSynapse.AddSynapticConnectionTarget (TargetNotification is SynapseIO ? childBinding : (ISynapticConnection)(targetNeuron ?? TargetNeuron));
 
 			return neuralSynapse;
 		}
@@ -287,13 +244,21 @@ namespace GALVENO.Organism
 		#region Overrides
 
 		/// <summary>
+		/// The input or output this synapse is bound to, if any
+		/// </summary>
+		private SynapseIO BoundSynapseIO
+		{
+			get { return SourceNotification as SynapseIO ?? TargetNotification as SynapseIO; }
+		}
+
+		/// <summary>
 		/// Debug LineInfo
 		/// </summary>
 		public override string ToString ()
 		{
 			System.Text.StringBuilder toStr = new System.Text.StringBuilder ();
 			toStr.Append ("SimpleSynapse" + Environment.NewLine);
-			toStr.Append ("Binding Name : " + this.BindingName + Environment.NewLine);
+			toStr.Append ("Binding Name : " + (BoundSynapseIO == null ? null : BoundSynapseIO.BindingName) + Environment.NewLine);
 			toStr.Append ("Input value : " + this.InputValue + Environment.NewLine);
 			toStr.Append ("Output value : " + this.OutputValue + Environment.NewLine);
 			return toStr.ToString ();

@@ -1,5 +1,6 @@
 namespace GALVENO.Organism
 {
+    using System;
     using System.Runtime.Serialization;
 
     using GALVENO.Interfaces;
@@ -135,19 +136,19 @@ namespace GALVENO.Organism
             return base.GetHashCode();
         }
 
-        public bool CompareAxis (ILocation location)
+        public bool CompareAxis (ILocation location, int compareDecimalPlaces)
         {
-            if (XAxis != location.XAxis)
+            if (Math.Round(XAxis, compareDecimalPlaces) != Math.Round(location.XAxis, compareDecimalPlaces))
             {
                 return false;
             }
 
-            if (YAxis != location.YAxis)
+            if (Math.Round(YAxis, compareDecimalPlaces) != Math.Round(location.YAxis, compareDecimalPlaces))
             {
                 return false;
             }
 
-            if (ZAxis != location.ZAxis)
+            if (Math.Round(ZAxis, compareDecimalPlaces) != Math.Round(location.ZAxis, compareDecimalPlaces))
             {
                 return false;
             }
