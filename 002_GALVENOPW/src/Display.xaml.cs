@@ -63,10 +63,11 @@ namespace GALVENO.PW
       MenuPause.IsChecked = _simEnv.PauseState;
       _simEnv.OnPauseEvent += SimEnvOnPauseEvent;
       _simEnv.OnMainLoopStartEvent += OnMainLoopStartEvent;
+      _simEnv.OnSetSelectedOrganismEvent += organism => _uiDispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() => genes2D.DisplaySelectedItem(organism)));
       bootStrap.ManifestStarted += ManifestLoaded;
       Closing += ExitApp_Handler;
       Indicitive.IsChecked = true;
-      ((NNetViewModel)nnWPF.DataContext).NeuralNetworkDisplayMode = NeuralNetworkDisplayMode.Indicative;
+      ((NNetViewModel)nnWPF.DataContext).NeuralNetworkDisplayMode = NeuralNetworkDisplayMode.Indicitive;
       CheckLaunchMode();
       _simEnv.StartTime = GetRunTime();
       if (Globals.IsAlreadyRunning())
@@ -252,7 +253,7 @@ namespace GALVENO.PW
           Off.IsChecked = true;
           break;
         case "Indicitive":
-          mode = NeuralNetworkDisplayMode.Indicative;
+          mode = NeuralNetworkDisplayMode.Indicitive;
           Indicitive.IsChecked = true;
           break;
         case "Real Time":

@@ -13,7 +13,6 @@ using System.Threading;
 using System.Windows.Threading;
 using GALVENO.Interfaces;
 using System.Windows.Media.Effects;
-using Display;
 
 namespace GALVENO.PW
 {
@@ -80,7 +79,7 @@ namespace GALVENO.PW
                     }
                     else
                     {
-                        TraceLogger.LogWarn("Unable to acquire lock on hostingEnvironment.Organisms.Dead");
+                        _simEnv.TraceLogger.LogWarn("Unable to acquire lock on hostingEnvironment.Organisms.Dead");
                     }
                 }
                 finally
@@ -90,7 +89,7 @@ namespace GALVENO.PW
             }
             else
             {
-                TraceLogger.LogWarn("Unable to acquire lock on hostingEnvironment.Organisms.Alive");
+                _simEnv.TraceLogger.LogWarn("Unable to acquire lock on hostingEnvironment.Organisms.Alive");
             }
 			
 			foreach (IOrganism organism in _drawOrgansisms)

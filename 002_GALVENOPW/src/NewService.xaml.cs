@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Navigation;
-using Globals;
 
 namespace GALVENO.PW
 {
@@ -23,7 +22,7 @@ namespace GALVENO.PW
 			{
 				_navService = NavigationService.GetNavigationService(this);
 			}
-			SimEnv.Instance.UsingHW = true;
+			SimEnv.Instance.UsingHW = Display.Bootstrap.UsingHW = true;
 			Globals.BreakTime = new TimeSpan(0, 5, 0);
 			Display.Bootstrap.ContractName		= "http://schemas.tempuri.org/2009/08/irobotcontroller.html";
 			Display.Bootstrap.ManifestName		= "iRobotController.manifest.xml";

@@ -8,7 +8,7 @@ namespace GALVENO.PW
         public StatusControl()
         {
             InitializeComponent();
-            DataContext = new Controls.StatusControlViewModel();
+            DataContext = new ViewModels.StatusControlViewModel();
         }
     }
 }

@@ -11,6 +11,7 @@ using System.Windows;
 using System.Windows.Controls;
 
 using GALVENO.Interfaces;
+using GALVENO.Organism;
 
 namespace GALVENO.PWControls
 {

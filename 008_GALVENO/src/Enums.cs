@@ -26,7 +26,8 @@ namespace GALVENO
         Gui,
         ScreenSaver,
         WCFService,
-        Unknown
+        Unknown,
+        UserLaunch
     }
 
     #endregion

@@ -69,6 +69,7 @@ namespace GALVENO
         public static bool ContinousRestart = true;
         public static TimeSpan BreakTime = new TimeSpan();
         public static TimeSpan CriticalAcquireLockTimeout = new TimeSpan(0,0,60);
+        public static TimeSpan UINonCriticalAcquireLockTimeout = new TimeSpan(0, 0, 0, 0, 100);
         public static LaunchType LaunchedFrom = LaunchType.Unknown;
         public static TimeSpan StartupRoboticsTimeout = new TimeSpan(0,5,0);
         static Mutex _runningMutex;

@@ -1,6 +1,7 @@
 using System;
 using GALVENO.Interfaces;
-using Mesopotamia;
+using GALVENO.Misc;
+using GALVENO.Organism;
 
 namespace GALVENO.PW.Models {
   /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows;
-using Globals;
 using GALVENO.Organism;
 
 namespace GALVENO.PW.Models

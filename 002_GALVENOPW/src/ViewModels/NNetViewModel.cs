@@ -78,7 +78,7 @@ namespace GALVENO.PW.ViewModels
             case NeuralNetworkDisplayMode.Off:
               _dispatcherPriority = DispatcherPriority.Inactive;
               break;
-            case NeuralNetworkDisplayMode.Indicative:
+            case NeuralNetworkDisplayMode.Indicitive:
               _dispatcherPriority = DispatcherPriority.Background;
               break;
             case NeuralNetworkDisplayMode.RealTime:
@@ -129,7 +129,7 @@ namespace GALVENO.PW.ViewModels
     {
       _currentOrganism.NeuralSystem.NeuralSystemUpdateHandler += NeuralSystemUpdateHandler;
       if (_clearTimer != null) _clearTimer.Dispose();
-      if(NeuralNetworkDisplayMode != NeuralNetworkDisplayMode.Indicative)
+      if(NeuralNetworkDisplayMode != NeuralNetworkDisplayMode.Indicitive)
       { 
         _currentOrganism.NeuralSystem.NotifyEvaluationStop += NeuralSystemEvaluationStop;
         return;

@@ -13,7 +13,6 @@ namespace GALVENO.Organism
     [DataContract(IsReference = true)]
     public class SimpleNeuralSystem : INeuralSystem
     {
-        private readonly object _waitingLock = new object();
         private NeuronCollection _waitingNeuralList;
         private NeuronCollection _processedNeuronList;
         private uint _neuralHeartbeat;
@@ -55,7 +54,7 @@ namespace GALVENO.Organism
             Raise(NotifyEvaluationStart);
 
             INeuron[] waiting;
-            lock (_waitingLock)
+            lock (this)
             {
                 waiting = WaitingNeuralList.ToArray();
                 WaitingNeuralList.Clear();
@@ -74,7 +73,7 @@ namespace GALVENO.Organism
 
         public void AddToWaitingList(INeuron neuron)
         {
-            lock (_waitingLock)
+            lock (this)
             {
                 if (Neurons.Contains(neuron) && !WaitingNeuralList.Contains(neuron))
                 {
@@ -96,7 +95,7 @@ namespace GALVENO.Organism
 
         public void DelNeuron(INeuron neuron)
         {
-            lock (_waitingLock)
+            lock (this)
             {
                 WaitingNeuralList.Remove(neuron);
             }
@@ -110,7 +109,8 @@ namespace GALVENO.Organism
 
         /// <summary>
         /// Mutates the (copied) network of a child: at the mutation rate it grows a new synapse,
-        /// with a learning rule, between two of its neurons or a neuron and one of its inputs and outputs.
+        /// with a learning rule, between two of its neurons or a neuron and one of its inputs and outputs;
+        /// it joins the neural system's synapses when its neuron is born.
         /// </summary>
         public void Mutate(double mutationRate, IOrganism parentOrganism)
         {
@@ -142,7 +142,6 @@ namespace GALVENO.Organism
                 neuron.OutputSynapse.Add(synapse);
                 if (other is INeuron) ((INeuron)other).InputSynapse.Add(synapse);
             }
-            Synapses.Add(synapse);
         }
 
         private static void Raise(Action handler)

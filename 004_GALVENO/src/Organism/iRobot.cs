@@ -29,8 +29,11 @@ namespace GALVENO.Organism
             iRobot cell = new iRobot(childOrganism, this.Guid);
             cell.Guid = this.Guid;
             // The child keeps the parent's IO, so synapses find their endpoints by guid
-            cell._ioManifest = new SynchronizedCollection<SynapseIO>(
-                _ioManifest.Select(io => new SynapseIO(io.BindingName, io.ShortName, io.Description, io.Guid)));
+            cell._ioManifest.Clear();
+            foreach (SynapseIO io in _ioManifest)
+            {
+                cell._ioManifest.Add(new SynapseIO(io.BindingName, io.ShortName, io.Description, io.Guid));
+            }
             return cell;
         }
 

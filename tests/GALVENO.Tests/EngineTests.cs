@@ -1,0 +1,98 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GALVENO.Interfaces;
+using GALVENO.Mesopotamia;
+using GALVENO.Misc;
+using GALVENO.Organism;
+using Xunit;
+
+namespace GALVENO.Tests
+{
+    public class EngineTests : IDisposable
+    {
+        public void Dispose()
+        {
+            World.Reset();
+        }
+
+        [Fact]
+        public void ScenarioOrganismIsBornAndItsNeuronDrivesTheRobotForward()
+        {
+            var scenario = World.LoadScenario("Clean my house");
+            var host = World.Host(scenario);
+            var robot = World.Place<iRobot>(scenario, host, new Location(1, 0, 1))[0];
+            var forward = new List<long>();
+            robot.GetSynapseIO(Globals.IROBOTFORWARD).ActivationEvent += forward.Add;
+
+            World.Run(host, 2);
+
+            Assert.True(robot.Born);
+            Assert.True(host.HostingEnvironmentPhysical.Registered(robot));
+            Assert.Equal(2u, robot.HeartbeatCount);
+            Assert.NotEmpty(forward);
+            Assert.True(forward.Last() > 0);
+        }
+
+        [Fact]
+        public void ReproductionGivesAMutatedChildWiredToItsOwnCellsAndMakesTheParentFittest()
+        {
+            var scenario = World.LoadScenario("Clean my house");
+            var host = World.Host(scenario);
+            var parent = World.Place<iRobot>(scenario, host, new Location(1, 0, 1))[0];
+            World.Run(host, 1);
+            var gene = parent.DNA.Chromosomes.SelectMany(c => c.Genes).OfType<GeneReproductionAsexual>().Single();
+            gene.MutationRate = 1;
+            parent.Energy = parent.InitEnergy * 2;
+
+            gene.Action();
+
+            var child = host.Organisms.Alive.Single(o => o != parent);
+            Assert.Contains(parent, child.ParentOrganisms);
+            Assert.Equal(parent.InitEnergy, child.Energy);
+            Assert.Equal(parent.InitEnergy, parent.Energy);
+            Assert.False(child.DNA.EqualsValueTypes(parent.DNA));
+            var childEnds = new HashSet<object>(child.Cells.Cast<object>().Concat(child.GetIOManifest()));
+            var geneNeurons = child.DNA.Chromosomes.SelectMany(c => c.Genes).OfType<GeneCellular>().Select(g => g.Cell).OfType<INeuron>();
+            foreach (var synapse in geneNeurons.SelectMany(n => n.InputSynapse.Concat(n.OutputSynapse)))
+            {
+                Assert.True(synapse.SourceNotification == null || childEnds.Contains(synapse.SourceNotification));
+                Assert.True(synapse.TargetNotification == null || childEnds.Contains(synapse.TargetNotification));
+            }
+
+            var fittest = new CollisionDetection().Fittest(host.Organisms);
+            Assert.Same(parent, fittest[0]);
+            Assert.Equal(child.InitEnergy, parent.FitnessValue);
+            Assert.Equal(0, child.FitnessValue);
+        }
+
+        [Fact]
+        public void APassRunsSavesTheFittestAndTheNextPassLoadsThem()
+        {
+            var scenario = World.LoadScenario("Clean my house");
+            File.Delete(World.DalFile("Clean my house"));
+            Globals.BreakTime = TimeSpan.FromSeconds(1);
+
+            scenario.FitnessFunction = "CI.Misc.MockFitnessFunction";
+            var first = new ScenarioHostBootstrap();
+            first.Start(new MockHostingEnvironmentPhysical(), scenario, new List<Guid>());
+            SimEnv.Instance.ClearBreakFlag();
+
+            Assert.True(first.HostingEnvironment.SystemHeartBeat > 0);
+            Assert.All(first.HostingEnvironment.Organisms.Alive, o => Assert.Equal(o.InitCIET, o.FitnessValue));
+            Assert.True(File.Exists(World.DalFile("Clean my house")));
+
+            scenario.Load();
+            scenario.FitnessFunction = "CI.Misc.MockFitnessFunction";
+            var second = new ScenarioHostBootstrap();
+            second.Start(new MockHostingEnvironmentPhysical(), scenario, new List<Guid>());
+
+            var alive = second.HostingEnvironment.Organisms.Alive;
+            Assert.Equal(scenario.FallBackOrganisms.Count, alive.Count);
+            Assert.All(alive, o => Assert.DoesNotContain(o, scenario.FallBackOrganisms));
+            Assert.Equal(scenario.FallBackOrganisms.Select(o => o.Guid).OrderBy(g => g),
+                alive.Select(o => o.Guid).OrderBy(g => g));
+        }
+    }
+}
