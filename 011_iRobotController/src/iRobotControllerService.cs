@@ -39,7 +39,7 @@ namespace iRobotController
 	[Description("iRobotController service (Controls the Roomba)")]
 	[Contract("http://schemas.tempuri.org/2009/08/irobotcontroller.html")]
 	[ActivationSettingsAttribute(ShareDispatcher = false, ExecutionUnitsPerDispatcher = 3)]
-	public class iRobotControllerService : DsspServiceBase, IHostingEnvironmentPhysical, INotifyPropertyChanged
+	public class iRobotControllerService : DsspServiceBase, IHostingEnvironmentPhysical, INotifyPropertyChanged, IView
 	{
 		#region Public Members
 
@@ -97,8 +97,8 @@ namespace iRobotController
 
 		/// <summary>
 		/// This setter and the status flags below only store the value and notify the UI on a real
-		/// change. They all go through RaisePropertyChangedUIThread, so DisplayControl must have
-		/// been read first to capture the dispatcher.
+		/// change. They all go through RaisePropertyChangedUIThread, which notifies only once
+		/// DisplayControl has been read and has captured the UI dispatcher.
 		/// </summary>
 		public bool LeftCliffDetected
 		{
@@ -692,7 +692,7 @@ namespace iRobotController
 			// Uses the first fault reason when one exists, and a fixed message otherwise.
 			string reason = _fault.Reason == null || _fault.Reason.Length < 1
 						? "Failure subscribing to iRobot Roomba" : _fault.Reason[0].Value;
-			TraceLogger.LogException("Exception starting roomba", new Exception(reason));
+			_simEnv.TraceLogger.LogException("Exception starting roomba", new Exception(reason));
 		}
 
 		/// <summary>
@@ -808,7 +808,7 @@ namespace iRobotController
 		/// right bumper takes precedence, so when both are pressed only the right handler is
 		/// called.
 		/// </summary>
-		void NeuralSystem_NotifyEvaluationStart(object sender, EventArgs e)
+		void NeuralSystem_NotifyEvaluationStart()
 		{
 			if (RightBumperHit && _rightBumperHandler != null)
 			{
@@ -845,9 +845,18 @@ namespace iRobotController
 		}
 		private void RaisePropertyChangedUIThread(string propertyName)
 		{
+			// No status panel (command line, tests): no UI thread to notify.
+			if (_uiDispatcher == null) return;
 			// Invoke is synchronous, so the sensor thread waits until the UI thread has run the
 			// notification at background priority.
 			_uiDispatcher.Invoke(DispatcherPriority.Background, _raiseUINotify, propertyName);
+		}
+		/// <summary>
+		/// PW disposes the status panel's DataContext on exit: flag changes stop going to its UI thread.
+		/// </summary>
+		public void Dispose()
+		{
+			_uiDispatcher = null;
 		}
 		public void RaisePropertyChanged(string propertyName)
 		{
@@ -869,6 +878,33 @@ namespace iRobotController
 		public void UnBindSynapseIO(ISynapse synapse, IOrganism organism)
 		{
 			throw new NotSupportedException();
+		}
+
+		/// <summary>
+		/// The zygote registers before the neurons are born: the synapses are taken from the
+		/// organism's neuron cells.
+		/// </summary>
+		public void BindSynapseIO(IOrganism organism)
+		{
+			foreach (INeuron neuron in organism.Cells.Neurons())
+			{
+				foreach (ISynapse synapse in neuron.InputSynapse)
+				{
+					BindSynapseIO(synapse, organism);
+				}
+				foreach (ISynapse synapse in neuron.OutputSynapse)
+				{
+					BindSynapseIO(synapse, organism);
+				}
+			}
+		}
+
+		public void UnBindSynapseIO(IOrganism organism)
+		{
+			foreach (ISynapse synapse in organism.NeuralSystem.Synapses)
+			{
+				UnBindSynapseIO(synapse, organism);
+			}
 		}
 
 		/// <summary>
@@ -913,6 +949,16 @@ namespace iRobotController
 		{
 			RoombaDriveStop();
 			SetVacumStateOn(false);
+		}
+
+		/// <summary>
+		/// Called when the run is over: the robot stops and the service no longer follows the
+		/// simulation's pause.
+		/// </summary>
+		public void ShutDownService()
+		{
+			_simEnv.OnPauseEvent -= Pause;
+			Break();
 		}
 
 		/// <summary>

@@ -214,6 +214,129 @@ namespace Microsoft.Ccr.Core
     }
 
     /// <summary>
+    /// Four ports under one object; converts implicitly to each port.
+    /// </summary>
+    public class PortSet<T0, T1, T2, T3> : IPortSetInternal
+    {
+        private readonly Port<T0> _p0 = new Port<T0>();
+        private readonly Port<T1> _p1 = new Port<T1>();
+        private readonly Port<T2> _p2 = new Port<T2>();
+        private readonly Port<T3> _p3 = new Port<T3>();
+
+        public void Post(T0 item)
+        {
+            _p0.Post(item);
+        }
+
+        public void Post(T1 item)
+        {
+            _p1.Post(item);
+        }
+
+        public void Post(T2 item)
+        {
+            _p2.Post(item);
+        }
+
+        public void Post(T3 item)
+        {
+            _p3.Post(item);
+        }
+
+        public static implicit operator Port<T0>(PortSet<T0, T1, T2, T3> portSet)
+        {
+            return portSet == null ? null : portSet._p0;
+        }
+
+        public static implicit operator Port<T1>(PortSet<T0, T1, T2, T3> portSet)
+        {
+            return portSet == null ? null : portSet._p1;
+        }
+
+        public static implicit operator Port<T2>(PortSet<T0, T1, T2, T3> portSet)
+        {
+            return portSet == null ? null : portSet._p2;
+        }
+
+        public static implicit operator Port<T3>(PortSet<T0, T1, T2, T3> portSet)
+        {
+            return portSet == null ? null : portSet._p3;
+        }
+
+        IPortInternal[] IPortSetInternal.Ports
+        {
+            get { return new IPortInternal[] { _p0, _p1, _p2, _p3 }; }
+        }
+    }
+
+    /// <summary>
+    /// Five ports under one object; converts implicitly to each port.
+    /// </summary>
+    public class PortSet<T0, T1, T2, T3, T4> : IPortSetInternal
+    {
+        private readonly Port<T0> _p0 = new Port<T0>();
+        private readonly Port<T1> _p1 = new Port<T1>();
+        private readonly Port<T2> _p2 = new Port<T2>();
+        private readonly Port<T3> _p3 = new Port<T3>();
+        private readonly Port<T4> _p4 = new Port<T4>();
+
+        public void Post(T0 item)
+        {
+            _p0.Post(item);
+        }
+
+        public void Post(T1 item)
+        {
+            _p1.Post(item);
+        }
+
+        public void Post(T2 item)
+        {
+            _p2.Post(item);
+        }
+
+        public void Post(T3 item)
+        {
+            _p3.Post(item);
+        }
+
+        public void Post(T4 item)
+        {
+            _p4.Post(item);
+        }
+
+        public static implicit operator Port<T0>(PortSet<T0, T1, T2, T3, T4> portSet)
+        {
+            return portSet == null ? null : portSet._p0;
+        }
+
+        public static implicit operator Port<T1>(PortSet<T0, T1, T2, T3, T4> portSet)
+        {
+            return portSet == null ? null : portSet._p1;
+        }
+
+        public static implicit operator Port<T2>(PortSet<T0, T1, T2, T3, T4> portSet)
+        {
+            return portSet == null ? null : portSet._p2;
+        }
+
+        public static implicit operator Port<T3>(PortSet<T0, T1, T2, T3, T4> portSet)
+        {
+            return portSet == null ? null : portSet._p3;
+        }
+
+        public static implicit operator Port<T4>(PortSet<T0, T1, T2, T3, T4> portSet)
+        {
+            return portSet == null ? null : portSet._p4;
+        }
+
+        IPortInternal[] IPortSetInternal.Ports
+        {
+            get { return new IPortInternal[] { _p0, _p1, _p2, _p3, _p4 }; }
+        }
+    }
+
+    /// <summary>
     /// A handler bound to a port; made by Arbiter.Receive, armed by Activate or by a choice.
     /// </summary>
     public abstract class ReceiverTask : ITask, IActivatable
