@@ -1,7 +1,7 @@
 namespace Dss.Transforms.TransformMSRoboticsEnv {
     using Microsoft.Dss.Core.Transforms;
-    using CI.MSRoboticsEnv;
-    using CI.MSRoboticsEnv.Proxy;
+    using GALVENO.MSRoboticsEnv;
+    using GALVENO.MSRoboticsEnv.Proxy;
     
     public class Transforms :  TransformBase {
         

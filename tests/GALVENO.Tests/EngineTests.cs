@@ -20,7 +20,7 @@ namespace GALVENO.Tests
         [Fact]
         public void ScenarioOrganismIsBornAndItsNeuronDrivesTheRobotForward()
         {
-            var scenario = World.LoadScenario("Clean my house");
+            var scenario = World.LoadScenario("clean my house");
             var host = World.Host(scenario);
             var robot = World.Place<iRobot>(scenario, host, new Location(1, 0, 1))[0];
             var forward = new List<long>();
@@ -38,7 +38,7 @@ namespace GALVENO.Tests
         [Fact]
         public void ReproductionGivesAMutatedChildWiredToItsOwnCellsAndMakesTheParentFittest()
         {
-            var scenario = World.LoadScenario("Clean my house");
+            var scenario = World.LoadScenario("clean my house");
             var host = World.Host(scenario);
             var parent = World.Place<iRobot>(scenario, host, new Location(1, 0, 1))[0];
             World.Run(host, 1);
@@ -70,8 +70,8 @@ namespace GALVENO.Tests
         [Fact]
         public void APassRunsSavesTheFittestAndTheNextPassLoadsThem()
         {
-            var scenario = World.LoadScenario("Clean my house");
-            File.Delete(World.DalFile("Clean my house"));
+            var scenario = World.LoadScenario("clean my house");
+            File.Delete(World.DalFile("clean my house"));
             Globals.BreakTime = TimeSpan.FromSeconds(1);
 
             scenario.FitnessFunction = "CI.Misc.MockFitnessFunction";
@@ -81,7 +81,7 @@ namespace GALVENO.Tests
 
             Assert.True(first.HostingEnvironment.SystemHeartBeat > 0);
             Assert.All(first.HostingEnvironment.Organisms.Alive, o => Assert.Equal(o.InitCIET, o.FitnessValue));
-            Assert.True(File.Exists(World.DalFile("Clean my house")));
+            Assert.True(File.Exists(World.DalFile("clean my house")));
 
             scenario.Load();
             scenario.FitnessFunction = "CI.Misc.MockFitnessFunction";

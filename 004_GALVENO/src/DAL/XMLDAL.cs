@@ -25,6 +25,7 @@ namespace GALVENO.Mesopotamia.Dal
             using (Stream stream = new FileStream(file, FileMode.Open, FileAccess.Read))
             {
                 var organisms = (DALList)new DataContractSerializer(typeof(DALList)).ReadObject(stream);
+                if (maxLoadCount > 0) _simEnv.TraceLogger.LogWarn(string.Format("Loading saved organisms of {0}", environment));
                 return AddOrganisms(organisms, hostEnvironment, maxLoadCount, selectedOrganismsToLoad);
             }
         }

@@ -18,6 +18,7 @@ namespace GALVENO.Mesopotamia
     {
         private readonly SimEnv _simEnv = SimEnv.Instance;
         private const int PauseSleep = 200;
+        private const int LogEveryHeartbeats = 50;
         private uint _systemHeartBeat;
 
         public MSRBHost(IHostingEnvironmentPhysical hostingEnvironmentPhysical, IScenario scenario)
@@ -107,6 +108,17 @@ namespace GALVENO.Mesopotamia
             }
         }
 
+        private void LogOrganisms()
+        {
+            foreach (IOrganism organism in new List<IOrganism>(Organisms.Alive))
+            {
+                ILocation location = organism.Location;
+                long fitness = FitnessFunction == null ? 0 : FitnessFunction.EvaluateFitnessAndUpdateInternalFitnessValue(organism);
+                _simEnv.TraceLogger.LogWarn(string.Format("Heartbeat {0} : {1}at {2:0.00},{3:0.00} fitness {4}",
+                    _systemHeartBeat, organism, location.XAxis, location.ZAxis, fitness));
+            }
+        }
+
         public void Start()
         {
             StartTime = DateTime.Now;
@@ -135,6 +147,7 @@ namespace GALVENO.Mesopotamia
 
                 if (FitnessFunction != null) FitnessFunction.UpdateOrganisms(Organisms);
                 if (Simulation != null) Simulation.RestrictionChecking(this);
+                if (_systemHeartBeat % LogEveryHeartbeats == 0) LogOrganisms();
 
                 HostingEnvironmentPhysical.SanityCheck();
                 HostingEnvironmentPhysical.WaitForIdle();

@@ -450,6 +450,7 @@ namespace GALVENO.Organism
                         {
                             if (Organisms.Alive.Contains(this))
                             {
+                                ActiveState = ActiveState.Dead;
                                 Organisms.AliveRemove(this);
                                 Organisms.DeadAdd(this);
                             }

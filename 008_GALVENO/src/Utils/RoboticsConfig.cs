@@ -11,9 +11,9 @@ namespace GALVENO.Utils
     {
         public static readonly string[] ScenarioFiles = new[]
                                                         {
-                                                            "Survival of the Fattest.Scenario.xml",
-                                                            "Clean my house.Scenario.xml",
-                                                            "Genesis Clean my house.Scenario.xml"
+                                                            "survival of the fattest.scenario.xml",
+                                                            "clean my house.scenario.xml",
+                                                            "genesis clean my house.scenario.xml"
                                                         };
 
         static readonly SimEnv SimEnv = SimEnv.Instance;

@@ -2,15 +2,17 @@
  * Control runs straight through Main: each setup step must succeed before the next, and failures
  * stop the process with exit code 0 or a plain return. The scenario is loaded before the DSS
  * runtime starts, because its manifest file names what the runtime loads. Startup then blocks on a
- * named semaphore until the robotics service is ready. Each Bootstrap pass runs on the shared
- * SimEnv physical host and repeats while Globals.RestartSimulation stays set.
+ * named semaphore until the robotics service is ready. Each ScenarioHostBootstrap pass runs on the
+ * shared SimEnv physical host and repeats while Globals.ContinousRestart stays set.
  */
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 
 using GALVENO;
 using GALVENO.Interfaces;
+using GALVENO.Utils;
 
 using Microsoft.Dss.Core;
 using Microsoft.Dss.Hosting;
@@ -23,8 +25,8 @@ namespace GALVENO.Mesopotamia
         {
             // Registered first, so exceptions thrown anywhere during startup reach the global
             // handler.
-            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(Globals.ExceptionHandler);
-            Globals.LaunchedFrom = Globals.LaunchType.CmdLine;
+            AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(SimEnv.Instance.ExceptionHandler);
+            Globals.LaunchedFrom = LaunchType.CommandLine;
 
             SimEnv e = SimEnv.Instance;
 
@@ -48,7 +50,7 @@ namespace GALVENO.Mesopotamia
 
             if ( roboticsFolderPath == null )
             {
-                TraceLogger.LogWarn("Unable to find robotics folder");
+                e.TraceLogger.LogWarn("Unable to find robotics folder");
                 return;
             }
 
@@ -61,7 +63,7 @@ namespace GALVENO.Mesopotamia
             scenario.Load();
 
             // Load Robotics Config
-            DssRuntimeConfiguration config = RoboticsConfig.LoadDSSConfig();
+            DssRuntimeConfiguration config = RoboticsConfig.LoadDssConfig(50000);
 
             // The manifest file
             string manifestPath = roboticsFolderPath + "\\" + scenario.ManifestFile;
@@ -77,7 +79,7 @@ namespace GALVENO.Mesopotamia
             }
             catch ( InvalidOperationException ioe )
             {
-                TraceLogger.LogException("Microsoft Robotics Engine", ioe);
+                e.TraceLogger.LogException("Microsoft Robotics Engine", ioe);
                 Environment.Exit(0);
             }
             // The count starts at 0, so WaitOne below returns only after something releases
@@ -90,7 +92,7 @@ namespace GALVENO.Mesopotamia
             if ( !s.WaitOne(Globals.StartupRoboticsTimeout) )
                 throw new Exception("Unable to connect to robotics engine");
 
-            // Runs at least once, building a fresh Bootstrap on every pass.
+            // Runs at least once, building a fresh ScenarioHostBootstrap on every pass.
             do
             {
                 if ( Thread.CurrentThread.Name == null )
@@ -104,17 +106,21 @@ namespace GALVENO.Mesopotamia
                     Globals.BreakTime = new TimeSpan(24, 0, 0);
                 }
 
-                Bootstrap bs = new Bootstrap();
-                bs.Start(e.HostEnvPhysical, null, scenario);
+                ScenarioHostBootstrap bs = new ScenarioHostBootstrap();
+                bs.Start(e.HostEnvPhysical, scenario, new List<Guid>());
 
-                // Before another pass, the physical host is cleaned up and the scenario reloaded.
-                if ( Globals.RestartSimulation )
+                // Before another pass, the break is cleared, the physical host cleaned up and the
+                // scenario reloaded.
+                if ( Globals.ContinousRestart )
                 {
+                    e.ClearBreakFlag();
                     e.HostEnvPhysical.CleanUp();
                     scenario.Load();
                 }
             }
-            while ( Globals.RestartSimulation );
+            while ( Globals.ContinousRestart );
+
+            e.TraceLogger.UploadLogs("Exit");
 
             // The loop has ended, so the engine is stopped and the process waits for shutdown to
             // finish.
