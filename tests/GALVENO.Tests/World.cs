@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using GALVENO.Interfaces;
 using GALVENO.Mesopotamia;
 using GALVENO.Misc;
@@ -65,6 +67,16 @@ namespace GALVENO.Tests
             host.HBOrganismCollectionMin = TimeSpan.Zero;
             host.Start();
             counted.HeartbeatChangeEvent -= stopAfter;
+            simEnv.ClearBreakFlag();
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         public static string DalFile(string scenarioName)

@@ -151,7 +151,7 @@ namespace GALVENO.Tests
             public bool Start()
             {
                 string manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "iRobotController.manifest.xml");
-                DssEnvironment.Initialize(new DssRuntimeConfiguration { PublicTcpPort = FreePort() }, new[] { manifest });
+                DssEnvironment.Initialize(new DssRuntimeConfiguration { PublicTcpPort = World.FreePort() }, new[] { manifest });
                 DssEnvironment.CreateService(Globals.IRobotControllerContract);
                 return _msrb.WaitOne(Wait);
             }
@@ -165,15 +165,6 @@ namespace GALVENO.Tests
                 _simEnv.HostEnvPhysical = _physical;
                 _simEnv.HostEnv = _host;
                 _msrb.Dispose();
-            }
-
-            private static int FreePort()
-            {
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                listener.Stop();
-                return port;
             }
         }
 
