@@ -150,7 +150,7 @@ namespace GALVENO.Tests
             /// </summary>
             public bool Start()
             {
-                string manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "iRobotController.manifest.xml");
+                string manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XML", "iRobotController.manifest.xml");
                 DssEnvironment.Initialize(new DssRuntimeConfiguration { PublicTcpPort = World.FreePort() }, new[] { manifest });
                 DssEnvironment.CreateService(Globals.IRobotControllerContract);
                 return _msrb.WaitOne(Wait);
