@@ -45,10 +45,13 @@ namespace GALVENO.Tests
             var gene = parent.DNA.Chromosomes.SelectMany(c => c.Genes).OfType<GeneReproductionAsexual>().Single();
             gene.MutationRate = 1;
             parent.Energy = parent.InitEnergy * 2;
+            var announced = new List<IOrganism>();
+            host.Organisms.OnAliveAddEvent += announced.Add;
 
             gene.Action();
 
             var child = host.Organisms.Alive.Single(o => o != parent);
+            Assert.Equal(new[] { child }, announced);
             Assert.Contains(parent, child.ParentOrganisms);
             Assert.Equal(parent.InitEnergy, child.Energy);
             Assert.Equal(parent.InitEnergy, parent.Energy);
