@@ -151,7 +151,7 @@ namespace GALVENO.Tests
             public bool Start()
             {
                 string manifest = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XML", "iRobotController.manifest.xml");
-                DssEnvironment.Initialize(new DssRuntimeConfiguration { PublicTcpPort = World.FreePort() }, new[] { manifest });
+                DssEnvironment.Initialize(new DssRuntimeConfiguration { PublicTcpPort = World.FreePort(), HostRootDir = AppDomain.CurrentDomain.BaseDirectory }, new[] { manifest });
                 DssEnvironment.CreateService(Globals.IRobotControllerContract);
                 return _msrb.WaitOne(Wait);
             }
