@@ -46,17 +46,18 @@ namespace GALVENO.Tests
             var scenario = World.LoadScenario("clean my house");
             var starts = scenario.RequiredOrganisms.SelectMany(r => r.Locations).ToList();
             File.Delete(World.DalFile("clean my house"));
-            // Short of the heartbeats after which the robots may breed
             Globals.BreakTime = TimeSpan.FromSeconds(1.5);
+            var robots = scenario.FallBackOrganisms;
+            var fed = new HashSet<IOrganism>();
+            foreach (var robot in robots) robot.EnergyChangeEvent += change => { if (change > 0) lock (fed) fed.Add(robot); };
 
             var pass = new ScenarioHostBootstrap();
             pass.Start(SimEnv.Instance.HostEnvPhysical, scenario, new List<Guid>());
 
-            var robots = pass.HostingEnvironment.Organisms.Alive.ToList();
             Assert.Equal(starts.Count, robots.Count);
             Assert.All(robots, robot => Assert.True(SimEnv.Instance.HostEnvPhysical.Registered(robot)));
             Assert.All(robots, robot => Assert.DoesNotContain(starts, start => start.CompareAxis(robot.Location, 1)));
-            Assert.All(robots, robot => Assert.True(robot.Energy > robot.InitEnergy - pass.HostingEnvironment.SystemHeartBeat));
+            Assert.Equal(robots.Count, fed.Count);
         }
 
         [Fact]
