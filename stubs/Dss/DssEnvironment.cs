@@ -30,7 +30,6 @@ namespace Microsoft.Dss.Hosting
         private const int Stopped = 0;
         private const int Running = 1;
         private const int Stopping = 2;
-        private const int MaxPartnerDepth = 8;
         private static readonly TimeSpan DropWait = TimeSpan.FromSeconds(1);
         private const string DssAssemblyName = "Microsoft.Dss.Base";
 
@@ -53,13 +52,13 @@ namespace Microsoft.Dss.Hosting
             if (configuration == null)
                 throw new ArgumentNullException("configuration");
 
-            List<ManifestRecord> records = new List<ManifestRecord>();
+            List<string> contracts = new List<string>();
             List<string> folders = new List<string>();
             foreach (string entry in manifestFiles ?? new string[0])
             {
                 if (string.IsNullOrEmpty(entry))
                     continue;
-                string path = LocalPath(entry);
+                string path = entry;
                 if (Directory.Exists(path))
                 {
                     folders.Add(Path.GetFullPath(path));
@@ -67,12 +66,12 @@ namespace Microsoft.Dss.Hosting
                 }
                 if (!File.Exists(path))
                     throw new InvalidOperationException("Manifest file not found: " + entry);
-                records.AddRange(ManifestReader.Read(path));
+                contracts.AddRange(ManifestReader.Read(path));
                 folders.Add(Path.GetDirectoryName(Path.GetFullPath(path)));
             }
             if (!string.IsNullOrEmpty(configuration.HostRootDir))
             {
-                string root = LocalPath(configuration.HostRootDir);
+                string root = configuration.HostRootDir;
                 if (Directory.Exists(root))
                     folders.Add(Path.GetFullPath(root));
             }
@@ -95,14 +94,14 @@ namespace Microsoft.Dss.Hosting
                 InstallResolver();
                 LoadServiceAssemblies();
                 RunTransformInitializers();
-                foreach (ManifestRecord record in records)
+                foreach (string contract in contracts)
                 {
-                    if (FindServiceType(record.Contract) == null)
+                    if (FindServiceType(contract) == null)
                     {
-                        Console.WriteLine("DSS: no loaded assembly holds contract " + record.Contract + "; manifest entry skipped");
+                        Console.WriteLine("DSS: no loaded assembly holds contract " + contract + "; manifest entry skipped");
                         continue;
                     }
-                    Create(record.Contract, record.PartnerContracts, 0);
+                    Create(contract);
                 }
             }
             catch
@@ -110,7 +109,7 @@ namespace Microsoft.Dss.Hosting
                 Shutdown();
                 throw;
             }
-            Console.WriteLine("DSS: runtime started (TCP port " + _configuration.PublicTcpPort + ", " + records.Count + " manifest service(s))");
+            Console.WriteLine("DSS: runtime started (TCP port " + _configuration.PublicTcpPort + ", " + contracts.Count + " manifest service(s))");
         }
 
         /// <summary>
@@ -126,7 +125,7 @@ namespace Microsoft.Dss.Hosting
             }
             if (FindServiceType(contract) == null)
                 throw new InvalidOperationException("No loaded assembly holds a service with contract " + contract);
-            Create(contract, null, 0);
+            Create(contract);
         }
 
         /// <summary>
@@ -193,7 +192,7 @@ namespace Microsoft.Dss.Hosting
         /// <summary>
         /// Builds, wires and starts one service; null when it cannot be made (logged).
         /// </summary>
-        private static DsspServiceBase Create(string contract, Dictionary<string, string> partnerContracts, int depth)
+        private static DsspServiceBase Create(string contract)
         {
             Type type = FindServiceType(contract);
             if (type == null)
@@ -230,7 +229,7 @@ namespace Microsoft.Dss.Hosting
             }
             service.ContractIdentifier = contract;
             service.MainPort = ReadMainPort(service);
-            SetPartners(service, partnerContracts, depth);
+            SetPartners(service);
 
             lock (Sync)
             {
@@ -256,7 +255,7 @@ namespace Microsoft.Dss.Hosting
         /// <summary>
         /// Sets each [Partner] field to the main port of a partner service (reused or created).
         /// </summary>
-        private static void SetPartners(DsspServiceBase service, Dictionary<string, string> partnerContracts, int depth)
+        private static void SetPartners(DsspServiceBase service)
         {
             foreach (FieldInfo field in InstanceFields(service.GetType()))
             {
@@ -264,19 +263,10 @@ namespace Microsoft.Dss.Hosting
                 if (partner == null)
                     continue;
                 string contract = partner.Contract;
-                string named;
-                if (partnerContracts != null && partner.Name != null
-                    && partnerContracts.TryGetValue(ManifestReader.LocalPart(partner.Name), out named))
-                    contract = named;
                 string label = service.GetType().Name + "." + field.Name + " (partner " + partner.Name + ")";
                 if (string.IsNullOrEmpty(contract) || FindServiceType(contract) == null)
                 {
                     Console.WriteLine("DSS: " + label + ": no loaded assembly holds contract " + contract + "; left as is");
-                    continue;
-                }
-                if (depth >= MaxPartnerDepth)
-                {
-                    Console.WriteLine("DSS: " + label + ": partners nested too deep; left as is");
                     continue;
                 }
 
@@ -284,7 +274,7 @@ namespace Microsoft.Dss.Hosting
                 if (partner.CreationPolicy == PartnerCreationPolicy.UseExistingOrCreate)
                     partnerService = FindRunning(contract);
                 if (partnerService == null)
-                    partnerService = Create(contract, null, depth + 1);
+                    partnerService = Create(contract);
                 object port = partnerService == null ? null : partnerService.MainPort;
                 if (port != null && field.FieldType.IsInstanceOfType(port))
                     field.SetValue(service, port);
@@ -476,17 +466,6 @@ namespace Microsoft.Dss.Hosting
             {
                 return new List<string>(SearchFolders);
             }
-        }
-
-        /// <summary>
-        /// The path as given, or with backslashes turned into this system's separator when only that
-        /// form exists (the callers build Windows paths).
-        /// </summary>
-        private static string LocalPath(string path)
-        {
-            if (Path.DirectorySeparatorChar == '\\' || File.Exists(path) || Directory.Exists(path))
-                return path;
-            return path.Replace('\\', Path.DirectorySeparatorChar);
         }
     }
 }
