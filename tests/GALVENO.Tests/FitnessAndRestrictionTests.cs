@@ -45,7 +45,7 @@ namespace GALVENO.Tests
         }
 
         [Fact]
-        public void NewGroundFeedsARobotAndABumpCostsIt()
+        public void NewGroundFeedsARobotAndABumpCostsItOnce()
         {
             var scenario = World.LoadScenario("clean my house");
             var host = World.Host(scenario);
@@ -62,10 +62,20 @@ namespace GALVENO.Tests
             Assert.Equal(energy - 1 + newGround, robot.Energy);
 
             energy = robot.Energy;
-            robot.GetSynapseIO(Globals.IROBOTLEFTFRONTBUMPER).FireInput(100);
+            SynapseIO bumper = robot.GetSynapseIO(Globals.IROBOTLEFTFRONTBUMPER);
+            bumper.FireInput(100);
             host.HostingEnvironmentPhysical.SetLocation(robot, new Location(1, 0, -1, 0.25f, 0.25f, 0.25f));
             World.Run(host, 1);
             Assert.Equal(energy - 1 + newGround - robot.CIET, robot.Energy);
+
+            // The bumper's neuron processed again, on other input, pays nothing more
+            energy = robot.Energy;
+            INeuron bumped = robot.NeuralSystem.ProcessedNeuronList.Single(n => n.InputSynapse.Any(s => s.SourceNotification == bumper));
+            robot.NeuralSystem.AddToWaitingList(bumped);
+            host.HostingEnvironmentPhysical.SetLocation(robot, new Location(-1, 0, 1, 0.25f, 0.25f, 0.25f));
+            World.Run(host, 1);
+            Assert.Contains(bumped, robot.NeuralSystem.ProcessedNeuronList);
+            Assert.Equal(energy - 1 + newGround, robot.Energy);
         }
 
         [Fact]

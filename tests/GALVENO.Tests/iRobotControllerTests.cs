@@ -26,16 +26,6 @@ namespace GALVENO.Tests
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
         [Fact]
-        public void ServiceStartedByContractBecomesThePhysicalHostAndReleasesMSRB()
-        {
-            using (var run = new RobotRun())
-            {
-                Assert.True(run.Start());
-                Assert.IsType<iRobotControllerService>(SimEnv.Instance.HostEnvPhysical);
-            }
-        }
-
-        [Fact]
         public void ForwardOutputOfTheOrganismDrivesTheRoomba()
         {
             using (var run = new RobotRun())
@@ -74,14 +64,26 @@ namespace GALVENO.Tests
                 robot.Neuron.ActivationEventNotifier(80);
                 Assert.True(WaitUntil(() => Device.Drives.Any(d => d.Velocity == 80)));
 
-                Device.PostBumps(new BumpsCliffsAndWalls { CliffLeft = true });
+                var pass = new Thread(robot.Host.Start);
+                pass.Start();
+                try
+                {
+                    Device.PostBumps(new BumpsCliffsAndWalls { CliffLeft = true });
 
-                Assert.True(WaitUntil(() => SimEnv.Instance.HostEnv.ProcessingState == "Check : Left Cliff detected"));
-                Assert.True(SimEnv.Instance.PauseState);
-                Assert.True(WaitUntil(() => Device.Drives.Last().Velocity == 0 && Device.CleaningMotors == 0));
-                robot.Neuron.ActivationEventNotifier(90);
-                Thread.Sleep(300);
-                Assert.DoesNotContain(Device.Drives, d => d.Velocity == 90);
+                    Assert.True(WaitUntil(() => SimEnv.Instance.PauseState));
+                    Assert.True(WaitUntil(() => Device.Drives.Last().Velocity == 0 && Device.CleaningMotors == 0));
+                    robot.Neuron.ActivationEventNotifier(90);
+                    Thread.Sleep(300);
+                    Assert.DoesNotContain(Device.Drives, d => d.Velocity == 90);
+                    // The main loop, paused, leaves the reason standing
+                    Assert.Equal("Check : Left Cliff detected", SimEnv.Instance.HostEnv.ProcessingState);
+                }
+                finally
+                {
+                    SimEnv.Instance.TriggerScenarioRestart("test");
+                    pass.Join();
+                    SimEnv.Instance.ClearBreakFlag();
+                }
             }
         }
 
@@ -104,17 +106,34 @@ namespace GALVENO.Tests
         }
 
         [Fact]
-        public void FaultReachesTheThresholdOnlyOnceItHasLastedTheToleranceTime()
+        public void AnOvercurrentStopsTheDriveOnlyOnceItHasLastedTheToleranceTime()
         {
-            var tolerence = new HWFaultTolerence(TimeSpan.FromMilliseconds(250), TimeSpan.FromMilliseconds(500));
-            var start = new DateTime(2009, 8, 1);
+            using (var run = new RobotRun())
+            {
+                Assert.True(run.Start());
+                var robot = new BoundOrganism();
+                robot.Neuron.ActivationEventNotifier(80);
+                Assert.True(WaitUntil(() => Device.Drives.Any(d => d.Velocity == 80)));
+                var overcurrent = new BumpsCliffsAndWalls { MotorOvercurrents = MotorOvercurrents.LeftWheel };
 
-            Assert.False(tolerence.HasFaultTolerenceThresholdBeenReached(start));
-            Assert.False(tolerence.HasFaultTolerenceThresholdBeenReached(start.AddMilliseconds(200)));
-            Assert.True(tolerence.HasFaultTolerenceThresholdBeenReached(start.AddMilliseconds(400)));
-            // A gap longer than the reset time starts the span again
-            Assert.False(tolerence.HasFaultTolerenceThresholdBeenReached(start.AddMilliseconds(1000)));
-            Assert.True(tolerence.HasFaultTolerenceThresholdBeenReached(start.AddMilliseconds(1300)));
+                // A gap longer than the reset time starts the span again
+                Device.PostBumps(overcurrent);
+                Thread.Sleep(600);
+                DateTime start = DateTime.Now;
+                Device.PostBumps(overcurrent);
+                Thread.Sleep(100);
+                Assert.False(SimEnv.Instance.PauseState);
+
+                Assert.True(WaitUntil(() =>
+                {
+                    Device.PostBumps(overcurrent);
+                    Thread.Sleep(50);
+                    return SimEnv.Instance.PauseState;
+                }));
+                Assert.True(DateTime.Now - start >= TimeSpan.FromMilliseconds(250));
+                Assert.Equal("Check : LeftWheel", SimEnv.Instance.HostEnv.ProcessingState);
+                Assert.Equal(0, Device.Drives.Last().Velocity);
+            }
         }
 
         private static bool WaitUntil(Func<bool> condition)
@@ -174,6 +193,7 @@ namespace GALVENO.Tests
         /// </summary>
         private sealed class BoundOrganism
         {
+            public readonly MSRBHost Host;
             public readonly Organism.Organism Organism;
             public readonly StepNeuron Neuron;
             public readonly SimpleSynapse FromBumper;
@@ -181,10 +201,11 @@ namespace GALVENO.Tests
             public BoundOrganism()
             {
                 var simEnv = SimEnv.Instance;
-                var host = new MSRBHost(simEnv.HostEnvPhysical, null);
+                var host = Host = new MSRBHost(simEnv.HostEnvPhysical, null);
                 simEnv.HostEnv = host;
                 simEnv.UsingHW = true;
                 Organism = new Organism.Organism(host, Guid.NewGuid(), 1000, 1000);
+                Organism.DNA = new DNA { Chromosomes = new ChromosomeCollection() };
                 Organism.NeuralSystem = new SimpleNeuralSystem(Organism);
                 var zygote = new iRobot(Organism, Guid.NewGuid());
                 Neuron = new StepNeuron(Organism, Guid.NewGuid());

@@ -18,7 +18,6 @@ namespace GALVENO.Mesopotamia
     {
         private readonly SimEnv _simEnv = SimEnv.Instance;
         private const int PauseSleep = 200;
-        private const int LogEveryHeartbeats = 50;
         private uint _systemHeartBeat;
 
         public MSRBHost(IHostingEnvironmentPhysical hostingEnvironmentPhysical, IScenario scenario)
@@ -108,17 +107,6 @@ namespace GALVENO.Mesopotamia
             }
         }
 
-        private void LogOrganisms()
-        {
-            foreach (IOrganism organism in new List<IOrganism>(Organisms.Alive))
-            {
-                ILocation location = organism.Location;
-                long fitness = FitnessFunction == null ? 0 : FitnessFunction.EvaluateFitnessAndUpdateInternalFitnessValue(organism);
-                _simEnv.TraceLogger.LogWarn(string.Format("Heartbeat {0} : {1}at {2:0.00},{3:0.00} fitness {4}",
-                    _systemHeartBeat, organism, location.XAxis, location.ZAxis, fitness));
-            }
-        }
-
         public void Start()
         {
             StartTime = DateTime.Now;
@@ -129,13 +117,11 @@ namespace GALVENO.Mesopotamia
             {
                 if (_simEnv.PauseState)
                 {
-                    ProcessingState = "Paused";
                     Thread.Sleep(PauseSleep);
                     continue;
                 }
 
                 DateTime heartbeatStart = DateTime.Now;
-                ProcessingState = "Running";
                 _systemHeartBeat++;
 
                 foreach (IOrganism organism in new List<IOrganism>(Organisms.Alive))
@@ -147,7 +133,6 @@ namespace GALVENO.Mesopotamia
 
                 if (FitnessFunction != null) FitnessFunction.UpdateOrganisms(Organisms);
                 if (Simulation != null) Simulation.RestrictionChecking(this);
-                if (_systemHeartBeat % LogEveryHeartbeats == 0) LogOrganisms();
 
                 HostingEnvironmentPhysical.SanityCheck();
                 HostingEnvironmentPhysical.WaitForIdle();

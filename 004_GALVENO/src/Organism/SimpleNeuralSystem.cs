@@ -61,6 +61,11 @@ namespace GALVENO.Organism
             }
 
             _neuralHeartbeat++;
+            var ioManifest = Organism.GetIOManifest();
+            if (ioManifest != null)
+            {
+                foreach (SynapseIO synapseIO in ioManifest) synapseIO.Reset(_neuralHeartbeat);
+            }
             ProcessedNeuronList.Clear();
             foreach (INeuron neuron in waiting)
             {
