@@ -6,6 +6,7 @@
  * robotics service failed, a new pass starts with the names the failed one used.
  */
 using System;
+using System.Linq;
 using System.Threading;
 using System.Windows.Threading;
 using GALVENO.PW;
@@ -17,6 +18,7 @@ namespace GALVENO.Mesopotamia
     [STAThread]
     public static void Main()
     {
+      Globals.LaunchedFrom = Environment.GetCommandLineArgs().Contains("/s") ? LaunchType.ScreenSaver : LaunchType.UserLaunch;
       ShowDisplay(new PWBootStrap { ContractName = Globals.MSRoboticEnvContract }, false);
     }
 
