@@ -105,7 +105,10 @@ namespace GALVENO.Organism
             ConstructorInfo c = t.GetConstructor(new Type[] { typeof(GALVENO.Interfaces.IOrganism), typeof(Guid) });
             cell = c.Invoke(new Object[] { childOrganism, Guid.NewGuid() }) as GALVENO.Interfaces.ICell;
             if (!cell.GetType().Equals(typeof(GALVENO.Organism.Cell)))
+            {
+                childOrganism.Cells.Remove(cell);
                 cell = cell.Mutate(mutationRate, childOrganism);
+            }
             return cell;
         }
 

@@ -19,8 +19,7 @@ namespace GALVENO.Organism
             {
                 IChromosome chromosome = new Chromosome(Guid.NewGuid());
                 chromosome.Genes = new GALVENO.Organism.GeneCollection();
-                chromosomes.Add(chromosome);
-                chromosome.Mutate(mutationRate, childOrganism);
+                chromosomes.Add(chromosome.Mutate(mutationRate, childOrganism));
             }
             if (Mutation.MutateState(mutationRate) && chromosomes.Count > 0)
                 chromosomes.RemoveRange(Mutation.CollectionSelect(chromosomes), 1);

@@ -85,7 +85,7 @@ namespace GALVENO.Organism
             gene.Cell = childOrganism.Cells.Find(this.Cell.Guid);
             //Mutate the action type (dead or alive)
             if (Mutation.MutateState(mutationRate))
-                gene.ActionType = (ActionType)new Random().Next(1, Enum.GetValues(typeof(ActionType)).Length);
+                gene.ActionType = (ActionType)Mutation.RangeSelect(1, Enum.GetValues(typeof(ActionType)).Length);
             else
                 gene.ActionType = this.ActionType;
             return (gene);

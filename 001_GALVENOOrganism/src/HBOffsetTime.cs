@@ -90,7 +90,7 @@ namespace GALVENO.Organism
             // Has the comparison type been mutated flag determined by mutation rate - if mutated change it
             if (Mutation.MutateState(mutationRate))
             {
-                requirement.ComparisonType = (ComparisonType)(new Random().Next(1, Enum.GetValues(typeof(ComparisonType)).Length));
+                requirement.ComparisonType = (ComparisonType)Mutation.RangeSelect(1, Enum.GetValues(typeof(ComparisonType)).Length);
             }
 
             return requirement;

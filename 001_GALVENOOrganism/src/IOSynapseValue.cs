@@ -124,7 +124,7 @@ namespace GALVENO.Organism
 
             do
             {
-                if (Mutation.MutateState(mutationRate))
+                if (Mutation.MutateState(mutationRate) || String.IsNullOrEmpty(newBindingName))
                 {
                     newBindingName = ((IPhysical)childOrganism.Cells.FindPhysicalZygote()).IOManifest[Mutation.CollectionSelect(((IPhysical)childOrganism.Cells.FindPhysicalZygote()).IOManifest)].bindingName;
                 }
@@ -134,7 +134,7 @@ namespace GALVENO.Organism
                                             (newBindingName,
                                                 Mutation.Mutate(Threshold, mutationRate),
                                                 childOrganism,
-                                                (ComparisonType)(new Random().Next(1, Enum.GetValues(typeof(ComparisonType)).Length)),
+                                                Mutation.MutateState(mutationRate) ? (ComparisonType)Mutation.RangeSelect(1, Enum.GetValues(typeof(ComparisonType)).Length) : ComparisonType,
                                                 Guid
                                             );
 

@@ -47,7 +47,7 @@ namespace GALVENO.Organism
         public event EventHandler ActivationEvent;
 
         public Neuron(long ThresholdValue, INeuralSystem NeuralSystem, Guid guid)
-            : base(NeuralSystem.Organism, guid)
+            : base((NeuralSystem ?? throw new ArgumentException("NeuralSystem")).Organism, guid)
         {
             if (NeuralSystem == null)
                 throw new ArgumentException("NeuralSystem");

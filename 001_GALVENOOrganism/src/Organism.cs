@@ -542,13 +542,17 @@ namespace GALVENO.Organism
             return false;
         if (organism.HostingEnvironment.HostingEnvironmentPhysical == null)
         {
+            bool mockThis = this.HostingEnvironment.HostingEnvironmentPhysical == null;
             organism.HostingEnvironment.HostingEnvironmentPhysical = new MockHostingEnvironmentPhysical();
+            if (mockThis) this.HostingEnvironment.HostingEnvironmentPhysical = organism.HostingEnvironment.HostingEnvironmentPhysical;
             if (!organism.Location.Equals(this.Location))
             {
                 organism.HostingEnvironment.HostingEnvironmentPhysical = null;
+                if (mockThis) this.HostingEnvironment.HostingEnvironmentPhysical = null;
                 return false;
             }
             organism.HostingEnvironment.HostingEnvironmentPhysical = null;
+            if (mockThis) this.HostingEnvironment.HostingEnvironmentPhysical = null;
         }
         else if (this.HostingEnvironment.HostingEnvironmentPhysical == null)
         {
@@ -565,7 +569,7 @@ namespace GALVENO.Organism
             if (!organism.Location.Equals(this.Location))
                 return false;
         }
-        if (organism.ParentOrganisms.Count != this.ParentOrganisms.Count)
+        if (organism.ParentOrganisms != null && this.ParentOrganisms != null && organism.ParentOrganisms.Count != this.ParentOrganisms.Count)
             return false;
 
         if (organism.Cells != null && this.Cells != null )
@@ -609,7 +613,7 @@ namespace GALVENO.Organism
         else if (this.NeuralSystem != null || organism.NeuralSystem != null)
             return false;
 
-        if (!this.DNA.EqualsValueTypes(organism.DNA))
+        if (this.DNA == null ? organism.DNA != null : !this.DNA.EqualsValueTypes(organism.DNA))
             return false;
 
         return true;

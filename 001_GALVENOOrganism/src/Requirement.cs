@@ -78,7 +78,7 @@ namespace GALVENO.Organism
             
             // Create requirement specified
             ConstructorInfo baseConstructorInfo = requirementType.GetConstructor(new Type[] { typeof(IOrganism), typeof(ComparisonType), typeof(Guid) });
-            IRequirement newRequirement = baseConstructorInfo.Invoke(new object[] { organism, (ComparisonType)(new Random().Next(1, Enum.GetValues(typeof(ComparisonType)).Length)), Guid.NewGuid() }) as IRequirement;
+            IRequirement newRequirement = baseConstructorInfo.Invoke(new object[] { organism, (ComparisonType)Mutation.RangeSelect(1, Enum.GetValues(typeof(ComparisonType)).Length), Guid.NewGuid() }) as IRequirement;
 
             newRequirement = newRequirement.Mutate(mutationRate, organism);
             return newRequirement;

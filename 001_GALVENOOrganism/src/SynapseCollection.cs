@@ -12,7 +12,6 @@ namespace GALVENO.Organism
 	[CollectionDataContract (IsReference = true)]
 	public class SynapseCollection : List<ISynapse>, ISynapseCollection
 	{
-		[DataMember]
 		private INeuron _neuron;
 
 		/// <summary>
@@ -87,8 +86,6 @@ namespace GALVENO.Organism
 		/// </summary>
 		public void Remove (ISynapse synapse)
 		{
-			base.Remove (synapse);
-
 			if (_neuron != null)
 			{
 				if (_neuron.InputSynapse.Contains (synapse))
@@ -101,6 +98,8 @@ namespace GALVENO.Organism
 					((Synapse)synapse)._sourceNeuron = null;
 				}
 			}
+
+			base.Remove (synapse);
 		}
 
 		#endregion
