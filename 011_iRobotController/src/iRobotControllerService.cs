@@ -397,12 +397,13 @@ namespace iRobotController
 		private void UpdatePowerHandler(UpdatePower updatePower)
 		{
 			// An implausible reading pauses the run and marks the battery low, which also blocks
-			// all later motor commands until a later update clears the flag.
+			// all later motor commands until a later update clears the flag; it gives no charge.
 			if (!IsRoombaBatteryWorking(updatePower))
 			{
 				_simEnv.SetPause(true);
 				_simEnv.HostEnv.ProcessingState = "Battery Fault, try recharging";
 				_batteryLow = true;
+				return;
 			}
 
 			// Charge as a percentage of capacity; for example a charge of 1200 with a capacity of
