@@ -68,6 +68,69 @@ namespace GALVENO.Tests
             Assert.Same(parent, fittest[0]);
             Assert.Equal(child.InitEnergy, parent.FitnessValue);
             Assert.Equal(0, child.FitnessValue);
+
+            // Bred without mutation, the child keeps its parent's requirement on its inputs
+            gene.MutationRate = 0;
+            parent.Energy = parent.InitEnergy * 2;
+            gene.Action();
+            var twin = host.Organisms.Alive.Single(o => o != parent && o != child);
+            Func<IOrganism, IEnumerable<string>> ioRequirements = o => o.DNA.Chromosomes.SelectMany(c => c.Genes)
+                .SelectMany(g => g.Requirements).OfType<IOSynapseValue>().Select(r => r.BindingName + r.ComparisonType);
+            Assert.NotEmpty(ioRequirements(parent));
+            Assert.Equal(ioRequirements(parent), ioRequirements(twin));
+        }
+
+        [Fact]
+        public void ScenariosCompareByValueEvenWithoutAPhysicalHostAndAFailedSaveIsAnError()
+        {
+            var scenario = World.LoadScenario("clean my house");
+            var copy = World.LoadScenario("clean my house");
+            foreach (var loaded in new[] { scenario, copy })
+            {
+                var host = new MSRBHost(null, loaded);
+                foreach (var organism in loaded.FallBackOrganisms)
+                {
+                    organism.HostingEnvironment = host;
+                    organism.Organisms = host.Organisms;
+                }
+            }
+            Assert.True(scenario.EqualsValueTypes(copy));
+            Assert.All(scenario.FallBackOrganisms, o => Assert.Null(o.HostingEnvironment.HostingEnvironmentPhysical));
+
+            copy.FitnessFunction = "NOFITNESSFUNCTION";
+            Assert.False(scenario.EqualsValueTypes(copy));
+
+            copy.ScenarioName = Path.Combine("no such folder", "clean my house");
+            Assert.ThrowsAny<IOException>(() => copy.Save());
+        }
+
+        [Fact]
+        public void AnEnumerationHoldsOffNewOrganismsAndACollectionReadBackRebuildsItsDirtyLocations()
+        {
+            var scenario = World.LoadScenario("survival of the fattest");
+            var host = World.Host(scenario);
+            World.Place<Amoeba>(scenario, host, new Location(1, 0, 1), new Location(-1, 0, -1));
+            var latecomer = scenario.FallBackOrganisms.First(o => !host.Organisms.Alive.Contains(o));
+
+            using (var organisms = host.Organisms.GetEnumerator())
+            {
+                Assert.True(organisms.MoveNext());
+                var add = System.Threading.Tasks.Task.Run(() => host.Organisms.AliveAdd(latecomer));
+                Assert.False(add.Wait(200));
+                while (organisms.MoveNext()) { }
+                organisms.Dispose();
+                Assert.True(add.Wait(2000));
+            }
+            Assert.Contains(latecomer, host.Organisms.Alive);
+
+            // A collection read back from its data contract rebuilds its dirty locations too
+            var serializer = new System.Runtime.Serialization.DataContractSerializer(typeof(OrganismCollection), MSRBHost.GetKnownTypes());
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, host.Organisms);
+            stream.Position = 0;
+            var copy = (OrganismCollection)serializer.ReadObject(stream);
+            copy.DirtyLocationsRebuild();
+            Assert.Empty(copy.DirtyLocations);
         }
 
         [Fact]

@@ -90,6 +90,7 @@ namespace GALVENO.Tests
 
             Assert.Equal(robot.InitEnergy + 2 * (robot.InitCIET - 1), robot.Energy);
             Assert.Equal(0, host.FitnessFunction.EvaluateFitnessAndUpdateInternalFitnessValue(robot));
+            Assert.Contains("Movement samples counted : 0", new LetThemBreed().ToString(robot));
         }
 
         [Fact]
@@ -103,6 +104,34 @@ namespace GALVENO.Tests
             World.Run(host, 5);
 
             Assert.Equal(1u, host.SystemHeartBeat);
+        }
+
+        /// <summary>
+        /// The mock physical host with no room at all
+        /// </summary>
+        private class FullWorld : Misc.MockHostingEnvironmentPhysical, IHostingEnvironmentPhysical
+        {
+            public new int MaxEntitysSupported { get { return 0; } }
+        }
+
+        [Fact]
+        public void AnOverfullWorldFreesItsBornOrganismsWhereverTheyStandInTheList()
+        {
+            var scenario = World.LoadScenario("survival of the fattest");
+            var host = World.Host(scenario);
+            host.HostingEnvironmentPhysical = new FullWorld();
+            var born = World.Place<Amoeba>(scenario, host, new Location(1, 0, 1))[0];
+            World.Run(host, 1);
+            var seeds = World.Place<Amoeba>(World.LoadScenario("survival of the fattest"), host,
+                new Location(2, 0, 2), new Location(-2, 0, 2), new Location(2, 0, -2), new Location(-2, 0, -2));
+            World.Place<iRobot>(scenario, host, new Location(-1, 0, -1));
+            Assert.True(born.Born);
+            Assert.Equal(4, seeds.Count(s => !s.Born));
+
+            var cull = System.Threading.Tasks.Task.Run(() => new SimpleSimulationRestrictions().CullOrganismsIfOverMaxEntitysSupported(host));
+
+            Assert.True(cull.Wait(5000));
+            Assert.Contains(born, host.Organisms.Inactive);
         }
 
         [Fact]

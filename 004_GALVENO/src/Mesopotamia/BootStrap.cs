@@ -88,6 +88,7 @@ namespace GALVENO.Mesopotamia
             _simEnv.UsingHW = UsingHW;
             // A named semaphore, so it is shared by name across processes rather than private to
             // this object.
+            if (_semaphore != null) _semaphore.Close();
             _semaphore = new Semaphore(0, 1, "MSRB");
             PreBootStrapSetup();
 

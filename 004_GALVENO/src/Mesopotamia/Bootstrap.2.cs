@@ -44,6 +44,7 @@ namespace GALVENO.Mesopotamia
             if (_hostingEnvironment == null)
             {
                 TraceLogger.LogWarn("Environment not loaded");
+                return;
             }
             switch (scenario.FitnessFunction)
             {

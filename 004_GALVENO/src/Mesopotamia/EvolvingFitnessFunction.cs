@@ -89,9 +89,9 @@ namespace GALVENO.Mesopotamia
 
 		public override long EvaluateFitnessAndUpdateInternalFitnessValue(IOrganism organism)
 		{
-			bool isParent = IfParentAddFitness(organism);
-
 			organism.FitnessValue = 0;
+
+			bool isParent = IfParentAddFitness(organism);
 
 			if (!isParent)
 			{

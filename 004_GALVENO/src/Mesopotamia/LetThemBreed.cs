@@ -82,24 +82,27 @@ namespace GALVENO.Mesopotamia
 
         private bool MetNeuralRequirements(IOrganism organism)
         {
-            if (_organismAlreadyMetNeuralRequirments.ContainsKey(organism))
+            lock (_organismsMovementResults)
             {
+                if (_organismAlreadyMetNeuralRequirments.ContainsKey(organism))
+                {
+                    return true;
+                }
+
+                if (organism.NeuralSystem == null)
+                {
+                    return false;
+                }
+
+                if (organism.NeuralSystem.Synapses.Count <= 1 && organism.NeuralSystem.Neurons.Count <= 1)
+                {
+                    return false;
+                }
+
+                _organismAlreadyMetNeuralRequirments[organism] = true;
+
                 return true;
             }
-
-            if (organism.NeuralSystem == null)
-            {
-                return false;
-            }
-
-            if (organism.NeuralSystem.Synapses.Count <= 1 && organism.NeuralSystem.Neurons.Count <= 1)
-            {
-                return false;
-            }
-
-            _organismAlreadyMetNeuralRequirments[organism] = true;
-
-            return true;
         }
 
         private bool HasMovedEnough(ICollection<bool> movementHistory)
@@ -150,6 +153,9 @@ namespace GALVENO.Mesopotamia
                 {
                     _organismsMovementResults.Remove(organism);
                 }
+                _organismAlreadyMetNeuralRequirments.Remove(organism);
+                _organismAlreadyMetMovementRequirments.Remove(organism);
+                _organismsLastLocation.Remove(organism);
             }
         }
 
@@ -177,8 +183,10 @@ namespace GALVENO.Mesopotamia
                 strRet.AppendLine(Environment.NewLine);
             }
 
-            strRet.AppendLine("Movement samples counted : " + _organismsMovementResults[organism].Count);
-            strRet.AppendLine("Movement occurances counted : " + _organismsMovementResults[organism].Where(x => x).Count());
+            IList<bool> movementResults;
+            if (!_organismsMovementResults.TryGetValue(organism, out movementResults)) movementResults = new List<bool>();
+            strRet.AppendLine("Movement samples counted : " + movementResults.Count);
+            strRet.AppendLine("Movement occurances counted : " + movementResults.Where(x => x).Count());
 
             strRet.AppendLine("Dumping organism in Let them breed - End : " + organism.Guid);
 

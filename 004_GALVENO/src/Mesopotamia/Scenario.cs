@@ -285,7 +285,7 @@ namespace GALVENO.Mesopotamia
         private static void TrimIfToManyOrganisms(IScenarioEntityRequirements requirement, ICollection<IOrganism> trimList, List<IOrganism> fittestList)
         {
             // Only used existing organisms, trim neccessary
-            do
+            while (trimList.Count < requirement.Locations.Count)
             {
                 IOrganism fittestOrganism = fittestList[GALVENO.Organism.Mutation.CollectionSelect(fittestList)];
                 if (!trimList.Contains(fittestOrganism))
@@ -293,7 +293,6 @@ namespace GALVENO.Mesopotamia
                     trimList.Add(fittestOrganism);
                 }
             }
-            while (trimList.Count < requirement.Locations.Count);
         }
 
         private static void CheckForEnoughOrganisms(IScenarioEntityRequirements requirement, System.Collections.ICollection fittestList)
@@ -384,12 +383,12 @@ namespace GALVENO.Mesopotamia
                 return false;
             }
 
-            if (!this.FitnessFunction.GetType().Equals(scenario.FitnessFunction.GetType()))
+            if (this.FitnessFunction != scenario.FitnessFunction)
             {
                 return false;
             }
 
-            if (!this.SimulationRestrictions.GetType().Equals(scenario.SimulationRestrictions.GetType()))
+            if (this.SimulationRestrictions != scenario.SimulationRestrictions)
             {
                 return false;
             }

@@ -81,7 +81,7 @@ namespace GALVENO.Mesopotamia
             }
             finally
             {
-                proxy.Close();
+                if (proxy.State == System.ServiceModel.CommunicationState.Faulted) proxy.Abort(); else proxy.Close();
             }
             return preferredScenarioName;
         }

@@ -59,8 +59,8 @@ namespace GALVENO.Mesopotamia
             }
             finally
             {
-                // Runs whether the call succeeded or threw.
-                inbound.Close();
+                // Runs whether the call succeeded or threw; a faulted channel can only be aborted.
+                if (inbound.State == System.ServiceModel.CommunicationState.Faulted) inbound.Abort(); else inbound.Close();
             }
 
             // For example, an unreachable server raises EndpointNotFoundException, leaving s null,
@@ -118,7 +118,7 @@ namespace GALVENO.Mesopotamia
             }
             finally
             {
-                inbound.Close();
+                if (inbound.State == System.ServiceModel.CommunicationState.Faulted) inbound.Abort(); else inbound.Close();
             }
 
             return vals;
@@ -152,7 +152,7 @@ namespace GALVENO.Mesopotamia
             }
             finally
             {
-                inbound.Close();
+                if (inbound.State == System.ServiceModel.CommunicationState.Faulted) inbound.Abort(); else inbound.Close();
             }
 
             return vals;
@@ -216,7 +216,7 @@ namespace GALVENO.Mesopotamia
                 // Null when creating the client threw before it was assigned.
                 if (inbound != null)
                 {
-                    inbound.Close();
+                    if (inbound.State == System.ServiceModel.CommunicationState.Faulted) inbound.Abort(); else inbound.Close();
                 }
             }
 

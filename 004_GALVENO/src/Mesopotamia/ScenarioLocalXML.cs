@@ -80,6 +80,7 @@ namespace GALVENO.Mesopotamia
             catch (Exception e)
             {
                 this.SimEnv.TraceLogger.LogException("Error saving Scenario", e);
+                throw;
             }
         }
 

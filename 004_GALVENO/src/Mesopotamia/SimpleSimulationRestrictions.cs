@@ -126,8 +126,7 @@ namespace GALVENO.Mesopotamia
                 {
                     if (organism.NeuralSystem == null || BornWithNeuralOrganismsExist(tempList))
                     {
-                        _deleteCounter++;
-                        if (_deleteCounter % deleteNthElement == 0 && organism.Born)
+                        if (organism.Born && ++_deleteCounter % deleteNthElement == 0)
                         {
                             organism.TerminateAndDestroy("Simulation restriction trimming organism - " + listName);
                             amountToFree--;

@@ -91,7 +91,7 @@ namespace GALVENO.Organism
 			if (Mutation.MutateState(mutationRate))
 			{
 				geneClone.ActionType =
-					(ActionType)(new Random().Next(1, Enum.GetValues(typeof(ActionType)).Length)); // Random enum (0 excluded, Default)
+					(ActionType)Mutation.RangeSelect(1, Enum.GetValues(typeof(ActionType)).Length); // Random enum (0 excluded, Default)
 			}
 			else
 			{

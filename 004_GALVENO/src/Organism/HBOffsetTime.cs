@@ -75,7 +75,7 @@ namespace GALVENO.Organism
 			if (Mutation.MutateState(mutationRate))
 			{
 				clone.ComparisonType =
-					(ComparisonType)(new Random().Next(1, Enum.GetValues(typeof(ComparisonType)).Length)); // Random enum
+					(ComparisonType)Mutation.RangeSelect(1, Enum.GetValues(typeof(ComparisonType)).Length); // Random enum
 			}
 
 			return clone;

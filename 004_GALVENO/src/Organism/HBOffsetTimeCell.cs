@@ -78,12 +78,13 @@ namespace GALVENO.Organism
             }
 
             // Where the cell is empty just pick a random cell from the organism
-            if (Cell == null)
+            ICell cell = Cell;
+            if (cell == null)
             {
-                Cell = childOrganism.Cells[Mutation.RangeSelect(0, childOrganism.Cells.Count)];
+                cell = childOrganism.Cells[Mutation.RangeSelect(0, childOrganism.Cells.Count)];
             }
 
-            HBOffsetTimeCell requirement = new HBOffsetTimeCell(childOrganism, HBOffset, childOrganism.Cells.Find(Cell.Guid), ComparisonType, Guid);
+            HBOffsetTimeCell requirement = new HBOffsetTimeCell(childOrganism, HBOffset, childOrganism.Cells.Find(cell.Guid), ComparisonType, Guid);
 
             // No negative values
             do
@@ -100,7 +101,7 @@ namespace GALVENO.Organism
             // Has the comparison type been mutated flag determined by mutation rate - if mutated change it
             if (Mutation.MutateState(mutationRate))
             {
-                requirement.ComparisonType = (ComparisonType)(new Random().Next(1, Enum.GetValues(typeof(ComparisonType)).Length));
+                requirement.ComparisonType = (ComparisonType)Mutation.RangeSelect(1, Enum.GetValues(typeof(ComparisonType)).Length);
             }
 
             return requirement;

@@ -60,7 +60,7 @@ namespace GALVENO.Organism
          
             string name = this.BindingName;
             System.Collections.ObjectModel.ReadOnlyCollection<SynapseIO> ioManifest = childOrganism.GetIOManifest();
-            if (ioManifest.Count > 0)
+            if (ioManifest.Count > 0 && (Mutation.MutateState(mutationRate) || string.IsNullOrEmpty(name)))
             {
                 while (true)
                 {
@@ -73,7 +73,7 @@ namespace GALVENO.Organism
                 name,                
                 Mutation.MutateCrawlOrLeap(Threshold, mutationRate),
                 childOrganism,
-                (ComparisonType)new Random().Next(1, Enum.GetValues(typeof(ComparisonType)).Length),
+                Mutation.MutateState(mutationRate) ? (ComparisonType)Mutation.RangeSelect(1, Enum.GetValues(typeof(ComparisonType)).Length) : ComparisonType,
                 this.Guid);
 
             return (IRequirement) requirement;

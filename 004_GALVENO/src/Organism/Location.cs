@@ -133,7 +133,7 @@ namespace GALVENO.Organism
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return XAxis.GetHashCode() ^ YAxis.GetHashCode() ^ ZAxis.GetHashCode();
         }
 
         public bool CompareAxis (ILocation location, int compareDecimalPlaces)

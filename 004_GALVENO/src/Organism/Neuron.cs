@@ -73,7 +73,7 @@ namespace GALVENO.Organism
         /// neuron.
         /// </param>
         public Neuron(long thresholdValue, INeuralSystem neuralSystem, Guid guid)
-            : base(neuralSystem.Organism, guid)
+            : base((neuralSystem ?? throw new ArgumentException("NeuralSystem")).Organism, guid)
         {
             ThresholdValue = 0;
             if (neuralSystem == null)

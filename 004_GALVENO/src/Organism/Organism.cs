@@ -660,13 +660,17 @@ namespace GALVENO.Organism
 
             if (organism.HostingEnvironment.HostingEnvironmentPhysical == null)
             {
+                bool mockThis = HostingEnvironment.HostingEnvironmentPhysical == null;
                 organism.HostingEnvironment.HostingEnvironmentPhysical = new MockHostingEnvironmentPhysical();
+                if (mockThis) HostingEnvironment.HostingEnvironmentPhysical = organism.HostingEnvironment.HostingEnvironmentPhysical;
                 if (!organism.Location.Equals(Location))
                 {
                     organism.HostingEnvironment.HostingEnvironmentPhysical = null;
+                    if (mockThis) HostingEnvironment.HostingEnvironmentPhysical = null;
                     return false;
                 }
                 organism.HostingEnvironment.HostingEnvironmentPhysical = null;
+                if (mockThis) HostingEnvironment.HostingEnvironmentPhysical = null;
             }
             else if (HostingEnvironment.HostingEnvironmentPhysical == null)
             {
@@ -680,7 +684,7 @@ namespace GALVENO.Organism
             }
             else if (!organism.Location.Equals(Location)) return false;
             
-            if (organism.ParentOrganisms.Count != ParentOrganisms.Count) return false;
+            if (organism.ParentOrganisms != null && ParentOrganisms != null && organism.ParentOrganisms.Count != ParentOrganisms.Count) return false;
 
             if (organism.Cells != null && Cells != null)
             {
@@ -718,7 +722,7 @@ namespace GALVENO.Organism
             }
             else if (NeuralSystem != null || organism.NeuralSystem != null)
                 return false;
-            if (!DNA.EqualsValueTypes(organism.DNA)) return false;
+            if (DNA == null ? organism.DNA != null : !DNA.EqualsValueTypes(organism.DNA)) return false;
             return true;
         }
 

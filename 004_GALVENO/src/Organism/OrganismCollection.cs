@@ -57,6 +57,13 @@ namespace GALVENO.Organism
         public IList<IOrganism> DirtyLocations { get { return _dirtyLocations; } set { _dirtyLocations = value; } }
         private long _lastDirtyRebuildHB;
 
+        [OnDeserializing]
+        private void InitDirtyLocations(StreamingContext context)
+        {
+            // Field initializers do not run for a deserialized collection
+            _dirtyLocations = new List<IOrganism>();
+        }
+
         /// <summary>
         /// Creates an OrganismCollection
         /// </summary>
@@ -139,20 +146,20 @@ namespace GALVENO.Organism
 
                     this.DirtyLocations.Clear();
 
-                    if (System.Threading.Monitor.TryEnter(Alive, Globals.CriticalAcquireLockTimeout)) {
+                    if (System.Threading.Monitor.TryEnter(Alive.SyncRoot, Globals.CriticalAcquireLockTimeout)) {
                         try {
                             foreach (IOrganism organism in this.Alive)
                             {
                                 IfDirtyAddToDirtyListThenClear(organism);
                             }
                         } finally {
-                            System.Threading.Monitor.Exit(Alive);
+                            System.Threading.Monitor.Exit(Alive.SyncRoot);
                         }
                     } else {
                         throw new OrganismException("Unable to acquire lock on Alive");
                     }
 
-                    if (System.Threading.Monitor.TryEnter(Dead, Globals.CriticalAcquireLockTimeout))
+                    if (System.Threading.Monitor.TryEnter(Dead.SyncRoot, Globals.CriticalAcquireLockTimeout))
                     {
                         try {
                             foreach (IOrganism organism in this.Dead)
@@ -160,7 +167,7 @@ namespace GALVENO.Organism
                                 IfDirtyAddToDirtyListThenClear(organism);
                             }
                         } finally {
-                            System.Threading.Monitor.Exit(Dead);
+                            System.Threading.Monitor.Exit(Dead.SyncRoot);
                         }
                     } else {
                         throw new OrganismException("unable to acquire lock on Dead");
@@ -196,7 +203,7 @@ namespace GALVENO.Organism
         /// <remarks>Note this function cannot be a property, even though it feels like one, because it takes a parameter</remarks>
         public IOrganism Find(Guid guid)
         {
-            if (System.Threading.Monitor.TryEnter(Alive, Globals.CriticalAcquireLockTimeout))
+            if (System.Threading.Monitor.TryEnter(Alive.SyncRoot, Globals.CriticalAcquireLockTimeout))
             {
                 try {
                     foreach (IOrganism organism in this.Alive)
@@ -204,13 +211,13 @@ namespace GALVENO.Organism
                         if (organism.Guid == guid) return organism;
                     }
                 } finally {
-                    System.Threading.Monitor.Exit(Alive);
+                    System.Threading.Monitor.Exit(Alive.SyncRoot);
                 }
             } else {
                 throw new OrganismException("unable to acquire lock on Alive");
             }
 
-            if (System.Threading.Monitor.TryEnter(Dead, Globals.CriticalAcquireLockTimeout))
+            if (System.Threading.Monitor.TryEnter(Dead.SyncRoot, Globals.CriticalAcquireLockTimeout))
             {
                 try {
                     foreach (IOrganism organism in this.Dead)
@@ -218,13 +225,13 @@ namespace GALVENO.Organism
                         if (organism.Guid == guid) return organism;
                     }
                 } finally {
-                    System.Threading.Monitor.Exit(Dead);
+                    System.Threading.Monitor.Exit(Dead.SyncRoot);
                 }
             } else {
                 throw new OrganismException("Unable to acquire lock on Dead");
             }
 
-            if (System.Threading.Monitor.TryEnter(Inactive, Globals.CriticalAcquireLockTimeout))
+            if (System.Threading.Monitor.TryEnter(Inactive.SyncRoot, Globals.CriticalAcquireLockTimeout))
             {
                 try {
                     foreach (IOrganism organism in this.Inactive)
@@ -232,7 +239,7 @@ namespace GALVENO.Organism
                         if (organism.Guid == guid) return organism;
                     }
                 } finally {
-                    System.Threading.Monitor.Exit(Inactive);
+                    System.Threading.Monitor.Exit(Inactive.SyncRoot);
                 }
             } else {
                 throw new OrganismException("Unable to acquire lock on Inactive");
@@ -248,7 +255,7 @@ namespace GALVENO.Organism
         /// <returns>True of the organism has been found</returns>
         public bool Contains(IOrganism searchOrganism)
         {
-            if (System.Threading.Monitor.TryEnter(Alive, Globals.CriticalAcquireLockTimeout))
+            if (System.Threading.Monitor.TryEnter(Alive.SyncRoot, Globals.CriticalAcquireLockTimeout))
             {
                 try {
                     foreach (IOrganism organism in this.Alive)
@@ -256,13 +263,13 @@ namespace GALVENO.Organism
                         if (organism == searchOrganism) return true;
                     }
                 } finally {
-                    System.Threading.Monitor.Exit(Alive);
+                    System.Threading.Monitor.Exit(Alive.SyncRoot);
                 }
             } else {
                 throw new OrganismException("unable to acquire lock on Alive");
             }
 
-            if (System.Threading.Monitor.TryEnter(Dead, Globals.CriticalAcquireLockTimeout))
+            if (System.Threading.Monitor.TryEnter(Dead.SyncRoot, Globals.CriticalAcquireLockTimeout))
             {
                 try {
                     foreach (IOrganism organism in this.Dead)
@@ -270,13 +277,13 @@ namespace GALVENO.Organism
                         if (organism == searchOrganism) return true;
                     }
                 } finally {
-                    System.Threading.Monitor.Exit(Dead);                    
+                    System.Threading.Monitor.Exit(Dead.SyncRoot);                    
                 }
             } else {
                 throw new OrganismException("Unable to acquire lock on Dead");
             }
 
-            if (System.Threading.Monitor.TryEnter(Inactive, Globals.CriticalAcquireLockTimeout))
+            if (System.Threading.Monitor.TryEnter(Inactive.SyncRoot, Globals.CriticalAcquireLockTimeout))
             {
                 try {
                     foreach (IOrganism organism in this.Inactive)
@@ -284,7 +291,7 @@ namespace GALVENO.Organism
                         if (organism == searchOrganism) return true;
                     }
                 } finally {
-                    System.Threading.Monitor.Exit(Inactive);
+                    System.Threading.Monitor.Exit(Inactive.SyncRoot);
                 }
             } else {
                 throw new OrganismException("Unable to acquire lock on Inactive");
@@ -307,23 +314,23 @@ namespace GALVENO.Organism
             // let's push alive onto the enumerator first, then the dead
             lock (this)
             {
-                if (System.Threading.Monitor.TryEnter(Alive, Globals.CriticalAcquireLockTimeout))
+                if (System.Threading.Monitor.TryEnter(Alive.SyncRoot, Globals.CriticalAcquireLockTimeout))
                 {
                     try {
                         foreach (IOrganism organism in this.Alive) yield return organism;
                     } finally {
-                        System.Threading.Monitor.Exit(Alive);
+                        System.Threading.Monitor.Exit(Alive.SyncRoot);
                     }
                 } else {
                     throw new OrganismException("Unable to acquire lock on Alive");
                 }
 
-                if (System.Threading.Monitor.TryEnter(Dead, Globals.CriticalAcquireLockTimeout))
+                if (System.Threading.Monitor.TryEnter(Dead.SyncRoot, Globals.CriticalAcquireLockTimeout))
                 {
                     try {
                         foreach (IOrganism organism in this.Dead) if (organism.ActiveState == ActiveState.Dead) yield return organism;
                     } finally {
-                        System.Threading.Monitor.Exit(Dead);
+                        System.Threading.Monitor.Exit(Dead.SyncRoot);
                     }
                 } else {
                     throw new OrganismException("Unable to acquire lock on Dead");

@@ -65,7 +65,7 @@ namespace GALVENO.Organism
 			var paramList = new object[]
 								{
 									organism,
-									(ComparisonType) (new Random().Next(1, Enum.GetValues(typeof (ComparisonType)).Length)),
+									(ComparisonType) Mutation.RangeSelect(1, Enum.GetValues(typeof (ComparisonType)).Length),
 									// Random enum
 									Guid.NewGuid()
 								};

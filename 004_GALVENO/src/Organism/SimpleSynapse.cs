@@ -106,12 +106,11 @@ namespace GALVENO.Organism
 				{
 					try
 					{
-						this._outputValue = (long)(this.InputValue * this.InputWeight);
+						this._outputValue = checked((long)(this.InputValue * this.InputWeight));
 					}
 					catch (ArithmeticException)
 					{
-						if (this.InputValue > 0 && this.InputWeight > 0) this._outputValue = Int64.MaxValue;
-						if (this.InputValue < 0 && this.InputWeight < 0) this._outputValue = Int64.MinValue;
+						this._outputValue = (this.InputValue > 0) == (this.InputWeight > 0) ? Int64.MaxValue : Int64.MinValue;
 					}
 				}
 				else
@@ -212,7 +211,7 @@ namespace GALVENO.Organism
 					do
 					{
 						targetNeuron = childOrganism.Cells.Neurons ()[Mutation.RangeSelect (0, childOrganism.Cells.Neurons ().Count)];
-					} while (sourceNeuron == targetNeuron);	// So that source and target will not be the same
+					} while (sourceNeuron == targetNeuron && childOrganism.Cells.Neurons ().Count > 1);	// So that source and target will not be the same, where there is another
 				}
 				else
 				{

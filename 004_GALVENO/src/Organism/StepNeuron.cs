@@ -41,7 +41,7 @@ namespace GALVENO.Organism
                     if (sum > 0 && input.OutputValue > 0) sum = Int64.MaxValue;
                     if (sum < 0 && input.OutputValue < 0) sum = Int64.MinValue;
 
-                    System.Console.WriteLine("Exception calculating input sum of neuron", e);
+                    System.Console.WriteLine("Exception calculating input sum of neuron {0}", e);
                 }
             }
             #endregion

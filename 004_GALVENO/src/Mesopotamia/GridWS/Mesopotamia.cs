@@ -375,7 +375,7 @@ namespace GALVENO.Mesopotamia.GridWS {
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.Runtime.Serialization.DataContractAttribute(Name="ScenarioGrid", Namespace="http://schemas.datacontract.org/2004/07/GALVENO.Mesopotamia")]
-    public class ScenarioGrid : GALVENO.Mesopotamia.Scenario {
+    public class ScenarioGrid : Scenario {
     }
 
     [System.SerializableAttribute()]

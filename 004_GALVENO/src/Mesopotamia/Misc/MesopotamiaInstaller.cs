@@ -237,6 +237,7 @@ namespace GALVENO.Mesopotamia.Misc
                 // Waiting blocks this install step until the reservation tool exits, so the
                 // install does not complete while the tool is still running.
                 p.WaitForExit();
+                p.Dispose();
             }
         }
 
