@@ -176,7 +176,7 @@ namespace GALVENO.PW
         ((NNetViewModel)nnWPF.DataContext).Dispose();
         ((StatusControlViewModel)statusControl.DataContext).Dispose();
         WindowState = WindowState.Minimized;
-        if (_simEnv.HostEnvPhysical != null) ((IView)_simEnv.HostEnvPhysical.DisplayControl.DataContext).Dispose();
+        if (_simEnv.HostEnvPhysical != null && _simEnv.HostEnvPhysical.DisplayControl != null) ((IView)_simEnv.HostEnvPhysical.DisplayControl.DataContext).Dispose();
         _simEnv.TriggerApplicationExit();
 
       }));

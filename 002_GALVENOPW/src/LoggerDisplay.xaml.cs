@@ -32,6 +32,8 @@ namespace GALVENO.PW
 			SetBackGroundColor();
 			_UITraceListener = new UITraceListner(this);
 			this.PreviewMouseDown += LoggerDisplay_PreviewMouseDown;
+			this.Loaded += (sender, e) => { if (DisplayEnabled) Trace.Listeners.Add(_UITraceListener); };
+			this.Unloaded += (sender, e) => Trace.Listeners.Remove(_UITraceListener);
 		}
 
 		void SetBackGroundColor()

@@ -105,12 +105,18 @@ namespace GALVENO.PW
                         _defaultBrush = Brushes.Black;
                     }
 
+                    float boundryX = this._simEnv.HostEnv.EnvironmentScenario.BoundryXRadiusMax;
+                    if (boundryX == 0)
+                    {
+                        boundryX = 3;
+                    }
+
                     //Figure 
                     System.Windows.Shapes.Shape item;
                     item = new Rectangle()
 								{
                                     Stroke = _defaultBrush,
-                                    StrokeThickness = (organism.Location.XRadius * (this.DrawCanvas.ActualWidth)) / organism.HostingEnvironment.EnvironmentScenario.BoundryXRadiusMax
+                                    StrokeThickness = (organism.Location.XRadius * (this.DrawCanvas.ActualWidth)) / boundryX
 								};
 
                     if (organism.LocationDirty)
@@ -126,12 +132,6 @@ namespace GALVENO.PW
                     ToolTipService.SetToolTip(item, string.Format("{0}:{1}", organism.ToString(), organism.Guid));
                     ToolTipService.SetHasDropShadow(item, true);
                     this.DrawCanvas.Children.Add(item);
-
-                    float boundryX = this._simEnv.HostEnv.EnvironmentScenario.BoundryXRadiusMax;
-                    if (boundryX == 0)
-                    {
-                        boundryX = 3;
-                    }
 
                     float boundryZ = this._simEnv.HostEnv.EnvironmentScenario.BoundryZRadiusMax;
                     if (boundryZ == 0)

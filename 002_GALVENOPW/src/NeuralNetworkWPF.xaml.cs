@@ -43,6 +43,13 @@ namespace GALVENO.PW
 		{
 			if (organism != null && organism != _currentOrganism)
 			{
+				if (_currentOrganism != null && _currentOrganism.NeuralSystem != null)
+				{
+					_currentOrganism.NeuralSystem.NeuralSystemUpdateHandler -= NeuralSystemUpdateHandler;
+				}
+
+				_currentOrganism = organism;
+
 				if (organism.NeuralSystem == null)
 				{
 					_uiDispatcher.Invoke((Action)(() =>
@@ -53,12 +60,6 @@ namespace GALVENO.PW
 					return;
 				}
 
-				if (_currentOrganism != null && _currentOrganism.NeuralSystem != null)
-				{
-					_currentOrganism.NeuralSystem.NeuralSystemUpdateHandler -= NeuralSystemUpdateHandler;
-				}
-
-				_currentOrganism = organism;
 				_currentOrganism.NeuralSystem.NeuralSystemUpdateHandler += NeuralSystemUpdateHandler;
 
 				DisplayGraph(_currentOrganism);  
@@ -124,6 +125,11 @@ namespace GALVENO.PW
 				{
 					foreach (ISynapse synapse in _currentOrganism.NeuralSystem.Synapses.ConnectBindingName(((SynapseIO)o).bindingName))
 					{
+						if (synapses.ContainsKey(synapse))
+						{
+							continue;
+						}
+
 						if (synapse.SourceNeuron == null)
 						{
 							synapse.InboundFiringListeners += this.synapseInboundFiringListener;
@@ -133,7 +139,7 @@ namespace GALVENO.PW
 						if (synapse.TargetNeuron == null)
 						{
 							synapse.OutboundFiringListeners += this.synapseOutboundFiringListener;
-							synapses.Add(synapse, (SynapseIO)o);
+							synapses[synapse] = (SynapseIO)o;
 						}
 					}
                 }
@@ -185,7 +191,9 @@ namespace GALVENO.PW
 			if (this.graphLayout.Graph.ContainsVertex(vertex))
 			{
 				this.graphLayout.HighlightVertex(vertex, "Source");
-				new Timer(UnhighlightCallback, vertex, _animationDuration, -1);
+				Timer timer = null;
+				timer = new Timer(state => { UnhighlightCallback(state); timer.Dispose(); }, vertex, Timeout.Infinite, -1);
+				timer.Change(_animationDuration, -1);
 			}
 		}
 

@@ -320,7 +320,8 @@ namespace GALVENO.PW.Controls
             }
 
             // Organism we need to set wasn't already selected
-            var resultOrganism = _aliveOrganismsOC
+            // Searched on the UI thread, where the add and remove handlers change the lists.
+            var resultOrganism = _uiDispatcher.Invoke(new Func<OrganismModel>(() => _aliveOrganismsOC
                                     .Where(x => x.organism == organism)
                                     .FirstOrDefault() ??
                                         _deadOrganismsOC
@@ -328,11 +329,16 @@ namespace GALVENO.PW.Controls
                                             .FirstOrDefault() ??
                                                 _inactiveOrganismsOC
                                                     .Where(x => x.organism == organism)
-                                                    .FirstOrDefault();
+                                                    .FirstOrDefault()));
 
             // Search order is alive, then dead, then inactive, stopping at the first match by
             // reference. With no match the field becomes null and none of the Contains checks
-            // below succeed.
+            // below succeed. The previous model is cleared here, as OrganismsSelected only sees the
+            // new one.
+            if (_currentlySelectedOrganismModel != null)
+            {
+                _currentlySelectedOrganismModel.IsSelected = false;
+            }
             _currentlySelectedOrganismModel = resultOrganism;
             // Invoke blocks until the views have moved; each MoveCurrentTo raises CurrentChanged,
             // which runs OrganismsSelected for the new item.
@@ -460,7 +466,7 @@ namespace GALVENO.PW.Controls
             {
                 var om = _inactiveOrganismsOC.FirstOrDefault(x => x.organism == organism);
                 _inactiveOrganismsOC.Remove(om);
-                om.Dispose();
+                if (om != null) om.Dispose();
                 RaisePropertyChanged("InactiveOrganisms");
             }));
         }
@@ -483,7 +489,7 @@ namespace GALVENO.PW.Controls
             {
                 var om = _deadOrganismsOC.FirstOrDefault(x => x.organism == organism);
                 _deadOrganismsOC.Remove(om);
-                om.Dispose();
+                if (om != null) om.Dispose();
                 RaisePropertyChanged("DeadOrganisms");
             }));
         }
@@ -506,7 +512,7 @@ namespace GALVENO.PW.Controls
             _uiDispatcher.Invoke( new Action(() => {
                     var om = _aliveOrganismsOC.FirstOrDefault(x => x.organism == organism);
                     _aliveOrganismsOC.Remove(om);
-                    om.Dispose();
+                    if (om != null) om.Dispose();
                     RaisePropertyChanged("AliveOrganisms");
                 }));
         }

@@ -52,7 +52,8 @@ namespace GALVENO.PW.New_Scenario_Wizard
     private void StartWithOrganisms(object sender, RoutedEventArgs e)
     {
       Display.SelectedOrganismsToLoad.Clear();
-      int numberOfOrganisms = _scenario.FallBackOrganisms.Count;
+      // Rows are listed only once the scenario has loaded
+      int numberOfOrganisms = ScenarioOrganismList.SelectedItems.Count == 0 ? 0 : _scenario.FallBackOrganisms.Count;
       if (ScenarioOrganismList.SelectedItems.Count > numberOfOrganisms)
       {
         MessageBox.Show(string.Format("You can only Select {0} items for this scenario", numberOfOrganisms), "Error");

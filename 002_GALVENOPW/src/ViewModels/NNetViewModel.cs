@@ -163,14 +163,14 @@ namespace GALVENO.PW.ViewModels
     {
       _drawRequested = false;
 
+      RemoveVertexAndNeuralHandlers();
       GraphToVisualize = null;
-      VertexLists.Clear();
+      lock (SyncObject) VertexLists.Clear();
       _highLightingEnabled = false;
 
-      RemoveVertexAndNeuralHandlers();
       if (_graphLayout.Visibility != System.Windows.Visibility.Visible) _graphLayout.Visibility = System.Windows.Visibility.Visible;
 
-      BidirectionalGraph<object, IEdge<object>> graph = NeuralNetworkDraw.BuildGraph(organism);
+      BidirectionalGraph<object, IEdge<object>> graph = NeuralNetworkDraw.BuildGraph(_currentOrganism);
       AddNeuralSystemHandlers();
 
       if (graph.EdgeCount == 0)
@@ -287,6 +287,8 @@ namespace GALVENO.PW.ViewModels
       _highLightingEnabled = false;
       NeuralNetworkDisplayMode = NeuralNetworkDisplayMode.Off;
       RemoveVertexAndNeuralHandlers();
+      SimEnv.Instance.OnSetSelectedOrganismEvent -= DisplaySelectedItem;
+      if (_clearTimer != null) _clearTimer.Dispose();
       UIDispatcher.InvokeShutdown();
     }
     #endregion

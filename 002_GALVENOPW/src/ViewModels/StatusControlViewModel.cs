@@ -40,6 +40,7 @@ namespace GALVENO.PW.ViewModels
 		string                                              _state;
 		bool                                                _simMode = true;
 		readonly Action									    SetCurrentItemAction;
+		DispatcherTimer                                     _spinningScreenSaverIterator;
 
 		#endregion
 
@@ -198,9 +199,9 @@ namespace GALVENO.PW.ViewModels
 
 			if (Globals.LaunchedFrom == LaunchType.ScreenSaver)
 			{
-				DispatcherTimer spinningScreenSaverIterator = new DispatcherTimer {Interval = _screenSaverIteratorTime};
-				spinningScreenSaverIterator.Tick += ScreensaverNextAlive;
-				spinningScreenSaverIterator.Start();
+				_spinningScreenSaverIterator = new DispatcherTimer {Interval = _screenSaverIteratorTime};
+				_spinningScreenSaverIterator.Tick += ScreensaverNextAlive;
+				_spinningScreenSaverIterator.Start();
 			}
 			_updateTimer				= new Timer(o => ScenarioUpdateDisplay(), null, _refreshRate, _refreshRate);
 
@@ -213,6 +214,10 @@ namespace GALVENO.PW.ViewModels
 			if (_currentlySelectedOrganismStatusModel != null && organism == _currentlySelectedOrganismStatusModel.organism)
 			{
             	return;
+			}
+			if (_currentlySelectedOrganismStatusModel != null)
+			{
+				_currentlySelectedOrganismStatusModel.IsSelected = false;
 			}
 			_currentlySelectedOrganismStatusModel = _aliveOrganismsOC.Where(x => x.organism == organism).FirstOrDefault() ??
 				_deadOrganismsOC.Where(x => x.organism == organism).FirstOrDefault();
@@ -259,7 +264,7 @@ namespace GALVENO.PW.ViewModels
 
 		void ScenarioStart()
 		{
-			UIDispatcher.BeginInvoke(new Action(() =>
+			UIDispatcher.Invoke(new Action(() =>
 				{
 					ClearAndAddOrganismModelsToCollection(_simEnv.HostEnv.Organisms.Alive, _aliveOrganismsOC);
 					ClearAndAddOrganismModelsToCollection(_simEnv.HostEnv.Organisms.Dead, _deadOrganismsOC);
@@ -320,7 +325,7 @@ namespace GALVENO.PW.ViewModels
 			{
 				OrganismStatusModel organismStatusModel = _inactiveOrganismsOC.Where(x => x.organism == organism).FirstOrDefault();
 				_inactiveOrganismsOC.Remove(organismStatusModel);
-				organismStatusModel.Dispose();
+				if (organismStatusModel != null) organismStatusModel.Dispose();
 				RaisePropertyChanged("InactiveOrganisms");
 			}));
 		}
@@ -339,7 +344,7 @@ namespace GALVENO.PW.ViewModels
 			{
 				OrganismStatusModel organismStatusModel = _deadOrganismsOC.Where(x => x.organism == organism).FirstOrDefault();
 				_deadOrganismsOC.Remove(organismStatusModel);
-				organismStatusModel.Dispose();
+				if (organismStatusModel != null) organismStatusModel.Dispose();
 				RaisePropertyChanged("DeadOrganisms");
 			}));
 		}
@@ -358,7 +363,7 @@ namespace GALVENO.PW.ViewModels
 			{
 				OrganismStatusModel organismStatusModel = _aliveOrganismsOC.Where(x => x.organism == organism).FirstOrDefault();
 				_aliveOrganismsOC.Remove(organismStatusModel);
-				organismStatusModel.Dispose();
+				if (organismStatusModel != null) organismStatusModel.Dispose();
 				RaisePropertyChanged("AliveOrganisms");
 			}));
 		}
@@ -422,9 +427,16 @@ namespace GALVENO.PW.ViewModels
 		public void Dispose()
 		{
 			ScenarioEnd();
+			_simEnv.OnSetSelectedOrganismEvent -= SetSelectedItem;
+			_simEnv.OnMainLoopStartEvent -= ScenarioStart;
+			_simEnv.OnMainLoopEndEvent -= ScenarioEnd;
 			if (_updateTimer != null)
 			{
 				_updateTimer.Dispose();
+			}
+			if (_spinningScreenSaverIterator != null)
+			{
+				_spinningScreenSaverIterator.Stop();
 			}
 		}
 
