@@ -15,11 +15,11 @@ namespace GALVENO
 
         public static unsafe void SetScreenSaver()
         {
+            RegistryKey regkey = null;
             try
             {
                 //The registry key
-                RegistryKey regkey = Registry.CurrentUser.OpenSubKey("Control Panel", true);
-                regkey = regkey.OpenSubKey("Desktop", true);
+                regkey = Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop", true);
 
                 //The path to the screensaver
                 regkey.SetValue("SCRNSAVE.EXE", Environment.SystemDirectory + "\\MesScrSv.scr");
@@ -33,22 +33,26 @@ namespace GALVENO
                 int pvParam = 1;
 
                 //Update the UI
-                SystemParametersInfo(SPI_SETSCREENSAVEACTIVE, 0, &pvParam, 0);
+                SystemParametersInfo(SPI_SETSCREENSAVEACTIVE, pvParam, &pvParam, 0);
             }
             catch (Exception x)
             {
                 MessageBox.Show(x.ToString());
+            }
+            finally
+            {
+                if (regkey != null) regkey.Close();
             }
         }
 
         public static bool AreWeCurrentScreenSaver()
         {
             bool screenSaver = false;
+            RegistryKey regkey = null;
             try
             {
                 //The registry key
-                RegistryKey regkey = Registry.CurrentUser.OpenSubKey("Control Panel", true);
-                regkey = regkey.OpenSubKey("Desktop", true);
+                regkey = Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop", true);
 
                 //The path to the screensaver
                 string currentScreenSaver = (string) regkey.GetValue("SCRNSAVE.EXE");
@@ -66,6 +70,10 @@ namespace GALVENO
             {
                 SimEnv.TraceLogger.LogException("Exception Checking Screen Saver", x);
                 MessageBox.Show(x.ToString());
+            }
+            finally
+            {
+                if (regkey != null) regkey.Close();
             }
             return screenSaver;
         }

@@ -51,5 +51,12 @@ namespace GALVENO.Tests
                 Globals.ContinousRestart = true;
             }
         }
+
+        [Fact]
+        public void SetScreenSaverMakesUsTheCurrentScreenSaver()
+        {
+            ScreenSaver.SetScreenSaver();
+            Assert.True(ScreenSaver.AreWeCurrentScreenSaver());
+        }
     }
 }
