@@ -46,7 +46,7 @@ namespace GALVENO
 
         /// <summary>
         /// The file listener; null means logging is not set up, and the next LogMessage runs Init
-        /// instead of writing.
+        /// before writing.
         /// </summary>
         static TextWriterTraceListener _twtl = null;
         /// <summary>
@@ -64,7 +64,7 @@ namespace GALVENO
                 try
                 {
                     if (_twtl == null) { Init();  }
-                    else
+                    if (_twtl != null)
                     {
                         _fi.Refresh();
                         // Example: a 20,000,001-byte file exceeds the limit, so Close resets
@@ -85,17 +85,18 @@ namespace GALVENO
                         catch (ObjectDisposedException e)
                         {
                             // A disposed listener cannot be written again, so all listeners are
-                            // removed and the error goes to the console.
+                            // removed, the next message runs Init and the error goes to the console.
                             Trace.Listeners.Clear();
+                            _twtl = null;
                             Console.WriteLine("Error logging exception : " + e.Message);
                             Console.WriteLine("Error trying to log : " + logMessage);
                         }
                         catch (IOException e)
                         {
-                            // IO failures are recorded through the file listener directly,
-                            // bypassing the other trace listeners.
-                            _twtl.WriteLine("Error logging exception: " + e.Message);
-                            _twtl.WriteLine("Error trying to log : " + logMessage);
+                            // IO failures go to the console, as the listener that failed cannot
+                            // record them.
+                            Console.WriteLine("Error logging exception: " + e.Message);
+                            Console.WriteLine("Error trying to log : " + logMessage);
                         }
 
                     }
@@ -226,6 +227,7 @@ namespace GALVENO
 
         public static void Close()
         {
+            if (_twtl == null) return;
             _twtl.WriteLine("Closing Logs");
             _twtl.Flush();
             Trace.Listeners.Remove(_twtl);
@@ -273,10 +275,13 @@ namespace GALVENO
                     {
                         // The listener is closed so the file can be opened for reading; the next
                         // LogMessage sees _twtl null and runs Init.
-                        _twtl.Flush();
-                        Trace.Listeners.Remove(_twtl);
-                        _twtl.Close();
-                        _twtl = null;
+                        if (_twtl != null)
+                        {
+                            _twtl.Flush();
+                            Trace.Listeners.Remove(_twtl);
+                            _twtl.Close();
+                            _twtl = null;
+                        }
 
                         FileInfo fi = new FileInfo(_logPath + _logFile);
                         if (fi.Exists)

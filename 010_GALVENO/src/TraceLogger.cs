@@ -52,7 +52,7 @@ namespace GALVENO
                 {
                     if (_twtl == null)
                         Init();
-                    else
+                    if (_twtl != null)
                     {
 
                         // If 20MB, then close, archive, and init again
@@ -71,17 +71,18 @@ namespace GALVENO
                         }
                         catch (ObjectDisposedException oDone)
                         {
-                            // Clearing every listener sends later trace output nowhere, so the
-                            // failure is reported on the console instead.
+                            // Clearing every listener drops the disposed one, so the failure is
+                            // reported on the console and the next LogDebug runs Init again.
                             Trace.Listeners.Clear();
+                            _twtl = null;
                             Console.WriteLine("Error logging exception : " + oDone.Message);
                             Console.WriteLine("Error trying to log : " + logMessage);
                         }
                         catch (IOException ioe)
                         {
-                            // Writes straight to the file listener, without going through Trace.
-                            _twtl.WriteLine("Error logging exception: " + ioe.Message);
-                            _twtl.WriteLine("Error trying to log : " + logMessage);
+                            // Goes to the console, as the listener that failed cannot record it.
+                            Console.WriteLine("Error logging exception: " + ioe.Message);
+                            Console.WriteLine("Error trying to log : " + logMessage);
                         }
 
                     }
@@ -203,6 +204,8 @@ namespace GALVENO
 
         public static void Close()
         {
+            if (_twtl == null)
+                return;
             _twtl.WriteLine("Closing Logs");
             _twtl.Flush();
             Trace.Listeners.Remove(_twtl);
@@ -238,10 +241,13 @@ namespace GALVENO
                         // The listener is closed so the file can be opened for reading.
                         // _clearedLog stays true, so the next LogDebug reopens the same log
                         // without archiving it.
-                        _twtl.Flush();
-                        Trace.Listeners.Remove(_twtl);
-                        _twtl.Close();
-                        _twtl = null;
+                        if (_twtl != null)
+                        {
+                            _twtl.Flush();
+                            Trace.Listeners.Remove(_twtl);
+                            _twtl.Close();
+                            _twtl = null;
+                        }
 
                         FileInfo fi = new FileInfo(ResourceFolders.UsersResourceFolder() + _logFile);
                         if (fi.Exists)

@@ -72,13 +72,14 @@ namespace GALVENO.Utils
                 catch (ObjectDisposedException e)
                 {
                     Trace.Listeners.Clear();  // Disposed of the _twtl
+                    _twtl = null;
                     Console.WriteLine("Error logging exception : " + e.Message);
                     Console.WriteLine("Error trying to log : " + logMessage);
                 }
                 catch (IOException e)
                 {
-                    _twtl.WriteLine("Error logging exception: " + e.Message);
-                    _twtl.WriteLine("Error trying to log : " + logMessage);
+                    Console.WriteLine("Error logging exception: " + e.Message);
+                    Console.WriteLine("Error trying to log : " + logMessage);
                 }
 
             }
@@ -279,6 +280,7 @@ namespace GALVENO.Utils
         void FlushAndClose()
         {
             //Change behavior as thread already opened _logFile but we cannot write to the Trace  Listeners as we need to close the file!
+            if (_twtl == null) return;
             _twtl.Flush();
             Trace.Listeners.Remove(_twtl);
             _twtl.Close();
