@@ -24,8 +24,8 @@ namespace GALVENO.Utils
             var searchPaths = new[]
                 {
                     Path.Combine(Environment.GetEnvironmentVariable("USERPROFILE"), @"Microsoft Robotics Dev Studio 2008 R3\bin"),
-                        Path.Combine("C:", @"Microsoft Robotics Dev Studio 2008 R3\bin"),
-                        Path.Combine("D:", @"Microsoft Robotics Dev Studio 2008 R3\bin")
+                        Path.Combine(@"C:\", @"Microsoft Robotics Dev Studio 2008 R3\bin"),
+                        Path.Combine(@"D:\", @"Microsoft Robotics Dev Studio 2008 R3\bin")
                 };
 
             var foundPath = from n in searchPaths
@@ -67,6 +67,7 @@ namespace GALVENO.Utils
                         break;
                     }
                 }
+                regLoc.Close();
             }
 
             return regLocFoundPath;

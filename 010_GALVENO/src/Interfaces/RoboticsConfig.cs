@@ -81,6 +81,7 @@ namespace GALVENO.Interfaces
                         break;
                     }
                 }
+                k.Close();
             }
             return res;
         }

@@ -23,12 +23,11 @@ namespace GALVENO.Interfaces
 
         public static unsafe void SetScreenSaver()
         {
+            Microsoft.Win32.RegistryKey key = null;
             try
             {
 
-                Microsoft.Win32.RegistryKey key;
-                key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel", true);
-                key = key.OpenSubKey("Desktop", true);
+                key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop", true);
 
                 key.SetValue("SCRNSAVE.EXE", Environment.SystemDirectory + "\\MesScrSv.scr");
                 key.SetValue("ScreenSaveActive", "1");
@@ -48,16 +47,19 @@ namespace GALVENO.Interfaces
             {
                 System.Windows.MessageBox.Show(ex.ToString());
             }
+            finally
+            {
+                if (key != null) key.Close();
+            }
         }
 
         public static bool AreWeCurrentScreenSaver()
         {
             bool res = false;
+            Microsoft.Win32.RegistryKey key = null;
             try
             {
-                Microsoft.Win32.RegistryKey key;
-                key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel", true);
-                key = key.OpenSubKey("Desktop", true);
+                key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop", true);
                 string c = (string)key.GetValue("SCRNSAVE.EXE");
 
                 // A missing or empty value means no screensaver is set. Otherwise the match is an
@@ -80,6 +82,10 @@ namespace GALVENO.Interfaces
                 // method then returns false.
                 TraceLogger.LogException("Exception Checking Screen Saver", ex);
                 MessageBox.Show(ex.ToString());
+            }
+            finally
+            {
+                if (key != null) key.Close();
             }
 
             return res;
