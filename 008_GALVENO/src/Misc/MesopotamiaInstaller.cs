@@ -229,6 +229,7 @@ namespace GALVENO.Misc
                     // Each reservation finishes before the next one starts, so only one
                     // HttpReserve process runs at a time.
                     process.WaitForExit();
+                    process.Dispose();
 
                     portStart += 2;
                 } while (portStart < portEnd);

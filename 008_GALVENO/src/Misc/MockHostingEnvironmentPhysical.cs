@@ -31,7 +31,7 @@ namespace GALVENO.Misc
             switch (actionType)
             {
                 case ActionType.AddCell:
-                    _location.Add(cell.Organism, cell.Organism.Location);
+                    _location[cell.Organism] = cell.Organism.Location;
                     break;
 
                 case ActionType.RemoveCell:

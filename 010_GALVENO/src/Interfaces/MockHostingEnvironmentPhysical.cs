@@ -47,7 +47,7 @@ namespace GALVENO.Interfaces
             switch (actionType)
             {
                 case ActionType.AddCell:
-                    _location.Add(cell.Organism, cell.Organism.Location);
+                    _location[cell.Organism] = cell.Organism.Location;
                     break;
                 case ActionType.RemoveCell:
                     _location.Remove(cell.Organism);
