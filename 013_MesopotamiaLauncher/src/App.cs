@@ -40,6 +40,7 @@ namespace MesopotamiaLauncher
 				switch (parameter)
 				{
 					case "/c": // Configuration mode
+						Shutdown();
 						break;
 					case "/p": // Preview mode
 						Shutdown();
@@ -213,16 +214,22 @@ namespace MesopotamiaLauncher
 
 		private void TimerStart()
 		{
-			// Start checking since the process hb will wait until after it has started to start writing a HB
-			_hbCheck = new Timer(CheckHB, _mesopotamia, new TimeSpan(0, 0, 10), new TimeSpan(0, 0, 5));
+			lock (_syncObject)
+			{
+				// Start checking since the process hb will wait until after it has started to start writing a HB
+				_hbCheck = new Timer(CheckHB, _mesopotamia, new TimeSpan(0, 0, 10), new TimeSpan(0, 0, 5));
+			}
 		}
 
 		private void TimerStop()
 		{
-			if (_hbCheck != null)
+			lock (_syncObject)
 			{
-				_hbCheck.Dispose();
-				_hbCheck = null;
+				if (_hbCheck != null)
+				{
+					_hbCheck.Dispose();
+					_hbCheck = null;
+				}
 			}
 		}
 
@@ -238,7 +245,7 @@ namespace MesopotamiaLauncher
 
 			lock (_syncObject)
 			{
-				if (_checkingHB)
+				if (_checkingHB || _hbCheck == null)
 				{
 					return;
 				}
