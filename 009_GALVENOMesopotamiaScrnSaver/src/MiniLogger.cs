@@ -20,6 +20,7 @@ namespace GALVENO.MesopotamiaScrnSaver
     public static class MiniLogger
     {
         private static TextWriterTraceListener _twtl;
+        private static readonly object _syncObject = new object();
 
         #region  Static Methods
 
@@ -30,8 +31,9 @@ namespace GALVENO.MesopotamiaScrnSaver
         [Conditional("DEBUG")]
         public static void LogDebug(string message)
         {
-            if (_twtl == null)
-                Init();
+            lock (_syncObject)
+                if (_twtl == null)
+                    Init();
 
             // Line format: local time, thread id and message, joined by colons.
             Trace.WriteLine(string.Format("{0}:{1}:{2} ", DateTime.Now, Thread.CurrentThread.ManagedThreadId, message));
