@@ -81,6 +81,20 @@ namespace GALVENO.Tests
         }
 
         [Fact]
+        public void AnUnwiredSynapseInAChildWithOneNeuronIsWiredToIt()
+        {
+            var scenario = World.LoadScenario("clean my house");
+            var child = World.Place<iRobot>(scenario, World.Host(scenario), new Location(1, 0, 1))[0];
+            var neurons = child.Cells.OfType<INeuron>().ToList();
+            foreach (var neuron in neurons.Skip(1)) child.Cells.Remove(neuron);
+
+            var wiring = System.Threading.Tasks.Task.Run(() => new SimpleSynapse(Guid.NewGuid(), child.NeuralSystem).Mutate(0, child));
+
+            Assert.True(wiring.Wait(5000));
+            Assert.Same(neurons[0], wiring.Result.TargetNotification);
+        }
+
+        [Fact]
         public void ScenariosCompareByValueEvenWithoutAPhysicalHostAndAFailedSaveIsAnError()
         {
             var scenario = World.LoadScenario("clean my house");
