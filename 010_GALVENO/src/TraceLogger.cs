@@ -28,7 +28,7 @@ namespace GALVENO
         /// </summary>
         const int _maxFileSize = 20000000;
         /// <summary>
-        /// Null until Init runs, and again after Close or UploadLogs.
+        /// Null until Init runs, and again after Close, UploadLogs or a write to a disposed listener.
         /// </summary>
         static TextWriterTraceListener _twtl;
         /// <summary>
