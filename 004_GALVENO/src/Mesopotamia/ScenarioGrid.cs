@@ -1,10 +1,10 @@
 /*
  * Loads a simulation scenario from the server through the WCF inbound client and copies it into
  * this instance, falling back to a locally saved XML copy when nothing arrives and archiving to
- * that copy when a download succeeds. Every method builds its own client and closes it in a
- * finally block, so no connection outlives a call. GridOnline probes the service with an increment
- * echo and, on the first successful probe, registers and persists a user number that the other
- * calls then send.
+ * that copy when a download succeeds. Every method builds its own client and closes it (aborts it
+ * when faulted) in a finally block, so no connection outlives a call. GridOnline probes the
+ * service with an increment echo and, on the first successful probe, registers and persists a
+ * user number that the other calls then send.
  */
 using System;
 using System.Collections;
