@@ -28,7 +28,7 @@ namespace GALVENO.Mesopotamia
             AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(SimEnv.Instance.ExceptionHandler);
             Globals.LaunchedFrom = LaunchType.CommandLine;
 
-            SimEnv e = SimEnv.Instance;
+            SimEnv env = SimEnv.Instance;
 
             // Check to see if the simulation is already running.
             if ( Globals.IsAlreadyRunning() )
@@ -40,17 +40,11 @@ namespace GALVENO.Mesopotamia
                 ScreenSaver.SetScreenSaver();
             }
 
-            // Starts null, so the folder search below always runs.
-            string roboticsFolderPath = null;
-
-            if ( string.IsNullOrEmpty(roboticsFolderPath) )
-            {
-                roboticsFolderPath = RoboticsConfig.FindRoboticsFolders();
-            }
+            string roboticsFolderPath = RoboticsConfig.FindRoboticsFolders();
 
             if ( roboticsFolderPath == null )
             {
-                e.TraceLogger.LogWarn("Unable to find robotics folder");
+                env.TraceLogger.LogWarn("Unable to find robotics folder");
                 return;
             }
 
@@ -79,14 +73,14 @@ namespace GALVENO.Mesopotamia
             }
             catch ( InvalidOperationException ioe )
             {
-                e.TraceLogger.LogException("Microsoft Robotics Engine", ioe);
+                env.TraceLogger.LogException("Microsoft Robotics Engine", ioe);
                 Environment.Exit(0);
             }
             // The count starts at 0, so WaitOne below returns only after something releases
             // "MSRB". Creating it before the service starts means a release made early is not
             // lost.
             Semaphore s = new Semaphore(0, 1, "MSRB");
-            DssEnvironment.CreateService("http://schemas.tempuri.org/2008/11/msroboticsenv.html");
+            DssEnvironment.CreateService(Globals.MSRoboticEnvContract);
 
             // Wait for Bootstrap to Initialise
             if ( !s.WaitOne(Globals.StartupRoboticsTimeout) )
@@ -107,20 +101,20 @@ namespace GALVENO.Mesopotamia
                 }
 
                 ScenarioHostBootstrap bs = new ScenarioHostBootstrap();
-                bs.Start(e.HostEnvPhysical, scenario, new List<Guid>());
+                bs.Start(env.HostEnvPhysical, scenario, new List<Guid>());
 
                 // Before another pass, the break is cleared, the physical host cleaned up and the
                 // scenario reloaded.
                 if ( Globals.ContinousRestart )
                 {
-                    e.ClearBreakFlag();
-                    e.HostEnvPhysical.CleanUp();
+                    env.ClearBreakFlag();
+                    env.HostEnvPhysical.CleanUp();
                     scenario.Load();
                 }
             }
             while ( Globals.ContinousRestart );
 
-            e.TraceLogger.UploadLogs("Exit");
+            env.TraceLogger.UploadLogs("Exit");
 
             // The loop has ended, so the engine is stopped and the process waits for shutdown to
             // finish.
