@@ -26,7 +26,7 @@ namespace Microsoft.Robotics.Services.Simulation.Sensors.SimulatedWebcam.Proxy
             
             // setup common endpoint and contract per sub port
             Microsoft.Dss.Core.DssOperationsPortMetadata[] metadata = new Microsoft.Dss.Core.DssOperationsPortMetadata[1];
-            metadata[0] = new Microsoft.Dss.Core.DssOperationsPortMetadata(this.WebCamOperations, "http://schemas.microsoft.com/2010/09/simulatedwebcam.user.html", "WebCamOperations", "");
+            metadata[0] = new Microsoft.Dss.Core.DssOperationsPortMetadata(this.WebCamOperations, Contract.Identifier, "WebCamOperations", "");
             this.Initialize(metadata);
         }
     }
