@@ -14,10 +14,7 @@ namespace GALVENO.Organism
 
         public static bool MutateState(double mutationRate)
         {
-            bool mutate=false;
-            double rnd = _random.NextDouble();
-            mutate = (mutationRate > rnd);         
-            return (mutate);
+            return (mutationRate > _random.NextDouble());
         }
         public static uint Mutate(uint mutateValue, double mutationRate)
         {
@@ -52,7 +49,7 @@ namespace GALVENO.Organism
         public static double Mutate(double mutateValue, double mutationRate)
         {
             if (MutateState(mutationRate))
-                mutateValue = (double)_random.NextDouble();
+                mutateValue = _random.NextDouble();
             return (mutateValue);
         }
         

@@ -74,13 +74,12 @@ namespace GALVENO.Organism
 
         public override ICell Mutate(double mutationRate, IOrganism childOrganism)
         {
-            INeuron ReturnValue = GetType().GetConstructor(new Type[]{typeof(long),typeof(INeuralSystem),typeof(Guid)}).Invoke(
+            return GetType().GetConstructor(new Type[]{typeof(long),typeof(INeuralSystem),typeof(Guid)}).Invoke(
                 new object[]{
                     Mutation.Mutate(ThresholdValue, mutationRate),
                     childOrganism.NeuralSystem,
                     Guid
                     }) as INeuron;
-            return ReturnValue;
         }
 
         public override void AddCell()

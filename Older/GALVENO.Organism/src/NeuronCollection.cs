@@ -17,7 +17,7 @@ namespace GALVENO.Organism
     public INeuron Find(Guid guid)
     {
       List<INeuron> list = new List<INeuron>(this);
-      return list.FindLast((INeuron _neuron) => (_neuron as ICell).Guid == guid);
+      return list.FindLast((INeuron _neuron) => _neuron.Guid == guid);
     }
 
     #endregion

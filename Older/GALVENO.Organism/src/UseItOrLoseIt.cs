@@ -85,8 +85,7 @@ namespace GALVENO.Organism
 		/// </summary>
 		public ILearningRule Mutate (double mutationRate, ISynapse childSynapse)
 		{
-			ILearningRule useItOrLoseIt = new UseItOrLoseIt (Mutation.Mutate (this.GainLearningRate, mutationRate), Mutation.Mutate (this.LossLearningRate, mutationRate), childSynapse, this.Guid);
-			return useItOrLoseIt;
+			return new UseItOrLoseIt (Mutation.Mutate (this.GainLearningRate, mutationRate), Mutation.Mutate (this.LossLearningRate, mutationRate), childSynapse, this.Guid);
 		}
 	}
 }
