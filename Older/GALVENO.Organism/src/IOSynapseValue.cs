@@ -79,11 +79,11 @@ namespace GALVENO.Organism
             {
                 return false;
             }
-            foreach (ISynapse foo in Organism.NeuralSystem.Synapses)
+            foreach (ISynapse candidate in Organism.NeuralSystem.Synapses)
             {
-                if (!String.IsNullOrEmpty(foo.BindingName) && foo.BindingName.Equals(BindingName))
+                if (!String.IsNullOrEmpty(candidate.BindingName) && candidate.BindingName.Equals(BindingName))
                 {
-                    synapse = foo;
+                    synapse = candidate;
                     break;
                 }
             }

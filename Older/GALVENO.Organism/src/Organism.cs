@@ -588,16 +588,16 @@ namespace GALVENO.Organism
                 return false;
             foreach (IOrganism o in this.ParentOrganisms)
             {
-                IOrganism temp = null;
+                IOrganism match = null;
                 foreach (IOrganism oo in organism.ParentOrganisms)
                 {
                     if (oo.Guid == o.Guid)
                     {
-                        temp = o;
+                        match = o;
                         break;
                     }
                 }
-                if (temp == null)
+                if (match == null)
                     return false;
             }
 

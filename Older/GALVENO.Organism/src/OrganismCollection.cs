@@ -114,7 +114,7 @@ namespace GALVENO.Organism
                                 // If the location is not already calculated to be different from the original then generate the accurate set
                                 if (!organism.LocationDirty)
                                 {
-                                    ILocation foo = organism.Location;
+                                    ILocation location = organism.Location;
                                 }
 
                                 // If the location is referring to an object that is no longer physically (Due to the fact it has been killed off) then do not add to self auto check and calculate
@@ -149,7 +149,7 @@ namespace GALVENO.Organism
                                 // If the location is not already calculated to be different from the original then generate the accurate set
                                 if (!organism.LocationDirty)
                                 {
-                                    ILocation foo = organism.Location;
+                                    ILocation location = organism.Location;
                                 }
 
                                 if (organism.LocationDirty)

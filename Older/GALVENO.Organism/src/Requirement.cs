@@ -67,13 +67,13 @@ namespace GALVENO.Organism
                 throw new ArgumentException("Organism");
             }
 
-            ArrayList assemblies = Globals.GetInterfaces(typeof(IRequirement));
+            ArrayList requirementTypes = Globals.GetInterfaces(typeof(IRequirement));
 
             Type requirementType = null;
             // No point adding these requirements as there are no synapses that could trigger them as the organism does not have a neural system
             do
             {
-                requirementType = (Type)assemblies[Mutation.CollectionSelect(assemblies)];
+                requirementType = (Type)requirementTypes[Mutation.CollectionSelect(requirementTypes)];
             } while (organism.NeuralSystem == null && requirementType == typeof(IOSynapseValue));
             
             // Create requirement specified
