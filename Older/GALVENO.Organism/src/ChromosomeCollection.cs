@@ -28,9 +28,9 @@ namespace GALVENO.Organism
 
         public IChromosome Find(Guid guid)
         {
-            return (base.FindLast(delegate(IChromosome _chromsome)
+            return (base.FindLast(delegate(IChromosome _chromosome)
             {
-                return (_chromsome.Guid == guid);
+                return (_chromosome.Guid == guid);
             }));
         }
 

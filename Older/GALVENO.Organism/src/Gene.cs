@@ -12,7 +12,7 @@ namespace GALVENO.Organism
 
         private GALVENO.Interfaces.IOrganism _organism;
         private GALVENO.Interfaces.ActionType _actionType;
-        private bool _actioined=false;
+        private bool _actioned=false;
         private GALVENO.Interfaces.IRequirementCollection _requirements;
 
         #endregion
@@ -126,8 +126,8 @@ namespace GALVENO.Organism
         
         public bool Actioned
         {
-            get { return (this._actioined); }
-            set { this._actioined = value; }
+            get { return (this._actioned); }
+            set { this._actioned = value; }
         }
         /// <summary>
         /// Get or Set the genes requirements that have to be met before it can take action or not

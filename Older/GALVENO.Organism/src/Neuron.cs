@@ -13,15 +13,15 @@ namespace GALVENO.Organism
         [DataMember]
         public ISynapseCollection InputSynapse
         {
-            get { return _inputSynapes; }
-            set { _inputSynapes = value; }
+            get { return _inputSynapses; }
+            set { _inputSynapses = value; }
         }
 
         [DataMember]
         public ISynapseCollection OutputSynapse
         {
-            get { return _outputSynapes; }
-            set { _outputSynapes = value; }
+            get { return _outputSynapses; }
+            set { _outputSynapses = value; }
         }
 
         [DataMember]
@@ -39,8 +39,8 @@ namespace GALVENO.Organism
         }
         #endregion
 
-        private ISynapseCollection _inputSynapes;
-        private ISynapseCollection _outputSynapes;
+        private ISynapseCollection _inputSynapses;
+        private ISynapseCollection _outputSynapses;
         private long _thresholdValue;
         private INeuralSystem _neuralSystem;
 
@@ -58,8 +58,8 @@ namespace GALVENO.Organism
             //  Initialise
             _thresholdValue = ThresholdValue;
             _neuralSystem = NeuralSystem;
-            _inputSynapes = new SynapseCollection(this);
-            _outputSynapes = new SynapseCollection(this);
+            _inputSynapses = new SynapseCollection(this);
+            _outputSynapses = new SynapseCollection(this);
         }
 
         public Neuron(IOrganism organism, Guid guid)

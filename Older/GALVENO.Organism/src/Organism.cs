@@ -511,12 +511,12 @@ namespace GALVENO.Organism
       else
         zygote = "Error : finding zygote";
 
-      string registerd;
+      string registered;
       if (HostingEnvironment != null && HostingEnvironment.HostingEnvironmentPhysical != null)
-        registerd = HostingEnvironment.HostingEnvironmentPhysical.Registered(this).ToString().Substring(0, 1);
+        registered = HostingEnvironment.HostingEnvironmentPhysical.Registered(this).ToString().Substring(0, 1);
       else
-        registerd = "Error : Unable to check for registered organism";
-      return String.Format("{0} : E={1} : HB={2} : R={3} : B={4} ", zygote, this.Energy, this.HeartbeatCount, registerd, this._born.ToString().Substring(0, 1));
+        registered = "Error : Unable to check for registered organism";
+      return String.Format("{0} : E={1} : HB={2} : R={3} : B={4} ", zygote, this.Energy, this.HeartbeatCount, registered, this._born.ToString().Substring(0, 1));
     }
 
     #region ICell Members
