@@ -46,18 +46,18 @@ namespace GALVENO.Organism
 
         public event EventHandler ActivationEvent;
 
-        public Neuron(long ThresholdValue, INeuralSystem NeuralSystem, Guid guid)
-            : base((NeuralSystem ?? throw new ArgumentException("NeuralSystem")).Organism, guid)
+        public Neuron(long thresholdValue, INeuralSystem neuralSystem, Guid guid)
+            : base((neuralSystem ?? throw new ArgumentException("NeuralSystem")).Organism, guid)
         {
-            if (NeuralSystem == null)
+            if (neuralSystem == null)
                 throw new ArgumentException("NeuralSystem");
 
             if (guid == Guid.Empty)
                 throw new ArgumentException("guid");
 
             //  Initialise
-            _thresholdValue = ThresholdValue;
-            _neuralSystem = NeuralSystem;
+            _thresholdValue = thresholdValue;
+            _neuralSystem = neuralSystem;
             _inputSynapses = new SynapseCollection(this);
             _outputSynapses = new SynapseCollection(this);
         }
