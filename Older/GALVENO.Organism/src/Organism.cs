@@ -519,7 +519,7 @@ namespace GALVENO.Organism
       return String.Format("{0} : E={1} : HB={2} : R={3} : B={4} ", zygote, this.Energy, this.HeartbeatCount, registered, this._born.ToString().Substring(0, 1));
     }
 
-    #region ICell Members
+    #region IOrganism Members
     public bool EqualsValueTypes(IOrganism organism)
     {
         if (organism.ActiveState != this.ActiveState)
