@@ -60,18 +60,18 @@ namespace GALVENO.Interfaces
             try
             {
                 key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("Control Panel\\Desktop", true);
-                string c = (string)key.GetValue("SCRNSAVE.EXE");
+                string currentScreenSaver = (string)key.GetValue("SCRNSAVE.EXE");
 
                 // A missing or empty value means no screensaver is set. Otherwise the match is an
                 // exact, case-sensitive comparison with the path SetScreenSaver writes.
-                if (string.IsNullOrEmpty(c))
+                if (string.IsNullOrEmpty(currentScreenSaver))
                 {
                     return false;  // no Screen Saver set
                 }
 
-                string result = Environment.SystemDirectory + "\\MesScrSv.scr";
+                string mesoScreenSaver = Environment.SystemDirectory + "\\MesScrSv.scr";
 
-                if (c.Equals(result))
+                if (currentScreenSaver.Equals(mesoScreenSaver))
                 {
                     res = true;
                 }
