@@ -60,9 +60,9 @@ namespace GALVENO
 
             Assembly calling = Assembly.GetCallingAssembly();
 
-            Type[] t = calling.GetTypes();
+            Type[] types = calling.GetTypes();
 
-            foreach (Type resultType in t)
+            foreach (Type resultType in types)
             {
                 if (resultType.GetInterface(interfaceType.FullName) != null)
                 {
@@ -135,14 +135,14 @@ namespace GALVENO
 
             // SimEnv.Instance is read only for its host environment, which is logged only when one
             // has been set; WorkingSet is reported in bytes.
-            SimEnv o = SimEnv.Instance;
+            SimEnv simEnv = SimEnv.Instance;
 
             TraceLogger.LogWarn(string.Format("Memory Usage : {0}", Environment.WorkingSet));
             TraceLogger.LogWarn(string.Format("Processor count : {0}", Environment.ProcessorCount));
             TraceLogger.LogWarn(string.Format("OS Version : {0}", Environment.OSVersion));
-            if (o.HostEnv != null)
+            if (simEnv.HostEnv != null)
             {
-                TraceLogger.LogWarn(string.Format("Hosting Environment {0} version {1}", o.HostEnv.GetType(), o.HostEnv.VersionInformation));
+                TraceLogger.LogWarn(string.Format("Hosting Environment {0} version {1}", simEnv.HostEnv.GetType(), simEnv.HostEnv.VersionInformation));
             }
             // The upload comes last so the uploaded log holds every line written above.
             TraceLogger.UploadLogs("Error");
