@@ -67,13 +67,13 @@ namespace GALVENO.Interfaces
         {
             string res = null;
             RegistryKey k = null;
-            string[] keys = null;
+            string[] valueNames = null;
 
             k = Registry.LocalMachine.OpenSubKey(registryLocation);
             if (k != null)
             {
-                keys = k.GetValueNames();
-                foreach (string s in keys)
+                valueNames = k.GetValueNames();
+                foreach (string s in valueNames)
                 {
                     if (s.ToLower().Contains(_searchFile.ToLower()))
                     {
