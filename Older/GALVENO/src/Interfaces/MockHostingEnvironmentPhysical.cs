@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 
-// For the rest:
 using GALVENO.Interfaces;
 using GALVENO.Interfaces.Collections;
 using GALVENO.Physics.Euclidean;

@@ -1,4 +1,3 @@
-// For the rest:
 using GALVENO.Interfaces;
 
 namespace GALVENO.Interfaces
