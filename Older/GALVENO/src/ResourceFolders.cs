@@ -11,12 +11,12 @@ namespace GALVENO
     {
         public static string UsersResourceFolder()
         {
-            string Mebase = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Mesopotamia Experiment\";
-            if (!Directory.Exists(Mebase))
+            string resourceFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Mesopotamia Experiment\";
+            if (!Directory.Exists(resourceFolder))
             {
-                Directory.CreateDirectory(Mebase);
+                Directory.CreateDirectory(resourceFolder);
             }
-            return Mebase.ToLower();
+            return resourceFolder.ToLower();
         }
 
     }
