@@ -91,7 +91,7 @@ namespace GALVENO.Organism
         {
             if (childOrganism == null)
                 throw (new System.ArgumentException("Organism"));
-            ArrayList interfaces = Globals.GetImplementingTypes(typeof(GALVENO.Interfaces.ICell));
+            ArrayList interfaces = Globals.GetConcreteClasses(typeof(GALVENO.Interfaces.ICell));
             GALVENO.Interfaces.ICell cell;
             Type t;
             do

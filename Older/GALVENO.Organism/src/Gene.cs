@@ -50,7 +50,7 @@ namespace GALVENO.Organism
         {
             if (organism == null)
                 throw (new ArgumentException("Organism"));
-            ArrayList interfaces = Globals.GetImplementingTypes(typeof(GALVENO.Interfaces.IGene));
+            ArrayList interfaces = Globals.GetConcreteClasses(typeof(GALVENO.Interfaces.IGene));
             GALVENO.Interfaces.IGene gene;
             //Make sure were an implementation of IGene
             Type t = (Type)interfaces[GALVENO.Organism.Mutation.CollectionSelect(interfaces)];

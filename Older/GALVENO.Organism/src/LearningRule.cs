@@ -75,7 +75,7 @@ namespace GALVENO.Organism
 				throw new ArgumentException ("synapse");
 			}
 
-			ArrayList _learningRuleImplementations = Globals.GetImplementingTypes (typeof(ILearningRule));
+			ArrayList _learningRuleImplementations = Globals.GetConcreteClasses (typeof(ILearningRule));
 			ILearningRule _newLearningRule;
 
 			// Choose with method to call using Mutation Range to chose

@@ -67,7 +67,7 @@ namespace GALVENO.Organism
                 throw new ArgumentException("Organism");
             }
 
-            ArrayList requirementTypes = Globals.GetImplementingTypes(typeof(IRequirement));
+            ArrayList requirementTypes = Globals.GetConcreteClasses(typeof(IRequirement));
 
             Type requirementType = null;
             // No point adding these requirements as there are no synapses that could trigger them as the organism does not have a neural system

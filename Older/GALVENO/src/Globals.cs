@@ -54,7 +54,7 @@ namespace GALVENO
         /// Returns the types in the caller's assembly, not this one, that implement interfaceType,
         /// matched by its full name; the list holds Type objects and is empty when none match.
         /// </summary>
-        public static ArrayList GetImplementingTypes(Type interfaceType)
+        public static ArrayList GetConcreteClasses(Type interfaceType)
         {
             ArrayList AL = new ArrayList();
 
