@@ -91,12 +91,12 @@ namespace GALVENO.Organism
         {
             if (childOrganism == null)
                 throw (new System.ArgumentException("Organism"));
-            ArrayList interfaces = Globals.GetConcreteClasses(typeof(GALVENO.Interfaces.ICell));
+            ArrayList concreteClasses = Globals.GetConcreteClasses(typeof(GALVENO.Interfaces.ICell));
             GALVENO.Interfaces.ICell cell;
             Type t;
             do
             {
-                t = (Type)interfaces[GALVENO.Organism.Mutation.CollectionSelect(interfaces)];
+                t = (Type)concreteClasses[GALVENO.Organism.Mutation.CollectionSelect(concreteClasses)];
                 //Ensure we are an ICell, not abstract, AND
                 //Neuron types can only exist if it has a neural system assigned
             } while(t.IsClass == false ||

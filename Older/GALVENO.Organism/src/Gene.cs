@@ -50,10 +50,10 @@ namespace GALVENO.Organism
         {
             if (organism == null)
                 throw (new ArgumentException("Organism"));
-            ArrayList interfaces = Globals.GetConcreteClasses(typeof(GALVENO.Interfaces.IGene));
+            ArrayList concreteClasses = Globals.GetConcreteClasses(typeof(GALVENO.Interfaces.IGene));
             GALVENO.Interfaces.IGene gene;
             //Make sure were an implementation of IGene
-            Type t = (Type)interfaces[GALVENO.Organism.Mutation.CollectionSelect(interfaces)];
+            Type t = (Type)concreteClasses[GALVENO.Organism.Mutation.CollectionSelect(concreteClasses)];
             ConstructorInfo c = t.GetConstructor(new Type[] { typeof(GALVENO.Interfaces.IOrganism), typeof(Guid) });
             gene = c.Invoke(new Object[] { organism, Guid.NewGuid() }) as GALVENO.Interfaces.IGene;
          

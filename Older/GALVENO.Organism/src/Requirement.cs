@@ -67,13 +67,13 @@ namespace GALVENO.Organism
                 throw new ArgumentException("Organism");
             }
 
-            ArrayList requirementTypes = Globals.GetConcreteClasses(typeof(IRequirement));
+            ArrayList concreteTypes = Globals.GetConcreteClasses(typeof(IRequirement));
 
             Type requirementType = null;
             // No point adding these requirements as there are no synapses that could trigger them as the organism does not have a neural system
             do
             {
-                requirementType = (Type)requirementTypes[Mutation.CollectionSelect(requirementTypes)];
+                requirementType = (Type)concreteTypes[Mutation.CollectionSelect(concreteTypes)];
             } while (organism.NeuralSystem == null && requirementType == typeof(IOSynapseValue));
             
             // Create requirement specified
