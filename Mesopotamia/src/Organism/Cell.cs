@@ -238,7 +238,7 @@ namespace GALVENO.Organism
             Type type;
 
             // check organism for zygote to exclude use in zygotic organism
-            bool isNotZonote = !(childOrganism.Zygote() == null);
+            bool hasZygote = !(childOrganism.Zygote() == null);
             do
             {
                 type = (Type)concreteClasses[GALVENO.Organism.Mutation.CollectionSelect(concreteClasses)];
@@ -246,7 +246,7 @@ namespace GALVENO.Organism
                 if(type.IsClass && !type.IsAbstract)
                 {
                     // exclude use of IPhysical classes in a Zynote - no neuralsystem call to scheduler
-                    if ((typeof(IPhysical).IsAssignableFrom(type) && isNotZonote))
+                    if ((typeof(IPhysical).IsAssignableFrom(type) && hasZygote))
                     {
                         continue;
                     }

@@ -55,9 +55,9 @@ namespace GALVENO.Organism
         {
             if (Count == 0) return null;
             if (foundZygote != this[0])
-                foundZygote = Find(delegate(ICell cellType)
+                foundZygote = Find(delegate(ICell cell)
                                        {
-                                           return cellType is IPhysical;
+                                           return cell is IPhysical;
                                        });
             return foundZygote;
         }

@@ -58,7 +58,7 @@ namespace GALVENO.Organism
     /// <returns></returns>
     public IChromosome Find(Guid guid)
     {
-      return FindLast(chromsome => chromsome.Guid == guid);
+      return FindLast(chromosome => chromosome.Guid == guid);
     }
     #endregion Methods
   }

@@ -121,18 +121,18 @@ namespace GALVENO.Organism
             {
                 if (synapse.TargetNotification != null)
                 {
-                    synapse.AddSynapticConnectionTarget(GetSynapticConneciton(synapse.TargetNotification.Guid, cells,
+                    synapse.AddSynapticConnectionTarget(GetSynapticConnection(synapse.TargetNotification.Guid, cells,
                         organism));
                 }
                 if (synapse.SourceNotification != null)
                 {
-                    synapse.AddSynapticConnectionSource(GetSynapticConneciton(synapse.SourceNotification.Guid, cells,
+                    synapse.AddSynapticConnectionSource(GetSynapticConnection(synapse.SourceNotification.Guid, cells,
                         organism));
                 }
             }
         }
 
-        private static ISynapticConnection GetSynapticConneciton(Guid guid, ICellCollection cells, IOrganism organism)
+        private static ISynapticConnection GetSynapticConnection(Guid guid, ICellCollection cells, IOrganism organism)
         {
             ISynapticConnection foundTarget = cells.Find(guid) as INeuron;
 

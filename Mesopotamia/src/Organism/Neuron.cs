@@ -244,14 +244,14 @@ namespace GALVENO.Organism
             {
                 return false;
             }
-            foreach (ISynapse requirementsSynapse in this.OutputSynapse)
+            foreach (ISynapse synapse in this.OutputSynapse)
             {
-                ISynapse testSynapse = ((INeuron)cell).OutputSynapse.Find(((ISynapticConnection)requirementsSynapse).Guid);
+                ISynapse testSynapse = ((INeuron)cell).OutputSynapse.Find(((ISynapticConnection)synapse).Guid);
                 if (testSynapse == null)
                 {
                     return false;
                 }
-                if (!requirementsSynapse.EqualsValueTypes(testSynapse))
+                if (!synapse.EqualsValueTypes(testSynapse))
                 {
                     return false;
                 }

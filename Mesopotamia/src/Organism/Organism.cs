@@ -336,23 +336,23 @@ namespace GALVENO.Organism
         {
             add
             {
-                Action adde, action = _bornChangeEvent;
+                Action changeEventOld, changeEventNew = _bornChangeEvent;
                 do
                 {
-                    adde = action;
-                    Action bornchange = (Action) Delegate.Combine(adde, value);
-                    action = Interlocked.CompareExchange(ref _bornChangeEvent, bornchange, adde);
-                } while (action != adde);
+                    changeEventOld = changeEventNew;
+                    Action changeEventTemp = (Action) Delegate.Combine(changeEventOld, value);
+                    changeEventNew = Interlocked.CompareExchange(ref _bornChangeEvent, changeEventTemp, changeEventOld);
+                } while (changeEventNew != changeEventOld);
             }
             remove
             {
-                Action adde, action = _bornChangeEvent;
+                Action changeEventOld, changeEventNew = _bornChangeEvent;
                 do
                 {
-                    adde = action;
-                    Action bornchange = (Action) Delegate.Remove(adde, value);
-                    action = Interlocked.CompareExchange(ref _bornChangeEvent, bornchange, adde);
-                } while (action != adde);
+                    changeEventOld = changeEventNew;
+                    Action changeEventTemp = (Action) Delegate.Remove(changeEventOld, value);
+                    changeEventNew = Interlocked.CompareExchange(ref _bornChangeEvent, changeEventTemp, changeEventOld);
+                } while (changeEventNew != changeEventOld);
             }
         }
 
@@ -592,14 +592,14 @@ namespace GALVENO.Organism
 
         public override string ToString()
         {
-            string gbid;
+            string zygote;
             if (Cells != null && Cells.FindPhysicalZygote() != null)
             {
-                gbid = Zygote().ToString();
+                zygote = Zygote().ToString();
             }
             else
             {
-                gbid = "Error : finding zygote";
+                zygote = "Error : finding zygote";
             }
 
             string registered;
@@ -615,7 +615,7 @@ namespace GALVENO.Organism
             string hatched = _born.ToString().Substring(0, 1);
 
             return string.Format("{0} : E={1} : HB={2} : R={3} : B={4} ",
-                gbid,
+                zygote,
                 Energy,
                 HeartbeatCount,
                 registered,
@@ -702,9 +702,9 @@ namespace GALVENO.Organism
                 foreach (IOrganism parentOrganism in ParentOrganisms)
                 {
                     IOrganism foundParent = null;
-                    foreach (IOrganism organism1 in organism.ParentOrganisms)
+                    foreach (IOrganism otherParent in organism.ParentOrganisms)
                     {
-                        if (organism1.Guid == parentOrganism.Guid)
+                        if (otherParent.Guid == parentOrganism.Guid)
                         {
                             foundParent = parentOrganism;
                             break;

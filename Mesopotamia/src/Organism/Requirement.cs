@@ -51,12 +51,12 @@ namespace GALVENO.Organism
 
 			Type reqForConstruction;
 
-			var init = organism.GetIOManifest().Count == 0;
+			var emptyIOManifest = organism.GetIOManifest().Count == 0;
 
 			do
 			{
 				reqForConstruction = (Type) concreteTypes[Mutation.CollectionSelect(concreteTypes)];
-			} while (init && reqForConstruction == typeof (IOSynapseValue)); // Specialist requirements
+			} while (emptyIOManifest && reqForConstruction == typeof (IOSynapseValue)); // Specialist requirements
 
 			var ctorParams = new[] {typeof (IOrganism), typeof (ComparisonType), typeof (Guid)};
 

@@ -9,8 +9,8 @@ namespace GALVENO.Organism
     [DataContract(IsReference = true)]
     public class StepNeuron : Neuron
     {
-        public StepNeuron(long ThresholdValue, INeuralSystem NeuralSystem, Guid guid)
-            :base(ThresholdValue,NeuralSystem,guid)
+        public StepNeuron(long thresholdValue, INeuralSystem neuralSystem, Guid guid)
+            :base(thresholdValue,neuralSystem,guid)
         {
         }
 
@@ -23,7 +23,7 @@ namespace GALVENO.Organism
         {
             #region Summation
             long sum = 0;
-            bool Activated = false;
+            bool activated = false;
             foreach (ISynapse input in InputSynapse)
             {
                 input.Evaluate(neuralSystemHB);
@@ -51,7 +51,7 @@ namespace GALVENO.Organism
             {
                 // Output synapses listen to this neuron's activation and pass the sum on
                 ActivationEventNotifier(sum);
-                Activated = true;
+                activated = true;
             }
             #endregion
 
@@ -59,12 +59,12 @@ namespace GALVENO.Organism
             foreach (ISynapse input in InputSynapse)
             {
                 if (input.LearningRule != null)
-                    input.LearningRule.TargetNeuronFired( Activated);
+                    input.LearningRule.TargetNeuronFired( activated);
             }
             #endregion
 
             RaiseActivationFunctionComplete();
-            return Activated;
+            return activated;
         }
 
         /// <summary>
