@@ -69,14 +69,12 @@ namespace GALVENO.Organism
                 }                
             }
 
-            IOSynapseValue requirement = new IOSynapseValue(
+            return new IOSynapseValue(
                 name,                
                 Mutation.MutateCrawlOrLeap(Threshold, mutationRate),
                 childOrganism,
                 Mutation.MutateState(mutationRate) ? (ComparisonType)Mutation.RangeSelect(1, Enum.GetValues(typeof(ComparisonType)).Length) : ComparisonType,
                 this.Guid);
-
-            return (IRequirement) requirement;
         }
 
         public override string ToString()

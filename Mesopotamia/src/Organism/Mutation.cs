@@ -11,9 +11,7 @@ namespace GALVENO.Organism
 
         public static bool MutateState(double mutationRate)
         {
-            double s = Random.NextDouble();
-            bool b = mutationRate > s;
-            return b; 
+            return mutationRate > Random.NextDouble();
         }
 
         /// <summary>
@@ -43,8 +41,7 @@ namespace GALVENO.Organism
         {
             byte[] bytes = new byte[4];
             Random.NextBytes(bytes);
-            uint mutant = BitConverter.ToUInt32(bytes, 0);
-            return mutant;
+            return BitConverter.ToUInt32(bytes, 0);
         }
 
         /// <summary>
@@ -83,8 +80,7 @@ namespace GALVENO.Organism
         {
             byte[] bytes = new byte[4];
             Random.NextBytes(bytes);
-            int mutant = BitConverter.ToInt32(bytes, 0);
-            return mutant;
+            return BitConverter.ToInt32(bytes, 0);
         }
 
         /// <summary>
@@ -148,8 +144,7 @@ namespace GALVENO.Organism
         {
             byte[] bytes = new byte[8];
             Random.NextBytes(bytes);
-            long mutant = BitConverter.ToInt64(bytes, 0);
-            return mutant;
+            return BitConverter.ToInt64(bytes, 0);
         }
 
         #endregion long

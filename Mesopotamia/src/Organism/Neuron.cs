@@ -246,7 +246,7 @@ namespace GALVENO.Organism
             }
             foreach (ISynapse synapse in this.OutputSynapse)
             {
-                ISynapse testSynapse = ((INeuron)cell).OutputSynapse.Find(((ISynapticConnection)synapse).Guid);
+                ISynapse testSynapse = ((INeuron)cell).OutputSynapse.Find(synapse.Guid);
                 if (testSynapse == null)
                 {
                     return false;

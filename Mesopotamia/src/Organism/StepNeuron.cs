@@ -29,8 +29,7 @@ namespace GALVENO.Organism
                 input.Evaluate(neuralSystemHB);
                 try
                 {
-                    long temp = checked(sum + input.OutputValue);
-                    sum = temp;
+                    sum = checked(sum + input.OutputValue);
                 }
                 catch (ArithmeticException e)
                 {

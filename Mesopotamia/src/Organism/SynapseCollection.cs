@@ -18,7 +18,7 @@ namespace GALVENO.Organism
     /// <returns></returns>
     public ISynapse Find(Guid guid)
     {
-      return FindLast(idGene => ((ISynapticConnection) idGene).Guid == guid);
+      return FindLast(synapse => synapse.Guid == guid);
     }
 
     /// <summary>

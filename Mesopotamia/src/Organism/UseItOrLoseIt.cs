@@ -81,11 +81,9 @@ namespace GALVENO.Organism
     /// <returns></returns>
     public ILearningRule Mutate(double mutationRate, ISynapse childSynapse)
     {
-      var learnRule = new UseItOrLoseIt(
+      return new UseItOrLoseIt(
         Mutation.MutateCrawlOrLeap(GainLearningRate, mutationRate),
         Mutation.MutateCrawlOrLeap(LossLearningRate, mutationRate), childSynapse, Guid);
-
-      return learnRule;
     }
     #endregion
   }
