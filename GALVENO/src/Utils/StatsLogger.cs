@@ -21,7 +21,6 @@ namespace GALVENO.Utils
             InstanceName = "_Total"
         };
 
-        private static readonly SimEnv _simEnv = SimEnv.Instance;
         public static void Sleeper(int milliseconds)
         {
             Thread.Sleep(milliseconds);
@@ -41,7 +40,7 @@ namespace GALVENO.Utils
                 sleptSoFar += SLEEP_TIME;
                 if (sleptSoFar > HIGH_SLEEP_TIME_RESTART)
                 {
-                    _simEnv.TraceLogger.LogWarn("High CPU Waited for max time, restarting");
+                    SimEnv.TraceLogger.LogWarn("High CPU Waited for max time, restarting");
                     SimEnv.TriggerScenarioRestart("High CPU Waited for max time, restarting");
                 }
             }
