@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using Microsoft.Dss.Core;
 using Microsoft.Win32;
-using SimEnv = GALVENO.SimEnv;
 
 namespace GALVENO.Utils
 {
@@ -75,20 +74,20 @@ namespace GALVENO.Utils
 
         public static void CopyScenarioFiles()
         {
-            foreach (var scneario in ScenarioFiles)
+            foreach (var scenario in ScenarioFiles)
             {
-                if (File.Exists(Environment.CurrentDirectory + @"\XML\" + scneario) &&
-                    !File.Exists(BuildFilePath(scneario)))
-                    File.Copy(Environment.CurrentDirectory + @"\XML\" + scneario, BuildFilePath(scneario));
+                if (File.Exists(Environment.CurrentDirectory + @"\XML\" + scenario) &&
+                    !File.Exists(BuildFilePath(scenario)))
+                    File.Copy(Environment.CurrentDirectory + @"\XML\" + scenario, BuildFilePath(scenario));
             }
         }
 
         public static void DeleteScenarioFiles()
         {
-            foreach (var scneario in ScenarioFiles)
+            foreach (var scenario in ScenarioFiles)
             {
-                if (File.Exists(BuildFilePath(scneario)))
-                    File.Delete(BuildFilePath(scneario));
+                if (File.Exists(BuildFilePath(scenario)))
+                    File.Delete(BuildFilePath(scenario));
             }
         }
 
