@@ -153,11 +153,9 @@ namespace GALVENO.Misc
                             file = @"XML\" + file;
                         }
 
-                        var filename = filenameIn;
-
                         // The destination always uses the unprefixed name, so the XML files land
                         // beside the DLLs in the robotics folder.
-                        var destFile = Path.Combine(roboticsFolder, filename);
+                        var destFile = Path.Combine(roboticsFolder, filenameIn);
                         var sourceFile = Path.Combine(sourceDir, file);
 
                         //we don't clobber, as the robot files could be permenent, as for the iRobotDriver.
