@@ -102,8 +102,8 @@ namespace GALVENO.Utils
         public void PurgeGUIDLongFilenameLogFiles()
         {
             Console.WriteLine("Not Logged - Start - Purging temp log files, this could take a while");
-            DirectoryInfo x = new DirectoryInfo(ResourceFolders.UsersResourceFolder());
-            FileInfo[] fiArr = x.GetFiles("*.log");
+            DirectoryInfo logFolder = new DirectoryInfo(ResourceFolders.UsersResourceFolder());
+            FileInfo[] fiArr = logFolder.GetFiles("*.log");
 
             foreach (FileInfo fi in fiArr)
             {
