@@ -36,9 +36,9 @@ namespace GALVENO.PWControls
         #endregion // Declarations, Constructor & Properties
 
 
-        public void RenderObjects(IHostingEnvironment hostingEnviroment)
+        public void RenderObjects(IHostingEnvironment hostingEnvironment)
         {
-            if (hostingEnviroment == null)
+            if (hostingEnvironment == null)
                 return;
         }
 
@@ -57,7 +57,7 @@ namespace GALVENO.PWControls
                // Each node is captioned with the object's runtime type, so nodes of the same kind
                // look alike; the Tag tells them apart.
                chromosomeNode.Header = chromosome.GetType();
-               chromosomeNode.Selected += this.onSelectedChromsomse;
+               chromosomeNode.Selected += this.onSelectedChromosome;
                chromosomeNode.Tag = chromosome;
                treeView.Items.Add(chromosomeNode);
                foreach (var gene in chromosome.Genes)
@@ -85,7 +85,7 @@ namespace GALVENO.PWControls
         /// Selected is a routed event that bubbles, so picking a gene or requirement node also
         /// invokes this handler on its ancestor chromosome node.
         /// </summary>
-        public void onSelectedChromsomse(object sender, RoutedEventArgs e)
+        public void onSelectedChromosome(object sender, RoutedEventArgs e)
         { 
              if (sender == null)
                 return;
