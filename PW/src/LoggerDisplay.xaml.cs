@@ -20,7 +20,7 @@ namespace GALVENO.PW
 		const int _maxLagTime = 5;
 		const int _maxLineCount = 10;
 
-		UITraceListner _UITraceListener;
+		UITraceListener _UITraceListener;
 		Brush _backGroundColor;
 		
 		public bool DisplayEnabled { get; set; }
@@ -30,7 +30,7 @@ namespace GALVENO.PW
 			InitializeComponent();
 			DisplayEnabled = false;
 			SetBackGroundColor();
-			_UITraceListener = new UITraceListner(this);
+			_UITraceListener = new UITraceListener(this);
 			this.PreviewMouseDown += LoggerDisplay_PreviewMouseDown;
 			this.Loaded += (sender, e) => { if (DisplayEnabled) Trace.Listeners.Add(_UITraceListener); };
 			this.Unloaded += (sender, e) => Trace.Listeners.Remove(_UITraceListener);

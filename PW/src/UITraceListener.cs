@@ -7,12 +7,12 @@ using GALVENO.Utils;
 
 namespace GALVENO.PW
 {
-	public class UITraceListner : TraceListener
+	public class UITraceListener : TraceListener
 	{
 		LoggerDisplay _loggerDisplay;
-		public UITraceListner(LoggerDisplay LoggerDisplay)
+		public UITraceListener(LoggerDisplay loggerDisplay)
 		{
-			_loggerDisplay = LoggerDisplay;		
+			_loggerDisplay = loggerDisplay;		
 		}
 		public override void Write(string message)
 		{
