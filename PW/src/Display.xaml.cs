@@ -216,11 +216,11 @@ namespace GALVENO.PW
 
     private void MenuItem_AboutClick(object sender, RoutedEventArgs e)
     {
-      var msb = new AboutBox();
-      msb.ShowDialog();
+      var aboutBox = new AboutBox();
+      aboutBox.ShowDialog();
     }
 
-    private void MenuItemSemwClick(object sender, RoutedEventArgs e)
+    private void MenuItemHideExternalWindowClick(object sender, RoutedEventArgs e)
     {
       _externalWindowHidden = !_externalWindowHidden;
       HideExternalWindow.IsChecked = _externalWindowHidden;
@@ -241,7 +241,7 @@ namespace GALVENO.PW
       window.Title = string.Empty;
       window.Close();
     }
-    private void SetNNetVisibilty(object sender, RoutedEventArgs e)
+    private void SetNNetDisplayMode(object sender, RoutedEventArgs e)
     {
       ClearNNetDrawMenuChecks();
 
