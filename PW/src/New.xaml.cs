@@ -27,7 +27,7 @@ namespace GALVENO.PW
 
             SimEnv.Instance.UsingHW = true;
 			Globals.BreakTime = new TimeSpan(0, 5, 0);
-			Bootstrap.ContractName = "http://schemas.tempuri.org/2009/08/irobotcontroller.html";
+			Bootstrap.ContractName = Globals.IRobotControllerContract;
 			Bootstrap.ManifestName = "iRobotController.manifest.xml";
             SimulationOption nextPage = new SimulationOption();
             _navService.Navigate(nextPage);

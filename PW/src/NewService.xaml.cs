@@ -24,7 +24,7 @@ namespace GALVENO.PW
 			}
 			SimEnv.Instance.UsingHW = Display.Bootstrap.UsingHW = true;
 			Globals.BreakTime = new TimeSpan(0, 5, 0);
-			Display.Bootstrap.ContractName		= "http://schemas.tempuri.org/2009/08/irobotcontroller.html";
+			Display.Bootstrap.ContractName		= Globals.IRobotControllerContract;
 			Display.Bootstrap.ManifestName		= "iRobotController.manifest.xml";
 			SimulationOption page = new SimulationOption();
 			_navService.Navigate(page);
