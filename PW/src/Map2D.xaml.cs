@@ -20,7 +20,7 @@ namespace GALVENO.PW
 	{
 
 		IOrganism _currentlySelectedItem;
-		List<IOrganism> _drawOrgansisms = new List<IOrganism>();
+		List<IOrganism> _drawOrganisms = new List<IOrganism>();
 		SolidColorBrush _defaultBrush;
 		double _edgeSpace = 10;
         SimEnv _simEnv = SimEnv.Instance;
@@ -40,7 +40,7 @@ namespace GALVENO.PW
             if (element != null && element.ToolTip != null)
 			{
 				string organismGuid = element.ToolTip.ToString().Substring(element.ToolTip.ToString().LastIndexOf(":") + 1);
-				item = (from x in _drawOrgansisms where x.Guid.ToString().ToLower() == organismGuid.ToLower() select x).FirstOrDefault();
+				item = (from x in _drawOrganisms where x.Guid.ToString().ToLower() == organismGuid.ToLower() select x).FirstOrDefault();
 
 				if(item != null)
 				{
@@ -59,7 +59,7 @@ namespace GALVENO.PW
 			}
 			
 			this.DrawCanvas.Children.Clear();
-            _drawOrgansisms.Clear();
+            _drawOrganisms.Clear();
 
             if (Monitor.TryEnter(_simEnv.HostEnv.Organisms.Alive, Globals.UINonCriticalAcquireLockTimeout))
             {
@@ -69,8 +69,8 @@ namespace GALVENO.PW
                     {
                         try
                         {
-                            _drawOrgansisms.AddRange(this._simEnv.HostEnv.Organisms.Alive);
-                            _drawOrgansisms.AddRange(this._simEnv.HostEnv.Organisms.Dead);
+                            _drawOrganisms.AddRange(this._simEnv.HostEnv.Organisms.Alive);
+                            _drawOrganisms.AddRange(this._simEnv.HostEnv.Organisms.Dead);
                         }
                         finally
                         {
@@ -92,7 +92,7 @@ namespace GALVENO.PW
                 _simEnv.TraceLogger.LogWarn("Unable to acquire lock on hostingEnvironment.Organisms.Alive");
             }
 			
-			foreach (IOrganism organism in _drawOrgansisms)
+			foreach (IOrganism organism in _drawOrganisms)
             {
                 if (organism.HostingEnvironment.HostingEnvironmentPhysical.Registered(organism))
                 {
