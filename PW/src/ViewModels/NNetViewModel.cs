@@ -96,7 +96,7 @@ namespace GALVENO.PW.ViewModels
     public NNetViewModel(GraphLayout graphLayout)
     {
       _graphLayout = graphLayout;
-      _highLightVertexHandler = HightLightVertex;
+      _highLightVertexHandler = HighLightVertexInLayout;
       _drawGraph = DrawGraph;
       _unHighLightAction = UnhighlightCallBack;
       SimEnv.Instance.OnSetSelectedOrganismEvent += DisplaySelectedItem;
@@ -206,18 +206,18 @@ namespace GALVENO.PW.ViewModels
     private void RemoveHandlers()
     {
       if (GraphToVisualize == null) return;
-      foreach (var vertice in GraphToVisualize.Vertices)
+      foreach (var vertex in GraphToVisualize.Vertices)
       {
-        var vm = (VertexModel) vertice;
+        var vm = (VertexModel) vertex;
         vm.VertexActivation -= HighLightVertex;
       }
     }
 
     private void AddHandlers()
     {
-      foreach (var vertice in GraphToVisualize.Vertices)
+      foreach (var vertex in GraphToVisualize.Vertices)
       {
-        var vm = (VertexModel) vertice;
+        var vm = (VertexModel) vertex;
         vm.VertexActivation += HighLightVertex;
       }
     }
@@ -245,7 +245,7 @@ namespace GALVENO.PW.ViewModels
       }
     }
 
-    private void HightLightVertex(object vertex)
+    private void HighLightVertexInLayout(object vertex)
     {
       try
       {
