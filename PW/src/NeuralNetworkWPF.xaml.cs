@@ -19,7 +19,7 @@ namespace GALVENO.PW
 		Dispatcher _uiDispatcher;
 		IOrganism _currentOrganism;
 		delegate void HighLightVertexDelegate(object vertex);
-		HighLightVertexDelegate UnHighLighVertexHandler;
+		HighLightVertexDelegate UnHighLightVertexHandler;
 		HighLightVertexDelegate HighLightVertexHandler;
 		static List<INeuron> neurons = new List<INeuron>();
 		static Dictionary<ISynapse, SynapseIO> synapses = new Dictionary<ISynapse, SynapseIO>();
@@ -32,8 +32,8 @@ namespace GALVENO.PW
 		{
 			InitializeComponent();
 			_uiDispatcher = Dispatcher.CurrentDispatcher;
-			UnHighLighVertexHandler = new HighLightVertexDelegate(UnHightLightVertex);
-			HighLightVertexHandler = new HighLightVertexDelegate(HightLightVertex);
+			UnHighLightVertexHandler = new HighLightVertexDelegate(UnHighLightVertexInLayout);
+			HighLightVertexHandler = new HighLightVertexDelegate(HighLightVertexInLayout);
 			SimEnv.Instance.OnSetSelectedOrganismEvent += DisplaySelectedItem;
 		}
 
@@ -149,15 +149,15 @@ namespace GALVENO.PW
 
 		private void synapseOutboundFiringListener(object sender, long outputValue, string bindingName, string compositeguid)
 		{
-			synpaseActivationEvent(sender);
+			synapseActivationEvent(sender);
 		}
 
 		private void synapseInboundFiringListener(object sender, long inputValue)
 		{
-			synpaseActivationEvent(sender);
+			synapseActivationEvent(sender);
 		}
 
-		private void synpaseActivationEvent(object sender)
+		private void synapseActivationEvent(object sender)
 		{
 			SynapseIO target;
 			if (synapses.TryGetValue((ISynapse)sender, out target))
@@ -178,15 +178,15 @@ namespace GALVENO.PW
 
 		private void UnhighlightCallback(object vertex)
 		{
-			this.Dispatcher.Invoke(DispatcherPriority.Background, UnHighLighVertexHandler, vertex);
+			this.Dispatcher.Invoke(DispatcherPriority.Background, UnHighLightVertexHandler, vertex);
 		}
 
-		private void UnHightLightVertex(object vertex)
+		private void UnHighLightVertexInLayout(object vertex)
 		{
 			this.graphLayout.RemoveHighlightFromVertex(vertex);
 		}
 
-		private void HightLightVertex(object vertex)
+		private void HighLightVertexInLayout(object vertex)
 		{
 			if (this.graphLayout.Graph.ContainsVertex(vertex))
 			{
