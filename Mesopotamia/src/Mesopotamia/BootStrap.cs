@@ -149,7 +149,7 @@ namespace GALVENO.Mesopotamia
             // one. An empty organism or location list makes the count negative, and RemoveRange
             // throws.
             scenario.MaxLoadCount = 1;
-            scenario.FitnessFunction = "NOFITNESSFUNCTION";
+            scenario.FitnessFunction = Globals.NoFitnessFunction;
             scenario.RequiredOrganisms.RemoveRange(scenario.MaxLoadCount, scenario.RequiredOrganisms.Count - scenario.MaxLoadCount);
             scenario.RequiredOrganisms[0].Locations.RemoveRange(scenario.MaxLoadCount, scenario.RequiredOrganisms[0].Locations.Count - scenario.MaxLoadCount);
         }

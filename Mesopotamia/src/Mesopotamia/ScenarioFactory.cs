@@ -52,12 +52,12 @@ namespace GALVENO.Mesopotamia
             string preferredScenarioName = null;
             DirectoryInfo resourceFolder =
                 new DirectoryInfo(ResourceFolders.UsersResourceFolder());
-            FileInfo[] scenarioFiles = resourceFolder.GetFiles("*" + ".scenario.xml");            
+            FileInfo[] scenarioFiles = resourceFolder.GetFiles("*" + Globals.ScenarioMatch);            
             if (scenarioFiles != null && scenarioFiles.Length > 0)
             {
                 DateCompare comparer = new DateCompare();
                 System.Array.Sort(scenarioFiles, comparer);
-                preferredScenarioName = scenarioFiles[0].Name.ToLower().Replace(".scenario.xml", "");
+                preferredScenarioName = scenarioFiles[0].Name.ToLower().Replace(Globals.ScenarioMatch, "");
             }
             return preferredScenarioName;
         }        

@@ -200,7 +200,7 @@ namespace GALVENO.Mesopotamia
             break;
           }
 
-        case "NOFITNESSFUNCTION":
+        case Globals.NoFitnessFunction:
           {
             HostingEnvironment.FitnessFunction = null;
             break;

@@ -59,7 +59,7 @@ namespace GALVENO.Mesopotamia
         }
         private string GetScenarioFilePath()
         {
-            return Path.Combine(ResourceFolders.UsersResourceFolder(), this.ScenarioName + ".scenario.xml");
+            return Path.Combine(ResourceFolders.UsersResourceFolder(), this.ScenarioName + Globals.ScenarioMatch);
         }
 
         public override void Save()
@@ -88,12 +88,12 @@ namespace GALVENO.Mesopotamia
         {
             List<string> scenarios = new List<string>();
 
-            var scenarioFiles = Directory.GetFiles(ResourceFolders.UsersResourceFolder(), "*.scenario.xml");
+            var scenarioFiles = Directory.GetFiles(ResourceFolders.UsersResourceFolder(), "*" + Globals.ScenarioMatch);
             if (scenarioFiles != null && scenarioFiles.Length > 0)
             {
                 foreach (string scenario in scenarioFiles)
                 {
-                    scenarios.Add(scenario.ToLower().Replace(ResourceFolders.UsersResourceFolder().ToLower() + "\\", "").Replace(".scenario.xml", ""));
+                    scenarios.Add(scenario.ToLower().Replace(ResourceFolders.UsersResourceFolder().ToLower() + "\\", "").Replace(Globals.ScenarioMatch, ""));
                 }
             }
 
