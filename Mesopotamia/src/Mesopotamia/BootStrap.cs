@@ -220,9 +220,6 @@ namespace GALVENO.Mesopotamia
             // Runs before DSS initialization; OnManifestStarted runs only if initialization and
             // service creation succeed.
             RoboticsEngineStarting();
-            foreach (var t in _manifestFiles)
-            {
-            }
             StartRoboticsEngine(_dssConfig, _manifestFiles);
             OnManifestStarted();
         }
@@ -331,10 +328,10 @@ namespace GALVENO.Mesopotamia
         private string[] GenerateManifest(string roboticsPath)
         {
             // ManifestName is resolved relative to the robotics folder.
-            string manifestFile1 = Path.Combine(roboticsPath, ManifestName);
-            if (File.Exists(manifestFile1) == false)
+            string manifestFile = Path.Combine(roboticsPath, ManifestName);
+            if (File.Exists(manifestFile) == false)
             {
-                string message = "ERROR: Manifest file does not exist : " + manifestFile1;
+                string message = "ERROR: Manifest file does not exist : " + manifestFile;
                 _simEnv.TraceLogger.LogWarn(message);
                 ReportError(message, "Error");
                 // A missing manifest ends the whole process with exit code 0 instead of returning
@@ -343,7 +340,7 @@ namespace GALVENO.Mesopotamia
             }
 
             // DssEnvironment.Initialize receives this single-element array.
-            return new[] { manifestFile1 };
+            return new[] { manifestFile };
         }
     }
 }
