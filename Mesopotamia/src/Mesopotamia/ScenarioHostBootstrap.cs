@@ -93,7 +93,7 @@ namespace GALVENO.Mesopotamia
 
       _simEnv.HostEnv = HostingEnvironment; // the scenario and the organisms read the environment from SimEnv
 
-      CreateScenarioFitnessAndRestrctions(scenario); // set the restrictions and fitness function
+      CreateScenarioFitnessAndRestrictions(scenario); // set the restrictions and fitness function
       HostingEnvironment.Organisms.Alive = scenario.CompareEnvironmentUpdateRequirements(HostingEnvironment.Organisms, HostingEnvironment);
       SetMinHeartBeatTimeForAllOrgs(); // set minimum heartbeat levels
 
@@ -169,10 +169,10 @@ namespace GALVENO.Mesopotamia
 
 
     /// <summary>
-    /// Creates the scenario fitness and restrctions.
+    /// Creates the scenario fitness and restrictions.
     /// </summary>
     /// <param name="scenario">The scenario.</param>
-    private void CreateScenarioFitnessAndRestrctions(IScenario scenario)
+    private void CreateScenarioFitnessAndRestrictions(IScenario scenario)
     {
       switch (scenario.FitnessFunction)
       {
