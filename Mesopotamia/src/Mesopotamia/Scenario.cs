@@ -226,27 +226,27 @@ namespace GALVENO.Mesopotamia
             //
             foreach (var requirement in RequiredOrganisms)
             {
-                List<IOrganism> fittestList = new List<IOrganism>();
-                // first find organisms of this type alive within DAL
                 List<IOrganism> trimList = new List<IOrganism>();
+                // first find organisms of this type alive within DAL
+                List<IOrganism> fittestList = new List<IOrganism>();
                 if (!requirement.UseFallBackOnly)
                 {
-                    AddOrganismsIfTheSameType(requirement, dalLoadedOrganisms.Alive, trimList);
+                    AddOrganismsIfTheSameType(requirement, dalLoadedOrganisms.Alive, fittestList);
                 }
                 // Then search FallBackList
-                if (trimList.Count < requirement.Locations.Count)
+                if (fittestList.Count < requirement.Locations.Count)
                 {
-                    AddOrganismsIfTheSameType(requirement, FallBackOrganisms, trimList);
+                    AddOrganismsIfTheSameType(requirement, FallBackOrganisms, fittestList);
                 }
  
                 // Verify scenario can be supported
-                CheckForEnoughOrganisms(requirement, trimList);
+                CheckForEnoughOrganisms(requirement, fittestList);
 
                 // Trim to determined number of organisms for this scenario
-                TrimIfToManyOrganisms(requirement, fittestList, trimList);
+                TrimIfToManyOrganisms(requirement, trimList, fittestList);
 
                 // Set location for use by later
-                SetOrganismLocations(newAliveList, requirement, fittestList);
+                SetOrganismLocations(newAliveList, requirement, trimList);
             }
 
             return newAliveList;
