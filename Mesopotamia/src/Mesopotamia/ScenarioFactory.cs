@@ -39,8 +39,7 @@ namespace GALVENO.Mesopotamia
         /// </summary>
         public string GetPreferredScenarioName()
         {
-            string preferredScenarioName = ScenarioGrid.GridOnline() ? GetPreferredScenarioNameFromGrid() : GetPreferredScenarioNameFromLocalResources();            
-            return preferredScenarioName;
+            return ScenarioGrid.GridOnline() ? GetPreferredScenarioNameFromGrid() : GetPreferredScenarioNameFromLocalResources();
         }
 
         /// <summary>
