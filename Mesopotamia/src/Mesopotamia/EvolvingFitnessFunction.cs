@@ -24,7 +24,7 @@ namespace GALVENO.Mesopotamia
 			return FitnessLevelEvaluators.Count - 1;
 		}
 
-		protected int HightestUsedFitnessLevel()
+		protected int HighestUsedFitnessLevel()
 		{
 			return OrganismsFitnessLevel.Count == 0 ? 0 : OrganismsFitnessLevel.Values.Max();
 		}
@@ -67,7 +67,7 @@ namespace GALVENO.Mesopotamia
 				}
 			}
 
-			int highestLevelCount = HightestUsedFitnessLevel(); // dont really need to calculate every single organism
+			int highestLevelCount = HighestUsedFitnessLevel(); // dont really need to calculate every single organism
 
 			foreach (IOrganism organism in OrganismsFitnessLevel.Keys.ToList())
 			{
@@ -103,7 +103,7 @@ namespace GALVENO.Mesopotamia
 				return 0;
 			}
 
-			if (OrganismsFitnessLevel[organism] != HightestUsedFitnessLevel())
+			if (OrganismsFitnessLevel[organism] != HighestUsedFitnessLevel())
 			{
 				return 0;
 			}
