@@ -50,9 +50,9 @@ namespace GALVENO.Mesopotamia
                 {
                     SeedsAliveList.Clear();
                     SeedsAliveList.AddRange(hostingEnvironment.Organisms.Alive);
-                    bool onlySeedsLeft =
+                    bool anyRegistered =
                        SeedsAliveList.Any(organism => hostingEnvironment.HostingEnvironmentPhysical.Registered(organism));
-                    if (!onlySeedsLeft)
+                    if (!anyRegistered)
                     {
                         SimEnv.TriggerScenarioRestart("Only seeds left in simulation, breaking");
                     }
@@ -118,13 +118,13 @@ namespace GALVENO.Mesopotamia
                 tempList.AddRange(organisms);
                 // if there are neural organisms, then skip the non neural organisms
                 int deleteNthElement = _deleteNthElement; 
-                if (deleteNthElement == tempList.Count || BornWithNeuralOrganismsExist(tempList))
+                if (deleteNthElement == tempList.Count || AllBornOrganismsNeural(tempList))
                 {
                     deleteNthElement = 1;
                 }
                 foreach (var organism in tempList)
                 {
-                    if (organism.NeuralSystem == null || BornWithNeuralOrganismsExist(tempList))
+                    if (organism.NeuralSystem == null || AllBornOrganismsNeural(tempList))
                     {
                         if (organism.Born && ++_deleteCounter % deleteNthElement == 0)
                         {
@@ -140,18 +140,18 @@ namespace GALVENO.Mesopotamia
             }
         }
 
-        static bool BornWithNeuralOrganismsExist(IEnumerable<IOrganism> organisms)
+        static bool AllBornOrganismsNeural(IEnumerable<IOrganism> organisms)
         {
-            bool containsOnlyNullReferences = true;
+            bool allBornNeural = true;
             foreach (var organism in organisms)
             {
                 if (organism.Born && organism.NeuralSystem == null)
                 {
-                    containsOnlyNullReferences = false;
+                    allBornNeural = false;
                     break;
                 }
             }
-            return containsOnlyNullReferences;
+            return allBornNeural;
         }
 
         static bool BornOrganisms(IEnumerable<IOrganism> organisms)
