@@ -4,11 +4,11 @@ namespace GALVENO.Mesopotamia
 {
     public class LocationCollisions
     {
-        public static bool LocationsCollide(ILocation organism1, ILocation organism2)
+        public static bool LocationsCollide(ILocation location1, ILocation location2)
         {
-            if (!CheckAxisCollision(organism1.XAxis, organism1.XRadius, organism2.XAxis, organism2.XRadius)) return false;
-            if (!CheckAxisCollision(organism1.YAxis, organism1.YRadius, organism2.YAxis, organism2.YRadius)) return false;
-            if (!CheckAxisCollision(organism1.ZAxis, organism1.ZRadius, organism2.ZAxis, organism2.ZRadius)) return false;
+            if (!CheckAxisCollision(location1.XAxis, location1.XRadius, location2.XAxis, location2.XRadius)) return false;
+            if (!CheckAxisCollision(location1.YAxis, location1.YRadius, location2.YAxis, location2.YRadius)) return false;
+            if (!CheckAxisCollision(location1.ZAxis, location1.ZRadius, location2.ZAxis, location2.ZRadius)) return false;
 
             return true;
         }
