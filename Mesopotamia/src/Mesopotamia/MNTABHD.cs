@@ -80,13 +80,13 @@ namespace GALVENO.Mesopotamia
 
         private bool NoOverlap(IOrganism organism)
         {
-            ILocation l1 = new Location(organism.Location);
-            l1.XRadius = 0;
-            l1.YRadius = 0;
-            l1.ZRadius = 0;
+            ILocation currentPoint = new Location(organism.Location);
+            currentPoint.XRadius = 0;
+            currentPoint.YRadius = 0;
+            currentPoint.ZRadius = 0;
             foreach (ILocation oLocation in _organismLocations[organism])
             {
-                if (LocationCollisions.LocationsCollide(oLocation, l1))
+                if (LocationCollisions.LocationsCollide(oLocation, currentPoint))
                 {
                     return false;
                 }
