@@ -14,7 +14,7 @@ namespace GALVENO.Mesopotamia.Neural
 
 		public delegate void CoordinateListenerDelegate(long value);
 
-		private readonly Dictionary<int, Dictionary<int, CoordinateListenerDelegate>> _coordinateListners =
+		private readonly Dictionary<int, Dictionary<int, CoordinateListenerDelegate>> _coordinateListeners =
 			new Dictionary<int, Dictionary<int, CoordinateListenerDelegate>>();
 
 		public SimpleVisionSystem(SVSFormatType formatType)
@@ -31,17 +31,17 @@ namespace GALVENO.Mesopotamia.Neural
 				throw new ArgumentException("bitmap");
 			}
 
-			foreach (KeyValuePair<int, Dictionary<int, CoordinateListenerDelegate>> xlistner in _coordinateListners)
+			foreach (KeyValuePair<int, Dictionary<int, CoordinateListenerDelegate>> xListeners in _coordinateListeners)
 			{
-				Dictionary<int, CoordinateListenerDelegate> yListners = xlistner.Value;
+				Dictionary<int, CoordinateListenerDelegate> yListeners = xListeners.Value;
 
-				foreach (int yCoordinate in yListners.Keys)
+				foreach (int yCoordinate in yListeners.Keys)
 				{
-					CoordinateListenerDelegate callback = yListners[yCoordinate];
+					CoordinateListenerDelegate callback = yListeners[yCoordinate];
 
 					if (callback != null)
 					{
-						int currentARGBValue = bitmap.GetPixel(xlistner.Key, yCoordinate).ToArgb();
+						int currentARGBValue = bitmap.GetPixel(xListeners.Key, yCoordinate).ToArgb();
 
 						long valueToSend = FormatType == SVSFormatType.GreyScale
 											? ARGBtoGreyScale(currentARGBValue)
@@ -53,7 +53,7 @@ namespace GALVENO.Mesopotamia.Neural
 			}
 		}
 
-		public void RegisterCooridanteListerner(int xCoordinate, int yCoordinate, CoordinateListenerDelegate callback)
+		public void RegisterCoordinateListener(int xCoordinate, int yCoordinate, CoordinateListenerDelegate callback)
 		{
 			if (callback == null)
 			{
@@ -62,10 +62,10 @@ namespace GALVENO.Mesopotamia.Neural
 
 			Dictionary<int, CoordinateListenerDelegate> yListeners;
 
-			if (!_coordinateListners.TryGetValue(xCoordinate, out yListeners))
+			if (!_coordinateListeners.TryGetValue(xCoordinate, out yListeners))
 			{
 				yListeners = new Dictionary<int, CoordinateListenerDelegate>();
-				_coordinateListners[xCoordinate] = yListeners;
+				_coordinateListeners[xCoordinate] = yListeners;
 			}
 
 			if (!yListeners.ContainsKey(yCoordinate))
