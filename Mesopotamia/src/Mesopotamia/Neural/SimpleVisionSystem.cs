@@ -82,9 +82,7 @@ namespace GALVENO.Mesopotamia.Neural
 		{
 			Color colour = Color.FromArgb(argbColour);
 
-			long greyscale = (int)(colour.R * 0.3 + colour.G * 0.59 + colour.B * 0.11);
-
-			return greyscale;
+			return (int)(colour.R * 0.3 + colour.G * 0.59 + colour.B * 0.11);
 		}
 	}
 }
