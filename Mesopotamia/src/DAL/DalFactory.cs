@@ -43,9 +43,7 @@ namespace GALVENO.DAL
       if (GridWSDAL.GridOnline())
         return gridWSDAL;
 
-      var xmlDAL = new XMLDAL();
-
-      return xmlDAL;
+      return new XMLDAL();
     }
 
     /// <summary>
