@@ -22,7 +22,7 @@ using System.Windows.Controls;
 
 namespace GALVENO.MesopotamiaScrnSaver
 {
-    #region  Class MesScrSv
+    #region  Class App
 
     public class App : Application
     {
