@@ -77,20 +77,20 @@ namespace iRobotController
 		{
 			get
 			{
-				return _leftBumperHiterHit;
+				return _leftBumperHit;
 			}
 			set
 			{
-				if (_leftBumperHiterHandler != null)
+				if (_leftBumperHandler != null)
 				{
 					if (value)
 					{
-						_leftBumperHiterHandler(BUMPERHITVALUE);
+						_leftBumperHandler(BUMPERHITVALUE);
 					}
 				}
 
-				if (_leftBumperHiterHit == value) return;
-				_leftBumperHiterHit = value;
+				if (_leftBumperHit == value) return;
+				_leftBumperHit = value;
 				RaisePropertyChangedUIThread("LeftBumperHit");
 			}
 		}
@@ -237,7 +237,7 @@ namespace iRobotController
 		private W3C.Soap.Fault _fault;
 		private bool _ready;
 		private IOrganism _thisHWOrganism;
-		private BumperDelegate _leftBumperHiterHandler;
+		private BumperDelegate _leftBumperHandler;
 		private BumperDelegate _rightBumperHandler;
 		/// <summary>
 		/// Together with _lastBindingName, remembers the last drive command sent so that identical
@@ -250,7 +250,7 @@ namespace iRobotController
 		/// </summary>
 		private static readonly decimal CHARGE_STATE_THRESHOLD = new decimal(50);
 		private bool _rightBumperHit;
-		private bool _leftBumperHiterHit;
+		private bool _leftBumperHit;
 		private bool _leftCliffDetected;
 		private bool _rightCliffDetected;
 		private bool _leftWheelDrop;
@@ -817,9 +817,9 @@ namespace iRobotController
 				return;
 			}
 
-			if (LeftBumperHit && _leftBumperHiterHandler != null)
+			if (LeftBumperHit && _leftBumperHandler != null)
 			{
-				_leftBumperHiterHandler(BUMPERHITVALUE);
+				_leftBumperHandler(BUMPERHITVALUE);
 			}
 		}
 
@@ -872,7 +872,7 @@ namespace iRobotController
 		{
 			// The bumper handler fields are passed by reference so the call can assign them, and
 			// OutputBoundServices is supplied as the output callback.
-			iRobot.BindSynapseIO(synapse, organism, ref _leftBumperHiterHandler,
+			iRobot.BindSynapseIO(synapse, organism, ref _leftBumperHandler,
 				ref _rightBumperHandler, OutputBoundServices);
 		}
 
