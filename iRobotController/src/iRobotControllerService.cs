@@ -408,7 +408,7 @@ namespace iRobotController
 
 			// Charge as a percentage of capacity; for example a charge of 1200 with a capacity of
 			// 3000 gives 40.
-			decimal num = ((decimal)updatePower.Body.Charge) / updatePower.Body.Capacity * BUMPERHITVALUE;
+			decimal chargePercent = ((decimal)updatePower.Body.Charge) / updatePower.Body.Capacity * BUMPERHITVALUE;
 			_isRoombaCharging = (updatePower.Body.ChargingState == ChargingState.Charging);
 
 			//if battery state has been changed to sim
@@ -417,7 +417,7 @@ namespace iRobotController
 			// Reached only when the simulation is not already paused. Continuing the example, 40
 			// is below the threshold of 50, so the run is paused and a dock search is spawned; a
 			// reading at or above 50 clears the low-battery flag.
-			if (num < CHARGE_STATE_THRESHOLD)
+			if (chargePercent < CHARGE_STATE_THRESHOLD)
 			{
 				_simEnv.SetPause(true);
 				_batteryLow = true;
