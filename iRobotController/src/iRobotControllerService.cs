@@ -615,11 +615,10 @@ namespace iRobotController
 		/// </summary>
 		private void SetRoombaIsNotSafe(string problemPart)
 		{
-			string text = "Check : " + problemPart;
 			RoombaDriveStop();
 			SetVacumStateOn(false);
 			_simEnv.SetPause(true);
-			_simEnv.HostEnv.ProcessingState = text;
+			_simEnv.HostEnv.ProcessingState = "Check : " + problemPart;
 		}
 		private void CheckAndUpdateBumpers(UpdateBumpsCliffsAndWalls update)
 		{
