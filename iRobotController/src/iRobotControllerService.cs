@@ -1003,7 +1003,7 @@ namespace iRobotController
 			if (bindingName == _lastBindingName && outputValue == _lastOutputValue) return;
 			_lastBindingName = bindingName;
 			_lastOutputValue = outputValue;
-			if (outputValue > IROBOTMAXWHEELTORQUE) outputValue = 120;
+			if (outputValue > IROBOTMAXWHEELTORQUE) outputValue = (long)IROBOTMAXWHEELTORQUE;
 			switch (bindingName)
 			{
 				case "IROBOTFORWARD":
