@@ -271,8 +271,8 @@ namespace iRobotController
 		/// </summary>
 		private bool _isRoombaCharging;
 		private bool _batteryLow;
-		private HWFaultTolerence _hwDriveFaultTolerence;
-		private HWFaultTolerence _hwvacuumFaultTolerence;
+		private HWFaultTolerance _hwDriveFaultTolerance;
+		private HWFaultTolerance _hwVacuumFaultTolerance;
 		private Dispatcher _uiDispatcher;
 		public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
 		private const bool TESTING_HW = false;
@@ -327,14 +327,14 @@ namespace iRobotController
 		/// </summary>
 		private int _lastBump = -1;
 		/// <summary>
-		/// Tolerance and reset windows handed to HWFaultTolerence; drive motors get 250 ms / 500
+		/// Tolerance and reset windows handed to HWFaultTolerance; drive motors get 250 ms / 500
 		/// ms, and the cleaning motors get the shorter 100 ms / 250 ms below.
 		/// </summary>
-		private TimeSpan _hwDriveFaultTolerenceTime = new TimeSpan(0, 0, 0, 0, 250);
-		private TimeSpan _hwDriveFaultTolerenceResetTime = new TimeSpan(0, 0, 0, 0, 500);
+		private TimeSpan _hwDriveFaultToleranceTime = new TimeSpan(0, 0, 0, 0, 250);
+		private TimeSpan _hwDriveFaultToleranceResetTime = new TimeSpan(0, 0, 0, 0, 500);
 
-		private readonly TimeSpan _hwvacuumFaultTolerenceTime = new TimeSpan(0, 0, 0, 0, 100);
-		private readonly TimeSpan _hwvacuumFaultTolerenceResetTime = new TimeSpan(0, 0, 0, 0, 250);
+		private readonly TimeSpan _hwVacuumFaultToleranceTime = new TimeSpan(0, 0, 0, 0, 100);
+		private readonly TimeSpan _hwVacuumFaultToleranceResetTime = new TimeSpan(0, 0, 0, 0, 250);
 
 		#endregion
 
@@ -363,8 +363,8 @@ namespace iRobotController
 
 			// The tolerance objects must exist before any bump update arrives; the receivers that
 			// use them are only activated later, in OnRoombaConnected.
-			_hwDriveFaultTolerence = new HWFaultTolerence(_hwDriveFaultTolerenceTime, _hwDriveFaultTolerenceResetTime);
-			_hwvacuumFaultTolerence = new HWFaultTolerence(_hwvacuumFaultTolerenceTime, _hwvacuumFaultTolerenceResetTime);
+			_hwDriveFaultTolerance = new HWFaultTolerance(_hwDriveFaultToleranceTime, _hwDriveFaultToleranceResetTime);
+			_hwVacuumFaultTolerance = new HWFaultTolerance(_hwVacuumFaultToleranceTime, _hwVacuumFaultToleranceResetTime);
 			// Subscribe for Bumper events
 			_iRobotLitePort.Subscribe(_iRobotSensorUpdates);
 			
@@ -558,7 +558,7 @@ namespace iRobotController
 			if ((update.Body.MotorOvercurrents & MotorOvercurrents.MainBrush) == MotorOvercurrents.MainBrush)
 			{
 				MainBrushOvercurrent = true;
-				if (_hwvacuumFaultTolerence.HasFaultTolerenceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
+				if (_hwVacuumFaultTolerance.HasFaultToleranceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
 			}
 			else
 			{
@@ -567,7 +567,7 @@ namespace iRobotController
 			if ((update.Body.MotorOvercurrents & MotorOvercurrents.SideBrush) == MotorOvercurrents.SideBrush)
 			{
 				SideBrushOvercurrent = true;
-				if (_hwvacuumFaultTolerence.HasFaultTolerenceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
+				if (_hwVacuumFaultTolerance.HasFaultToleranceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
 			}
 			else
 			{
@@ -576,7 +576,7 @@ namespace iRobotController
 			if ((update.Body.MotorOvercurrents & MotorOvercurrents.Vacuum) == MotorOvercurrents.Vacuum)
 			{
 				VacuumOvercurrent = true;
-				if (_hwvacuumFaultTolerence.HasFaultTolerenceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
+				if (_hwVacuumFaultTolerance.HasFaultToleranceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
 			}
 			else
 			{
@@ -592,7 +592,7 @@ namespace iRobotController
 			if ((update.Body.MotorOvercurrents & MotorOvercurrents.LeftWheel) == MotorOvercurrents.LeftWheel)
 			{
 				LeftWheelOvercurrent = true;
-				if (_hwDriveFaultTolerence.HasFaultTolerenceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
+				if (_hwDriveFaultTolerance.HasFaultToleranceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
 			}
 			else
 			{
@@ -601,7 +601,7 @@ namespace iRobotController
 			if ((update.Body.MotorOvercurrents & MotorOvercurrents.RightWheel) == MotorOvercurrents.RightWheel)
 			{
 				RightWheelOvercurrent = true;
-				if (_hwDriveFaultTolerence.HasFaultTolerenceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
+				if (_hwDriveFaultTolerance.HasFaultToleranceThresholdBeenReached(now)) SetRoombaIsNotSafe(update.Body.MotorOvercurrents.ToString());
 			}
 			else
 			{

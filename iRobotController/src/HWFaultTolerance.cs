@@ -7,16 +7,16 @@ using System;
 
 namespace iRobotController
 {
-	public class HWFaultTolerence
+	public class HWFaultTolerance
 	{
-		private readonly TimeSpan _tolerenceTime;
+		private readonly TimeSpan _toleranceTime;
 		private readonly TimeSpan _resetTime;
 		private DateTime _faultStart;
 		private DateTime _lastFault = DateTime.MinValue;
 
-		public HWFaultTolerence(TimeSpan tolerenceTime, TimeSpan resetTime)
+		public HWFaultTolerance(TimeSpan toleranceTime, TimeSpan resetTime)
 		{
-			_tolerenceTime = tolerenceTime;
+			_toleranceTime = toleranceTime;
 			_resetTime = resetTime;
 		}
 
@@ -24,11 +24,11 @@ namespace iRobotController
 		/// Records a fault reported at now; true once the faults have lasted the tolerance time with no
 		/// gap longer than the reset time.
 		/// </summary>
-		public bool HasFaultTolerenceThresholdBeenReached(DateTime now)
+		public bool HasFaultToleranceThresholdBeenReached(DateTime now)
 		{
 			if (now - _lastFault > _resetTime) _faultStart = now;
 			_lastFault = now;
-			return now - _faultStart >= _tolerenceTime;
+			return now - _faultStart >= _toleranceTime;
 		}
 	}
 }
