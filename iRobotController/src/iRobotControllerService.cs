@@ -266,7 +266,7 @@ namespace iRobotController
 		/// </summary>
 		private bool _paused;
 		/// <summary>
-		/// While charging or low on battery, RoombaDriveStop and SetVacumStateOn send nothing, and
+		/// While charging or low on battery, RoombaDriveStop and SetVacuumStateOn send nothing, and
 		/// OutputBoundServices drops drive outputs.
 		/// </summary>
 		private bool _isRoombaCharging;
@@ -616,7 +616,7 @@ namespace iRobotController
 		private void SetRoombaIsNotSafe(string problemPart)
 		{
 			RoombaDriveStop();
-			SetVacumStateOn(false);
+			SetVacuumStateOn(false);
 			_simEnv.SetPause(true);
 			_simEnv.HostEnv.ProcessingState = "Check : " + problemPart;
 		}
@@ -719,7 +719,7 @@ namespace iRobotController
 					Arbiter.Receive<UpdateMode>(true, _iRobotSensorUpdates, UpdateModeHandler));
 
 				_roombaPort.RoombaPlaySong(1);
-				SetVacumStateOn(true);
+				SetVacuumStateOn(true);
 				_roombaPort.RoombaPlaySong(2);
 
 				// Robot mode is activated - now release lock.
@@ -734,7 +734,7 @@ namespace iRobotController
 		/// Does nothing while charging or low on battery. Otherwise it either starts the vacuum,
 		/// side brush and main brush, or sends an empty motor command that stops them all.
 		/// </summary>
-		private void SetVacumStateOn(bool on)
+		private void SetVacuumStateOn(bool on)
 		{
 			if (_isRoombaCharging) return;
 			if (_batteryLow) return;
@@ -799,7 +799,7 @@ namespace iRobotController
 			if (actionType != ActionType.Action) return false;
 			_thisHWOrganism = cell.Organism;
 			_thisHWOrganism.NeuralSystem.NotifyEvaluationStart += NeuralSystem_NotifyEvaluationStart;
-			SetVacumStateOn(true);
+			SetVacuumStateOn(true);
 			return true;
 		}
 
@@ -914,7 +914,7 @@ namespace iRobotController
 		public void CleanUp()
 		{
 			RoombaDriveStop();
-			SetVacumStateOn(false);
+			SetVacuumStateOn(false);
 			Activate(
 				Arbiter.Receive<UpdatePower>(false, _iRobotSensorUpdates, UpdatePowerHandler));
 		}
@@ -948,7 +948,7 @@ namespace iRobotController
 		public void Break()
 		{
 			RoombaDriveStop();
-			SetVacumStateOn(false);
+			SetVacuumStateOn(false);
 		}
 
 		/// <summary>
@@ -1031,7 +1031,7 @@ namespace iRobotController
 			{
 				RoombaDriveStop();			
 			}
-			SetVacumStateOn(!_paused);
+			SetVacuumStateOn(!_paused);
 		}
 	}
 
