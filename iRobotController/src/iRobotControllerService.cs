@@ -774,7 +774,7 @@ namespace iRobotController
 
 		#endregion
 
-		#region BumperForTesting Members
+		#region IHostingEnvironmentPhysical Members
 
 		/// <summary>
 		/// Location is not supported for the physical host; this method and SetLocation always
