@@ -48,9 +48,7 @@ namespace Dss.Transforms.TransformiRobotController
         /// <returns>iRobotControllerState object</returns>
 		public static object iRobotController_Proxy_iRobotControllerState_TO_iRobotController_iRobotControllerState(object transformFrom)
         {
-			SourceGrp.iRobotControllerState transformTo = _cachedInstance;
-      
-			return transformTo;
+			return _cachedInstance;
 		}
         
         /// <summary>
@@ -60,9 +58,7 @@ namespace Dss.Transforms.TransformiRobotController
         /// <returns>Proxy object</returns>
 		public static object iRobotController_iRobotControllerState_TO_iRobotController_Proxy_iRobotControllerState(object transformFrom)
         {
-			ProxyGrp.iRobotControllerState transformTo = _cachedInstance0;
-      
-			return transformTo;
+			return _cachedInstance0;
 		}                                             
     }
 }
