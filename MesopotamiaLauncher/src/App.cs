@@ -263,7 +263,7 @@ namespace MesopotamiaLauncher
 						TimerRestart();
 						return;
 					}
-					if (IsProcessResponding(process))
+					if (IsProcessNotResponding(process))
 					{
 						MiniLogger.LogDebug("App possibly not responding, starting check of status");
 						TimerStop();
@@ -274,7 +274,7 @@ namespace MesopotamiaLauncher
 						Thread.Sleep(new TimeSpan(0, 0, 60));
 						process.Refresh();
 
-						if (!IsProcessResponding(process) || (process.HasExited && process.ExitCode == 0))
+						if (!IsProcessNotResponding(process) || (process.HasExited && process.ExitCode == 0))
 						{
 							TimerRestart();
 							return;
@@ -340,7 +340,7 @@ namespace MesopotamiaLauncher
 			}
 		}
 
-		private static bool IsProcessResponding(Process process)
+		private static bool IsProcessNotResponding(Process process)
 		{
 			process.Refresh();
 			return (!process.Responding && !process.HasExited) ||
