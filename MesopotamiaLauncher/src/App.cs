@@ -29,10 +29,10 @@ namespace MesopotamiaLauncher
 			if (args.Length > 0)
 			{
 				string parameter = args[0].ToLower(CultureInfo.InvariantCulture);
-				string hWnd = null;
+				string configPath = null;
 				if (args.Length == 2)
 				{
-					hWnd = args[1];
+					configPath = args[1];
 				}
 
 				MiniLogger.LogDebug("Switch : " + parameter);
@@ -46,13 +46,13 @@ namespace MesopotamiaLauncher
 						Shutdown();
 						break;
 					case "/s": // Full-screen mode
-						ShowScreensaver(hWnd);
+						ShowScreensaver(configPath);
 						break;
 					case "/pw": // Change password
-						ShowPW(hWnd);
+						ShowPW(configPath);
 						break;
 					case "/cmdline": // Command line mode
-						ShowCmdLine(hWnd);
+						ShowCmdLine(configPath);
 						break;
 					default:
 						Shutdown();
