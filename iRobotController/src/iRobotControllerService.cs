@@ -37,7 +37,7 @@ namespace iRobotController
 	/// </summary>
 	[DisplayName("iRobotController")]
 	[Description("iRobotController service (Controls the Roomba)")]
-	[Contract("http://schemas.tempuri.org/2009/08/irobotcontroller.html")]
+	[Contract(Contract.Identifier)]
 	[ActivationSettingsAttribute(ShareDispatcher = false, ExecutionUnitsPerDispatcher = 3)]
 	public class iRobotControllerService : DsspServiceBase, IHostingEnvironmentPhysical, INotifyPropertyChanged, IView
 	{
@@ -1006,15 +1006,15 @@ namespace iRobotController
 			if (outputValue > IROBOTMAXWHEELTORQUE) outputValue = (long)IROBOTMAXWHEELTORQUE;
 			switch (bindingName)
 			{
-				case "IROBOTFORWARD":
+				case Globals.IROBOTFORWARD:
 					_roombaPort.RoombaDrive((int)outputValue, 0);
 					break;
 
-				case "IROBOTTURNLEFT":
+				case Globals.IROBOTTURNLEFT:
 					_roombaPort.RoombaDrive((int)outputValue, 1);
 					break;
 
-				case "IROBOTTURNRIGHT":
+				case Globals.IROBOTTURNRIGHT:
 					_roombaPort.RoombaDrive((int)outputValue, -1);
 					break;
 			}
